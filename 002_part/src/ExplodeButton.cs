@@ -1,0 +1,69 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ExplodeButton : MonoBehaviour {
+	
+	private GameControl gc;
+	private PlayerManager playMan;
+	
+	public UIPanel panel;
+	
+	
+	public EItem item;
+	
+	public bool isDisplayed;
+	
+	public NumItemsDisplay exploderDisplayCount;
+	
+	
+	public virtual void Awake(){
+		panel = GetComponent(typeof(UIPanel)) as UIPanel;
+		gc = (GameControl)GameObject.Find("GameControl").GetComponent(typeof(GameControl)) as GameControl;
+		playMan = (PlayerManager)GameObject.Find("_I_PlayerManager").GetComponent(typeof(PlayerManager)) as PlayerManager;
+	}
+	
+	public virtual void Start(){
+		
+	}
+	
+	/// <summary>
+	/// Runs every frame; during the tutorial the button is left exactly as it is.
+	/// </summary>
+	public virtual void Update(){
+		
+		EGameState state = gc.getState();
+		int numExploders = playMan.ItemCount(item);
+		bool display = true;
+		if(!gc.playTutorial){
+			switch(state){
+				case EGameState.PlayGame:
+					break;
+				case EGameState.Encore:
+					break;
+				case EGameState.Paused:
+					break;
+				default:
+					// In any state other than play, encore or pause the panel is dismissed and
+					// nothing else runs.
+					if(isDisplayed == display){
+						panel.Dismiss();
+						isDisplayed = false;
+					}
+					return;
+			}
+		
+			// Shows the panel once items are in stock and refreshes the count when it appears.
+			if(!isDisplayed && numExploders > 0){
+						panel.BringIn();
+						isDisplayed = true;
+						
+						exploderDisplayCount.RefreshDisplay();
+					}
+					
+			if(isDisplayed == display && numExploders == 0){
+				panel.Dismiss();
+				isDisplayed = false;
+			}
+		}
+	}
+}

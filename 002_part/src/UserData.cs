@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class UserData
+{
+	public GameData _iUser;
+
+	public UserData()
+	{
+	}
+
+	/// <summary>
+	/// Replaces any existing GameData with an empty one. myData starts as null.
+	/// </summary>
+	public virtual void Init()
+	{
+		_iUser = new GameData();
+	}
+}

@@ -11,7 +11,7 @@ public class FlurryControl : MonoBehaviour {
 	/// <summary>
 	/// Each event goes both to Flurry and to Apsalar under the same name.
 	/// </summary>
-	public static void LogEvent(string _name, bool _timed){
+	public static void LogEvent(string _name, bool _timed = false){
 		
 		
 		if(DebugMode.DEBUG) Debug.Log("FLURRY Logging Event: " + _name);

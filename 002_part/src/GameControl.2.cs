@@ -27,7 +27,7 @@ public partial class GameControl : MonoBehaviour
 		{    
 			// The diamond effects are made once and parked off-screen at (-50,-50,-50), so no
 			// effect is created during play. An existing non-empty pool is kept as it is.
-			diamondArray = new GameObject[diamondPoolSize];
+			diamondArray = new GameObject[(int)diamondPoolSize];
 			for(int i = 0; i < diamondPoolSize; i++)
 			{
 				GameObject obj = (GameObject)Instantiate(diamondEffect, new Vector3(-50,-50,-50), Quaternion.identity);

@@ -1186,6 +1186,30 @@ public partial class GameControl : MonoBehaviour
             {
                 this.self = self_;
             }
+
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    default:
+                        {
+                            // The first step starts the count and waits one frame.
+                            index = 0;
+                            return Yield(2, null);
+                        }
+                    case 2:
+                        {
+                            index++;
+                            YieldDefault(1);
+                            return false;
+                        }
+
+                    case 1:
+                        {
+                            return false;
+                        }
+                }
+            }
         }
     }
 }

@@ -8,6 +8,21 @@ public partial class GameControl : MonoBehaviour
 {
 	internal sealed partial class DelayedUpdateBadges : GenericGenerator<WaitForSeconds>
 	{
+		internal float delay;
+
+		internal GameControl owner;
+
+		public DelayedUpdateBadges(float _delay, GameControl self_)
+		{
+			delay = _delay;
+			owner = self_;
+		}
+
+		public override IEnumerator<WaitForSeconds> GetEnumerator()
+		{
+			return new Enumerator(delay, owner);
+		}
+
 		[Serializable]
 		internal sealed class Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
@@ -157,13 +172,13 @@ public partial class GameControl : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class ShowUtilitiesMenu : GenericGenerator<WaitForSeconds>
+	internal sealed class ShowUtilitiesMenuGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal float delay;
 
 		internal GameControl owner;
 
-		public ShowUtilitiesMenu(float _delay, GameControl self_)
+		public ShowUtilitiesMenuGenerator(float _delay, GameControl self_)
 		{
 			delay = _delay;
 			owner = self_;
@@ -200,11 +215,11 @@ public partial class GameControl : MonoBehaviour
 					// delay, before the tongue object and badges are handled.
 					return Yield(3, new WaitForSeconds(1f));
 				case 3:
-					// The TongueLong object is added only when at least one IncreaseTongueLength
+					// The BuyIncreaseTongueLength objective is added only when at least one IncreaseTongueLength
 					// item is owned; with zero, only the badges refresh.
 					if (owner.playMan.ItemCount(EItem.IncreaseTongueLength) > 0)
 					{
-						owner.om.Add(EObj.TongueLong, 1f);
+						owner.om.Add(EObj.BuyIncreaseTongueLength, 1f);
 					}
 					owner.bm.UpdateBadges();
 					YieldDefault(1);
@@ -218,13 +233,13 @@ public partial class GameControl : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class ShowCoinMenu : GenericGenerator<WaitForSeconds>
+	internal sealed class ShowCoinMenuGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal float delay;
 
 		internal GameControl owner;
 
-		public ShowCoinMenu(float _delay, GameControl self_)
+		public ShowCoinMenuGenerator(float _delay, GameControl self_)
 		{
 			delay = _delay;
 			owner = self_;

@@ -869,6 +869,25 @@ public partial class ItemManager : MonoBehaviour {
 		}
 	}
 	
+	// Word-wrapping twin of GetFormattedTextCharacters for languages written with letters: a
+	// newline goes before the word that would take a line past _charsPerLine characters.
+	public String GetFormattedText(string _plainText, int _charsPerLine) {
+		string _formattedText = String.Empty;
+		int charsSinceNewLine = 0;
+		foreach (string word in _plainText.Split(' ')) {
+			if (charsSinceNewLine > 0 && charsSinceNewLine + 1 + word.Length > _charsPerLine) {
+				_formattedText = _formattedText + "\n";
+				charsSinceNewLine = 0;
+			} else if (charsSinceNewLine > 0) {
+				_formattedText = _formattedText + " ";
+				charsSinceNewLine++;
+			}
+			_formattedText = _formattedText + word;
+			charsSinceNewLine += word.Length;
+		}
+		return _formattedText;
+	}
+	
 	public String GetFormattedTextCharacters(string _plainText, int _charsPerLine) {
 		string _formattedText=null;
 		// Text shorter than a line is returned unchanged. Otherwise a newline is added after every

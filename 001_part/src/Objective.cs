@@ -106,7 +106,7 @@ public class Objective {
     }
 
     public string GetFormattedProgress() {
-        string formattedProgress = string.Empty;
+        string formattedProgress = Mathf.Min(currentProgress, TargetProgress) + "/" + TargetProgress;
 
         return formattedProgress;
     }

@@ -368,6 +368,7 @@ public class AudioManager : MonoBehaviour
 
     public void SetInGamePitch(float _pitch)
     {
+        audio.pitch = _pitch;
     }
 	public void TurnOnMusic()
 	{

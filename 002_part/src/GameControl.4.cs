@@ -658,12 +658,10 @@ public partial class GameControl : MonoBehaviour {
 		}
 
 		if (getState() != EGameState.StartGame) {
-			// The else binds to the inner if, so crazy mode is only cleared in endless mode when
-			// makeEndlessModeCrazy is false; in arcade the flag keeps its previous value.
-			if (endlessMode == gm)
+			if (endlessMode == gm) {
 				if (makeEndlessModeCrazy == gm)
 					battleList.doCrazyMode = true;
-			else
+			} else
 				battleList.doCrazyMode = false;
 			
 			frogAnim.StopAllAnimations();

@@ -148,7 +148,7 @@ public partial class ItemManager : MonoBehaviour {
 		GameObject _inputObj = GameObject.Find("_ShopInputListener");
 		
 		// Add VIP here to ensure it appears at the top of the shop list
-		if (player.ItemCount(EItem.VIP) == 0) {
+		if (player.ItemCount(EItem.DoubleCoins) == 0) {
 			_inputObj.SendMessage("SetShopMode",EMenuMode.VIP);
 			_inputObj.SendMessage("AddShopItem",UnityBuiltins.parseInt(50));
 		}

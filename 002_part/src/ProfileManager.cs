@@ -171,6 +171,7 @@ public class ProfileManager : MonoBehaviour
 
 	public virtual void SetHighScore(int _score)
 	{
+		PlayerPrefs.SetInt("highScore", _score);
 	}
 
 	public virtual string GetNextLevelToLoad()

@@ -15,7 +15,8 @@ public class LanguageControl : MonoBehaviour {
 		yield return null;
 		if (DebugMode.DEBUG) Debug.Log("LanguageControl: applying " + _code);
 		GameObject.Find("_ObjectivesManager").SendMessage("UpdateObjectiveDisplay", UsingCharacterBasedLanguage());
-		Engine.SendToAll("ChangedLanguage", Language.CurrentLanguage());
+		foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
+			go.SendMessage("ChangedLanguage", Language.CurrentLanguage(), SendMessageOptions.DontRequireReceiver);
 	}
 
 	public bool UsingCharacterBasedLanguage() {

@@ -64,6 +64,22 @@ namespace UnityEngine
 			Engine.Destroy(obj, t);
 		}
 
+		// Every active object of the scene of that type: GameObjects or their components.
+		public static Object[] FindObjectsOfType(System.Type type)
+		{
+			System.Collections.Generic.List<Object> found = new System.Collections.Generic.List<Object>();
+			foreach (GameObject g in Engine.SceneObjects())
+				if (g.active)
+				{
+					if (type.IsInstanceOfType(g))
+						found.Add(g);
+					foreach (Component c in g.components)
+						if (type.IsInstanceOfType(c))
+							found.Add(c);
+				}
+			return found.ToArray();
+		}
+
 		public static Object Instantiate(Object original)
 		{
 			return Engine.Instantiate(original, null, null);

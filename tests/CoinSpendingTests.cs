@@ -1,0 +1,49 @@
+using UnityEngine;
+using Xunit;
+
+// Jobs 12, 14, 15: coins spent on skipping an objective and on a shop item, each refused without enough coins.
+public class CoinSpendingTests
+{
+	[Fact]
+	public void SkippingAnObjectiveNeedsItsPriceAndCompletesAndSavesIt()
+	{
+		Play.Boot();
+		ObjectivesManager om = Play.Get<ObjectivesManager>("_ObjectivesManager");
+		PlayerManager pm = Play.Get<PlayerManager>("_I_PlayerManager");
+		BadgeManager bm = Play.Get<BadgeManager>("BadgeManager");
+		Objective first = om.Objectives[om.activeObjectives[0]];
+		bm.UpdateBadges();
+		int badges = bm.numArcadeTalentsActive;
+
+		Play.Tap("SkipTalentOneButtonPressed");
+		Play.Tap("SkipObjectiveOKPressed");
+		Assert.False(first.Earned);
+
+		pm.AddNumCoins(150);
+		Play.Tap("SkipTalentOneButtonPressed");
+		Play.Tap("SkipObjectiveOKPressed");
+		Assert.True(first.Earned);
+		Assert.Equal(0, pm.GetNumCoins());
+		Engine.SendToAll("OnApplicationPause", true);
+		Assert.Equal(1, PlayerPrefs.GetFloat("objective_Earned_" + first.Name, 0));
+		bm.UpdateBadges();
+		Assert.Equal(badges - (first.ObjectiveType == EObjectiveType.Arcade ? 1 : 0), bm.numArcadeTalentsActive);
+	}
+
+	[Fact]
+	public void ShopItemIsBoughtWithCoinsOnlyWhenAffordable()
+	{
+		GameControl gc = Play.Boot();
+		ItemManager im = Play.Get<ItemManager>("_ItemManager");
+		PlayerManager pm = Play.Get<PlayerManager>("_I_PlayerManager");
+		im.BuyItem(EItem.IncreaseTongueLength);
+		Assert.Equal(0, pm.ItemCount(EItem.IncreaseTongueLength));
+
+		pm.AddNumCoins(300);
+		im.BuyItem(EItem.IncreaseTongueLength);
+		Assert.Equal(1, pm.ItemCount(EItem.IncreaseTongueLength));
+		Assert.Equal(50, pm.GetNumCoins());
+		Assert.Equal(75, gc.tongueControl.maxTongueLength);
+		Assert.Equal(50, PlayerPrefs.GetInt("player-coins_0", 0));
+	}
+}

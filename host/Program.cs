@@ -132,7 +132,7 @@ public static class Script
 			PropertyInfo p = c.GetType().GetProperty("text");
 			FieldInfo f = c.GetType().GetField("text");
 			object text = p != null ? p.GetValue(c) : f != null ? f.GetValue(c) : null;
-			if (text is string s && s.Length > 0 && c.gameObject.active)
+			if (text is string s && s.Length > 0 && c.gameObject.active && (c.renderer == null || c.renderer.enabled))
 				output.WriteLine("  " + c.gameObject.name + ": " + s.Replace("\n", " / "));
 			if (c is GuiNewScore g && c.gameObject.active)
 				output.WriteLine("  " + c.gameObject.name + ": " + Digits(g));

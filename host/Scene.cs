@@ -120,6 +120,10 @@ public static class Scene
 		Get<ObjectivesManager>(root).Objectives = Array.ConvertAll(Read<Objective[]>("objectives.json"), Serialized);
 		Get<ItemManager>(root).items = Array.ConvertAll(Read<Item[]>("items.json"), Serialized);
 		Get<IABManager>(root).shopProducts = Read<CProduct[]>("products.json");
+		GameObject credits = new GameObject("CreditsContainer");
+		Engine.MakePrefab(credits);
+		Add(credits, typeof(CreditsScroller), work);
+		Resources.Add("CreditsContainer", credits);
 		foreach (string n in new[] { "Yes", "No", "Cancel", "Message" })
 			Add(Child(Find(root, "MessageBox"), n), typeof(exSpriteFont), work);
 		AudioManager am = Get<AudioManager>(root);

@@ -61,9 +61,9 @@ public static class Scene
 		new[] { "_ObjectiveBackground_3", "ObjectivesMenuControl" },
 		new[] { "EZGUI_ObjectivesScrollList" },
 		new[] { "NoAdsPromptBase" },
-		new[] { "FacebookControl" },
-		new[] { "TwitterControl" },
-		new[] { "__GREE" },
+		new[] { "FacebookControl", "FacebookControl" },
+		new[] { "TwitterControl", "TwitterControl" },
+		new[] { "__GREE", "GreePlatform" },
 		new[] { "Main Camera", "Camera" },
 	};
 
@@ -169,6 +169,7 @@ public static class Scene
 		for (int i = 0; i < work.Count; i++)
 			if (IsGame(work[i].GetType()))
 				Fill(work[i], work[i].transform.root.gameObject, root, work, gc);
+		gc.noAdsButton.AddComponent<OpenClikControl>();
 
 		// The objectives board's Next button is hidden until the board shows earned objectives.
 		foreach (ObjectivesMenuControl omc in root.GetComponentsInChildren<ObjectivesMenuControl>())

@@ -58,10 +58,7 @@ static class Play
 
 	static void Touch(Vector3 world, TouchPhase phase)
 	{
-		Camera cam = Camera.main;
-		float unitsPerPixel = cam.orthographicSize * 2f / Screen.height;
-		Vector3 d = (world - cam.transform.position) / unitsPerPixel;
-		Input.SetTouches(new UnityEngine.Touch(new Vector2(d.x + Screen.width * 0.5f, d.y + Screen.height * 0.5f), phase, Vector2.zero, 1f / 60f));
+		Input.SetTouches(new UnityEngine.Touch(Camera.main.WorldToScreenPoint(world), phase, Vector2.zero, 1f / 60f));
 		Engine.Step(1f / 60f);
 	}
 }

@@ -30,6 +30,13 @@ namespace UnityEngine
 				+ r * new Vector3((position.x - Screen.width * 0.5f) * unitsPerPixel, (position.y - Screen.height * 0.5f) * unitsPerPixel, position.z);
 		}
 
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float pixelsPerUnit = Screen.height / (orthographicSize * 2f);
+			return new Vector3(v.x * pixelsPerUnit + Screen.width * 0.5f, v.y * pixelsPerUnit + Screen.height * 0.5f, v.z);
+		}
+
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));

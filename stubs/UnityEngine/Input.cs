@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Input and Touch (UnityEngine): touches, mouse and keys that the host sets before each Engine.Step.
+// Stand-in for the Unity engine's Input and Touch (UnityEngine): touches and keys that the host sets before each Engine.Step;
+// as on a phone, mouse button 0 and the mouse position follow the first touch.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,7 +26,8 @@ namespace UnityEngine
 	{
 		static Touch[] touches = new Touch[0];
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-		static bool mouseHeld, mouseWasHeld;
+		static bool mouseWasHeld;
+		static bool mouseHeld { get { return touches.Length > 0 && touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled; } }
 
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; set; }
@@ -37,27 +39,21 @@ namespace UnityEngine
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && GetMouseButtonDown(0); }
 		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && !mouseHeld && mouseWasHeld; }
 
-		// Host side: touches and keys last one frame; the mouse keeps its state until set again.
-		public static void SetTouches(params Touch[] t) { touches = t; }
+		// Host side: touches and keys last one frame; the mouse stays where the last touch was.
+		public static void SetTouches(params Touch[] t) { touches = t; mousePosition = t.Length > 0 ? t[0].position : mousePosition; }
 		public static void SetKeyDown(KeyCode k) { keysDown.Add(k); }
-
-		public static void SetMouse(Vector3 pos, bool button0Down)
-		{
-			mousePosition = pos;
-			mouseHeld = button0Down;
-		}
 
 		internal static void EndFrame()
 		{
+			mouseWasHeld = mouseHeld;
 			touches = new Touch[0];
 			keysDown.Clear();
-			mouseWasHeld = mouseHeld;
 		}
 
 		internal static void Reset()
 		{
 			EndFrame();
-			mouseHeld = mouseWasHeld = false;
+			mouseWasHeld = false;
 			mousePosition = acceleration = Vector3.zero;
 		}
 	}

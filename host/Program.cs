@@ -27,6 +27,7 @@ public static class Script
 	// Steps, one a line ('#' starts a comment):
 	//   wait <seconds> | tap <button object name> | touch <x,y> <x,y> ... (screen pixels, one point a frame, then lift)
 	//   key <KeyCode> (Escape is the Back key) | pause | resume | show
+	// tap on an object with a collider and no button touches the object's point on the screen.
 	public static GameControl Run(string[] lines, TextWriter output)
 	{
 		GameControl gc = Scene.Build();
@@ -46,7 +47,9 @@ public static class Script
 					break;
 				case "tap":
 					GameObject b = GameObject.Find(w[1]);
-					if (b == null || b.GetComponent<UIButton>() == null)
+					if (b != null && b.GetComponent<UIButton>() == null && b.GetComponent<Collider>() != null)
+						Input.SetTouches(new UnityEngine.Touch(Camera.main.WorldToScreenPoint(b.transform.position), TouchPhase.Began));
+					else if (b == null || b.GetComponent<UIButton>() == null)
 						output.WriteLine("no active button " + w[1]);
 					else
 						Tap(b.GetComponent<UIButton>());
@@ -123,6 +126,18 @@ public static class Script
 		return n;
 	}
 
+	// Whether an object is within the main camera's view and every panel it is in is brought in.
+	static bool OnScreen(Transform t)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(t.position);
+		if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height)
+			return false;
+		for (; t != null; t = t.parent)
+			if (t.GetComponent<UIPanelBase>() != null && !t.GetComponent<UIPanelBase>().broughtIn)
+				return false;
+		return true;
+	}
+
 	// What a screen would show: the game state and every active text.
 	static void Show(GameControl gc, TextWriter output)
 	{
@@ -132,7 +147,7 @@ public static class Script
 			PropertyInfo p = c.GetType().GetProperty("text");
 			FieldInfo f = c.GetType().GetField("text");
 			object text = p != null ? p.GetValue(c) : f != null ? f.GetValue(c) : null;
-			if (text is string s && s.Length > 0 && c.gameObject.active && (c.renderer == null || c.renderer.enabled))
+			if (text is string s && s.Length > 0 && c.gameObject.active && (c.renderer == null || c.renderer.enabled) && OnScreen(c.transform))
 				output.WriteLine("  " + c.gameObject.name + ": " + s.Replace("\n", " / "));
 			if (c is GuiNewScore g && c.gameObject.active)
 				output.WriteLine("  " + c.gameObject.name + ": " + Digits(g));

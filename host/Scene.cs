@@ -32,7 +32,7 @@ public static class Scene
 		new[] { "Tongue", "TongueControl", "Main", "LineRenderer" },
 		new[] { "FROG_animation", "FrogAnimation", "Animation" },
 		new[] { "FrogOne", "FrogControl", "Collider" },
-		new[] { "MessageBox", "MessageBox" },
+		new[] { "MessageBox", "MessageBox", "Collider" },
 		new[] { "UIManager", "UIManager" },
 		new[] { "_CoinsList", "UIScrollList" },
 		new[] { "_ClothingList", "UIScrollList" },
@@ -71,7 +71,21 @@ public static class Scene
 	static readonly string[] ButtonMethods = { "PlayNormalMode", "PlaySurvivalMode", "PauseGame", "ResumeGame", "ConfirmQuit", "CancelQuit",
 		"ResetAllGameData", "ShowOptions", "TurnOnMusic", "TurnOffMusic", "TurnOnSound", "TurnOffSound", "SelectEnglishLanguage",
 		"SelectChineseLanguage", "ShowMoreApps", "OpenFacebookPage", "OpenTwitterPage", "ShowTapJoyOffers", "PostScoreToTwitter",
-		"PostScoreToFacebook", "OpenRatingsPage", "ShowGreeLeaderboards", "CloseObjectivesMenu" };
+		"PostScoreToFacebook", "OpenRatingsPage", "ShowGreeLeaderboards", "CloseObjectivesMenu", "HideNeedMoreCoinsPrompt" };
+
+	// ShopInput's row templates: the children (name, component) that ShopInput, ItemManager and IABManager look up by name,
+	// and the unequip button ShopItemControl switches.
+	static readonly Dictionary<string, string[]> Rows = new Dictionary<string, string[]> {
+		{ "listItem", new[] { "BuyButton UIButton", "EquipButton UIButton", "UnequipButton Renderer", "Name TextMesh", "Name exSpriteFont",
+			"Description TextMesh", "Description_Chinese TextMesh", "Price exSpriteFont", "Status exSpriteFont", "CoinImage exSprite", "Icon Renderer" } },
+		{ "coinListItem_1", new[] { "BuyButton UIButton", "Name exSpriteFont", "Description TextMesh", "RealMoneyPrice exSpriteFont",
+			"NumCoins exSpriteFont", "Status exSpriteFont", "SaleImage exSprite", "Icon Renderer" } },
+		{ "coinListItem_VIP", new[] { "BuyButton UIButton", "RealMoneyPrice exSpriteFont" } },
+	};
+
+	// ShopInput's lists (field, the scene's list, the GameControl menu it shows in).
+	static readonly string[][] ShopLists = { new[] { "scrollList", "_ClothingList", "clothingMenu" },
+		new[] { "itemsScrollList", "_UtilitiesList", "utilitiesMenu" }, new[] { "coinsScrollList", "_CoinsList", "coinMenu" } };
 
 	// The parts a placeholder of a game component needs beside it (what the component gets from its own object).
 	static readonly Dictionary<string, string> Companions = new Dictionary<string, string> {
@@ -124,8 +138,32 @@ public static class Scene
 		Engine.MakePrefab(credits);
 		Add(credits, typeof(CreditsScroller), work);
 		Resources.Add("CreditsContainer", credits);
-		foreach (string n in new[] { "Yes", "No", "Cancel", "Message" })
-			Add(Child(Find(root, "MessageBox"), n), typeof(exSpriteFont), work);
+		// The message box and its Yes, No and Cancel are hit by a ray on layer 10.
+		GameObject box = Find(root, "MessageBox");
+		box.layer = 10;
+		string[] parts = { "Yes", "No", "Cancel", "Message" };
+		for (int i = 0; i < parts.Length; i++)
+		{
+			GameObject part = Child(box, parts[i]);
+			Add(part, typeof(exSpriteFont), work);
+			part.transform.localPosition = new Vector3(2 * i - 2, -2, 0);
+			if (i < 3)
+				Add(part, typeof(Collider), work).gameObject.layer = 10;
+		}
+		ShopInput shop = Get<ShopInput>(root);
+		foreach (string[] l in ShopLists)
+			typeof(ShopInput).GetField(l[0]).SetValue(shop, Find(root, l[1]).GetComponent<UIScrollList>());
+		foreach (KeyValuePair<string, string[]> r in Rows)
+		{
+			GameObject row = Child(root, r.Key);
+			typeof(ShopInput).GetField(r.Key).SetValue(shop, Add(row, typeof(UIListItem), work));
+			foreach (string part in r.Value)
+				Add(Child(row, part.Split(' ')[0]), TypeOf(part.Split(' ')[1]), work);
+			ShopItemControl control = row.GetComponent<ShopItemControl>();
+			control.buyButton = Find(row, "BuyButton");
+			control.equipButton = Find(row, "EquipButton");
+			control.unequipButton = Find(row, "UnequipButton");
+		}
 		AudioManager am = Get<AudioManager>(root);
 		am.layers = am.layersSingle = new[] { new TempoLayer { name = "music" } };
 		Fill(am.layers[0], root, root, work, gc);
@@ -170,6 +208,16 @@ public static class Scene
 			if (IsGame(work[i].GetType()))
 				Fill(work[i], work[i].transform.root.gameObject, root, work, gc);
 
+		foreach (string[] l in ShopLists)
+			Find(root, l[1]).transform.parent = ((UIPanel)typeof(GameControl).GetField(l[2]).GetValue(gc)).transform;
+		// The first-purchase panel is active only while brought in; the board on it closes the prompt when touched.
+		UIPanel first = gc.firstPurchasePanel;
+		first.deactivateAllOnDismiss = true;
+		GameObject board = Child(first.gameObject, "FirstPurchaseBoard");
+		Add(board, typeof(FirstPurchaseBoard), work);
+		Add(board, typeof(Collider), work);
+		board.transform.localPosition = new Vector3(0, 0, -1);
+		first.gameObject.SetActiveRecursively(false);
 		// The objectives board's Next button is hidden until the board shows earned objectives.
 		foreach (ObjectivesMenuControl omc in root.GetComponentsInChildren<ObjectivesMenuControl>())
 			omc.DisableNextButton();

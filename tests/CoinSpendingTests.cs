@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 12, 14, 15: coins spent on skipping an objective and on a shop item, each refused without enough coins.
+// Jobs 12, 14, 15: coins spent on skipping an objective and on a shop item (tapped in its row), each refused without enough
+// coins; the shop's need-more-coins prompt closes by its button.
 public class CoinSpendingTests
 {
 	[Fact]
@@ -34,13 +35,15 @@ public class CoinSpendingTests
 	public void ShopItemIsBoughtWithCoinsOnlyWhenAffordable()
 	{
 		GameControl gc = Play.Boot();
-		ItemManager im = Play.Get<ItemManager>("_ItemManager");
 		PlayerManager pm = Play.Get<PlayerManager>("_I_PlayerManager");
-		im.BuyItem(EItem.IncreaseTongueLength);
+		Play.Tap("0");
 		Assert.Equal(0, pm.ItemCount(EItem.IncreaseTongueLength));
+		Assert.True(gc.needMoreCoinsDialogDisplayed);
+		Play.Tap("HideNeedMoreCoinsPrompt");
+		Assert.False(gc.needMoreCoinsDialogDisplayed);
 
 		pm.AddNumCoins(300);
-		im.BuyItem(EItem.IncreaseTongueLength);
+		Play.Tap("0");
 		Assert.Equal(1, pm.ItemCount(EItem.IncreaseTongueLength));
 		Assert.Equal(50, pm.GetNumCoins());
 		Assert.Equal(75, gc.tongueControl.maxTongueLength);

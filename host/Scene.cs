@@ -157,6 +157,7 @@ public static class Scene
 		ai.fastFly = ai.fastFlyLOWRES = Fly("FastFly", work);
 		ai.shieldFly = ai.shieldFlyLOWRES = Fly("ShieldFly", work);
 		ai.badFly = ai.badFlyLOWRES = Fly("BadFly", work);
+		gc.bonusBug = Fly("MultiplierFly", work);
 
 		foreach (string m in ButtonMethods)
 			Button(root, m, gc);

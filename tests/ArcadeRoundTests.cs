@@ -5,9 +5,9 @@ using Xunit;
 // Jobs 2, 3, 8, 9, 11, 13, 19: an arcade round in the host's scene, from the mode buttons to the results screen.
 public class ArcadeRoundTests
 {
-	static GameControl StartArcade()
+	internal static GameControl StartArcade(GameControl gc = null)
 	{
-		GameControl gc = Play.Boot();
+		gc = gc ?? Play.Boot();
 		Play.Tap("PlayInitButtonPressed");
 		Play.Run(1);
 		Play.Tap("PlayNormalMode");
@@ -15,9 +15,18 @@ public class ArcadeRoundTests
 		return gc;
 	}
 
-	static FlyControl[] Flies()
+	internal static FlyControl[] Flies()
 	{
 		return Object.FindObjectsOfType(typeof(FlyControl)).Cast<FlyControl>().Where(f => f.gameObject.active).ToArray();
+	}
+
+	// Waits for an uncaught fly of the kind asked that the tongue can reach, above it.
+	internal static FlyControl InReach(System.Func<FlyControl, bool> kind, float maxSeconds)
+	{
+		Vector3 tongue = GameObject.Find("Tongue").transform.position;
+		FlyControl fly = null;
+		Play.Until(() => (fly = Flies().FirstOrDefault(f => kind(f) && !f.IsCapturedByTongue && f.transform.position.y > tongue.y + 8 && Vector3.Distance(f.transform.position, tongue) < 45)) != null, maxSeconds, 1f / 60f);
+		return fly;
 	}
 
 	[Fact]
@@ -26,9 +35,7 @@ public class ArcadeRoundTests
 		GameControl gc = StartArcade();
 		StatsManager sm = Play.Get<StatsManager>("_StatsManager");
 		ObjectivesManager om = Play.Get<ObjectivesManager>("_ObjectivesManager");
-		Vector3 tongue = GameObject.Find("Tongue").transform.position;
-		FlyControl fly = null;
-		Play.Until(() => (fly = Flies().FirstOrDefault(f => f.flyType != EFlyType.BadFly && f.transform.position.y > tongue.y + 8 && Vector3.Distance(f.transform.position, tongue) < 45)) != null, 10, 1f / 60f);
+		FlyControl fly = InReach(f => f.flyType != EFlyType.BadFly, 10);
 		Vector3 was = fly.transform.position;
 		Engine.Step();
 		Assert.NotEqual(was, fly.transform.position);

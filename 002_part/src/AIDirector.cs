@@ -76,6 +76,7 @@ public void GenerateNamesTable(){
 	flyNames.Add( EFlyType.FastFly, "FastFly" );
 	flyNames.Add( EFlyType.ShieldFly, "ShieldFly" );
 	flyNames.Add( EFlyType.BadFly, "BadFly" );
+	flyNames.Add( EFlyType.MultiplierFly, "MultiplierFly" );
 }
 
 /// <summary>
@@ -642,12 +643,15 @@ public GameObject CreateFly(EFlyType _flyType){
 	}else if(_flyType == EFlyType.BadFly){
 		fly = badFly;
 		enemyType = "Bug";
+	}else if(_flyType == EFlyType.MultiplierFly){
+		fly = gc.bonusBug;
+		enemyType = "BonusBug";
 	}else{
 		if(DebugMode.DEBUG)
 		Debug.LogError("Unknown Fly Type");
 	}
 
-	// For a type outside the six branches, fly stays null and only a debug message is logged
+	// For a type outside the seven branches, fly stays null and only a debug message is logged
 	// before this Instantiate call.
 	spawnObj = (GameObject)Instantiate(fly,startPos,Quaternion.identity);
 
@@ -696,7 +700,7 @@ public GameObject Spawn( EFlyType _enemytype ){
 
 	GameObject spawnObj = null;
 
-	if(usePools)
+	if(usePools && _enemytype != EFlyType.MultiplierFly)
 	spawnObj = getFly(_enemytype);
 	else
 	spawnObj = CreateFly(_enemytype);
@@ -757,7 +761,7 @@ public GameObject Spawn( EFlyType _enemytype ){
 }
 
 /// <summary>
-/// Returns null for a type not in flyNames, for example any type beyond the six added in
+/// Returns null for a type not in flyNames, for example any type beyond the seven added in
 /// GenerateNamesTable.
 /// </summary>
 public string GetNameFromType( EFlyType _type ){

@@ -133,6 +133,8 @@ public class BattleList : MonoBehaviour
 		if (squadTimer <= 0)
 		{
 			squadTimer = squadFrequency;
+			// A round with the multiplier bonus releases the bonus bug once, on a path of its own.
+			if (useMultiplierBonus && !gc.bonusBugCreated) { gc.bonusBugCreated = true; LaunchWave(1, 1, 1, 100, 0, 0, EFlyType.MultiplierFly); }
 			LaunchWave(Random.Range(minPaths, maxPaths + 1), minFlies, maxFlies, sameFlyChance, flyGap, 0, EFlyType.INVALID);
 			if (!encoreModeNoTimeBugs && Random.Range(0, 100) < timeBugChance) LaunchTimeBug();
 			if (cannonShots < maxCannonShots && Random.Range(0, 100) < specialChance) FireClock();

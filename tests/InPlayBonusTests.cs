@@ -1,0 +1,43 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// In play: the multiplier bonus's bonus bug, in an arcade round.
+public class InPlayBonusTests
+{
+	// The player holds the item (as a purchase adds it), then starts an arcade round.
+	static PlayerManager Items(EItem item, int count, out GameControl gc)
+	{
+		gc = Play.Boot();
+		PlayerManager pm = Play.Get<PlayerManager>("_I_PlayerManager");
+		pm.MultiAddItem(item, EItemCategory.Item, count);
+		ArcadeRoundTests.StartArcade(gc);
+		return pm;
+	}
+
+	[Fact]
+	public void BonusBugIsReleasedOnceAndCatchingItDoublesTheNextCatches()
+	{
+		GameControl gc;
+		PlayerManager pm = Items(EItem.IncreaseMultiplier, 1, out gc);
+		Assert.Equal(0, pm.ItemCount(EItem.IncreaseMultiplier));
+		FlyControl bug = ArcadeRoundTests.InReach(f => f.flyType == EFlyType.MultiplierFly, 40);
+		Vector3 was = bug.transform.position;
+		Play.Run(0.5f);
+		Assert.NotEqual(was, bug.transform.position);
+		Assert.Single(GameObject.FindGameObjectsWithTag("BonusBug"));
+
+		Play.Drag(bug.transform.position);
+		Play.Run(1);
+		Assert.Equal(2f, gc.tongueControl.scoreMultiplier);
+		StatsManager sm = Play.Get<StatsManager>("_StatsManager");
+		int score = gc.frogControl.GetScore();
+		float eaten = sm.GetGameStat(EStat.TotalBugsEaten);
+		Play.Drag(ArcadeRoundTests.InReach(f => f.flyType != EFlyType.BadFly, 5).transform.position);
+		Play.Run(1);
+		Assert.True(sm.GetGameStat(EStat.TotalBugsEaten) > eaten);
+		Assert.Equal(20 * (sm.GetGameStat(EStat.TotalBugsEaten) - eaten), gc.frogControl.GetScore() - score);
+		Assert.Equal(1, sm.GetGameStat(EStat.MultiplierBug));
+		Assert.DoesNotContain(ArcadeRoundTests.Flies(), f => f.flyType == EFlyType.MultiplierFly && !f.IsCapturedByTongue);
+	}
+}

@@ -49,6 +49,7 @@ public static class Scene
 		new[] { "TapjoyControl", "TapjoyControl" },
 		new[] { "ShowOptionsButton", "UIButton" },
 		new[] { "_AchievementManager", "AchievementManager" },
+		new[] { "ExploderPanel", "ExplodeButton" },
 		new[] { "ShopMainMenuTalentBadge", "Renderer" },
 		new[] { "_Shields_Display", "ShieldDisplay" },
 		new[] { "ShieldDefenseDisplay", "ShieldDefenseDisplay" },
@@ -78,6 +79,7 @@ public static class Scene
 		{ "WhiteFlash", "exSprite" }, { "DiamondFlash", "exSprite" }, { "FreezeImage", "exSprite" }, { "FreezeClockControl", "exSprite" },
 		{ "FrogComboExplosion", "exSprite" }, { "HighScoreDisplay", "exSpriteFont" }, { "ExplodeButton", "UIPanel" },
 		{ "ShieldDefenseDisplay", "exSprite" }, { "UIListItem", "ShopItemControl" }, { "SmallCoinText", "exSpriteFont" },
+		{ "NumItemsDisplay", "exSpriteFont" },
 	};
 
 	// Prefab fields whose copies carry a game component.
@@ -174,6 +176,10 @@ public static class Scene
 		// The objectives board's Next button is hidden until the board shows earned objectives.
 		foreach (ObjectivesMenuControl omc in root.GetComponentsInChildren<ObjectivesMenuControl>())
 			omc.DisableNextButton();
+		// The exploder panel counts Exploders and has its button ("Explode").
+		ExplodeButton eb = Get<ExplodeButton>(root);
+		eb.item = eb.exploderDisplayCount.item = EItem.Exploder;
+		Button(eb.gameObject, "Explode", eb);
 		// The built tree stays out of the scene, like the assets the scene's data refers to.
 		Object.Instantiate(root);
 		return (GameControl)GameObject.Find("GameControl").GetComponent(typeof(GameControl));
@@ -244,7 +250,7 @@ public static class Scene
 		return go;
 	}
 
-	static void Button(GameObject root, string method, GameControl gc)
+	static void Button(GameObject root, string method, MonoBehaviour gc)
 	{
 		GameObject go = new GameObject(method);
 		go.transform.parent = root.transform;

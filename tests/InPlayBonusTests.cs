@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// In play: the multiplier bonus's bonus bug, in an arcade round.
+// In play: the multiplier bonus's bonus bug and the exploder button, in an arcade round.
 public class InPlayBonusTests
 {
 	// The player holds the item (as a purchase adds it), then starts an arcade round.
@@ -13,6 +13,11 @@ public class InPlayBonusTests
 		pm.MultiAddItem(item, EItemCategory.Item, count);
 		ArcadeRoundTests.StartArcade(gc);
 		return pm;
+	}
+
+	static FlyControl[] OnScreen()
+	{
+		return ArcadeRoundTests.Flies().Where(f => f.IsOnScreen() && !f.IsCapturedByTongue && !f.doFadeOut).ToArray();
 	}
 
 	[Fact]
@@ -39,5 +44,29 @@ public class InPlayBonusTests
 		Assert.Equal(20 * (sm.GetGameStat(EStat.TotalBugsEaten) - eaten), gc.frogControl.GetScore() - score);
 		Assert.Equal(1, sm.GetGameStat(EStat.MultiplierBug));
 		Assert.DoesNotContain(ArcadeRoundTests.Flies(), f => f.flyType == EFlyType.MultiplierFly && !f.IsCapturedByTongue);
+	}
+
+	[Fact]
+	public void ExploderButtonBlowsUpTheFliesOnScreenAndSpendsOneExploder()
+	{
+		GameControl gc;
+		PlayerManager pm = Items(EItem.Exploder, 2, out gc);
+		ExplodeButton eb = Play.Get<ExplodeButton>("ExploderPanel");
+		StatsManager sm = Play.Get<StatsManager>("_StatsManager");
+		Play.Until(() => eb.isDisplayed && OnScreen().Length >= 2, 10);
+		Assert.True(eb.panel.broughtIn);
+
+		Play.Tap("Explode");
+		float eaten = sm.GetGameStat(EStat.TotalBugsEaten);
+		Assert.True(eaten >= 2);
+		Assert.Equal(10 * eaten, gc.frogControl.GetScore());
+		Assert.Empty(OnScreen());
+		Assert.Equal(1, pm.ItemCount(EItem.Exploder));
+		Assert.Equal("1", eb.exploderDisplayCount.GetComponent<exSpriteFont>().text);
+
+		Play.Tap("Explode");
+		Play.Run(0.1f);
+		Assert.Equal(0, pm.ItemCount(EItem.Exploder));
+		Assert.False(eb.panel.broughtIn);
 	}
 }

@@ -470,6 +470,7 @@ public class BattleList : MonoBehaviour
 		if (_f.GetNumFlies() > 0) _f.GetFlies().ClearAll();
 	}
 
+	// Moves the flying formations; after a tap on the exploder button, every fly on screen not yet caught blows up.
 	void ProcessFlying()
 	{
 		for (int i = flying.Count - 1; i >= 0; i--)
@@ -477,6 +478,10 @@ public class BattleList : MonoBehaviour
 			if (flying[i].isFinished()) flying.RemoveAt(i);
 			else flying[i].Process();
 		}
+		if (useExploder)
+			foreach (FlyControl fc in FindObjectsOfType(typeof(FlyControl)))
+				if (fc.IsOnScreen() && !fc.IsCapturedByTongue && !fc.doFadeOut) fc.DoExplode();
+		useExploder = false;
 	}
 
 	List<Formation> Formations(BattleBlock _b)

@@ -66,4 +66,16 @@ public class ExplodeButton : MonoBehaviour {
 			}
 		}
 	}
+	
+	/// <summary>
+	/// The panel's button: spends one exploder; the battle list blows up the flies on screen in
+	/// its next frame.
+	/// </summary>
+	public virtual void Explode(){
+		if(!isDisplayed)
+			return;
+		playMan.DecreaseItem(item);
+		gc.battleList.useExploder = true;
+		exploderDisplayCount.RefreshDisplay();
+	}
 }

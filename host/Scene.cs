@@ -72,7 +72,8 @@ public static class Scene
 	static readonly string[] ButtonMethods = { "PlayNormalMode", "PlaySurvivalMode", "PauseGame", "ResumeGame", "ConfirmQuit", "CancelQuit",
 		"ResetAllGameData", "ShowOptions", "TurnOnMusic", "TurnOffMusic", "TurnOnSound", "TurnOffSound", "SelectEnglishLanguage",
 		"SelectChineseLanguage", "ShowMoreApps", "OpenFacebookPage", "OpenTwitterPage", "ShowTapJoyOffers", "PostScoreToTwitter",
-		"PostScoreToFacebook", "OpenRatingsPage", "ShowGreeLeaderboards", "CloseObjectivesMenu" };
+		"PostScoreToFacebook", "OpenRatingsPage", "ShowGreeLeaderboards", "CloseObjectivesMenu",
+		"ShowAchievements", "HideAchievements" };
 
 	// The parts a placeholder of a game component needs beside it (what the component gets from its own object).
 	static readonly Dictionary<string, string> Companions = new Dictionary<string, string> {

@@ -1,8 +1,10 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// In play: the multiplier bonus's bonus bug and the exploder button, in an arcade round.
+// In play: the multiplier bonus's bonus bug, the exploder button and the score achievements, in an arcade round.
 public class InPlayBonusTests
 {
 	// The player holds the item (as a purchase adds it), then starts an arcade round.
@@ -68,5 +70,23 @@ public class InPlayBonusTests
 		Play.Run(0.1f);
 		Assert.Equal(0, pm.ItemCount(EItem.Exploder));
 		Assert.False(eb.panel.broughtIn);
+	}
+
+	[Fact]
+	public void RoundScoringPast250EarnsScore250AndShowAchievementsListsIt()
+	{
+		GameControl gc = ArcadeRoundTests.StartArcade();
+		for (int i = 0; i < 26; i++)
+			gc.frogControl.IncrementScore();
+		Play.Until(() => gc.gameState == EGameState.GameOver || gc.gameState == EGameState.ShowWinnings, 120, 0.1f);
+		Assert.Equal(1, PlayerPrefs.GetInt("achievement_Earned_Score250", 0));
+		Assert.Equal(0, PlayerPrefs.GetInt("achievement_Earned_Score500", 0));
+
+		TextWriter console = Console.Out;
+		StringWriter shown = new StringWriter();
+		Console.SetOut(shown);
+		Play.Tap("ShowAchievements");
+		Console.SetOut(console);
+		Assert.Contains("Achievement Score250: 250/250 (earned)", shown.ToString());
 	}
 }

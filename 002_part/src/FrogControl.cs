@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The frog ("FrogOne"): keeps the round's score, adds it to the Points stat and shows it.
+// The frog ("FrogOne"): keeps the round's score, adds it to the Points stat, shows it and raises the score achievements.
 [System.Serializable]
 public class FrogControl : MonoBehaviour {
 	
@@ -9,10 +9,12 @@ public class FrogControl : MonoBehaviour {
 	private int score;
 	private TongueControl tongue;
 	private StatsManager sm;
+	private AchievementManager am;
 	
 	void Awake(){
 		tongue = (TongueControl)GameObject.Find("Tongue").GetComponent(typeof(TongueControl));
 		sm = (StatsManager)GameObject.Find("_StatsManager").GetComponent(typeof(StatsManager));
+		am = (AchievementManager)GameObject.Find("_AchievementManager").GetComponent(typeof(AchievementManager));
 	}
 	
 	public void startGame(){
@@ -24,6 +26,8 @@ public class FrogControl : MonoBehaviour {
 		score += points;
 		sm.Add(EStat.Points, points);
 		scoreDisplay.DoScore(score);
+		foreach(AchievementManager.Achievement a in am.Achievements)
+			am.SetProgressToAchievement(a.Name, score);
 	}
 	
 	public int GetScore(){

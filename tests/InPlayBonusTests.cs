@@ -66,7 +66,11 @@ public class InPlayBonusTests
 		Assert.Equal(1, pm.ItemCount(EItem.Exploder));
 		Assert.Equal("1", eb.exploderDisplayCount.GetComponent<exSpriteFont>().text);
 
+		// The last one, in the happy ending after time is up.
+		Play.Until(() => Play.Get<BattleList>("_BattleList").happyEndingInit && OnScreen().Length > 0, 90);
+		int score = gc.frogControl.GetScore();
 		Play.Tap("Explode");
+		Assert.True(gc.frogControl.GetScore() > score);
 		Play.Run(0.1f);
 		Assert.Equal(0, pm.ItemCount(EItem.Exploder));
 		Assert.False(eb.panel.broughtIn);

@@ -171,6 +171,7 @@ public class BattleList : MonoBehaviour
 			happyBlock.Reset();
 		}
 		happyBlock.Process();
+		ProcessFlying(); // nothing else is flying now; this answers the exploder button
 	}
 
 	public virtual bool IsHappyEndingFinished()

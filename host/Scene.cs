@@ -49,6 +49,7 @@ public static class Scene
 		new[] { "TapjoyControl", "TapjoyControl" },
 		new[] { "ShowOptionsButton", "UIButton" },
 		new[] { "_AchievementManager", "AchievementManager" },
+		new[] { "ExploderPanel", "ExplodeButton" },
 		new[] { "ShopMainMenuTalentBadge", "Renderer" },
 		new[] { "_Shields_Display", "ShieldDisplay" },
 		new[] { "ShieldDefenseDisplay", "ShieldDefenseDisplay" },
@@ -71,7 +72,8 @@ public static class Scene
 	static readonly string[] ButtonMethods = { "PlayNormalMode", "PlaySurvivalMode", "PauseGame", "ResumeGame", "ConfirmQuit", "CancelQuit",
 		"ResetAllGameData", "ShowOptions", "TurnOnMusic", "TurnOffMusic", "TurnOnSound", "TurnOffSound", "SelectEnglishLanguage",
 		"SelectChineseLanguage", "ShowMoreApps", "OpenFacebookPage", "OpenTwitterPage", "ShowTapJoyOffers", "PostScoreToTwitter",
-		"PostScoreToFacebook", "OpenRatingsPage", "ShowGreeLeaderboards", "CloseObjectivesMenu", "HideNeedMoreCoinsPrompt" };
+		"PostScoreToFacebook", "OpenRatingsPage", "ShowGreeLeaderboards", "CloseObjectivesMenu", "HideNeedMoreCoinsPrompt",
+		"ShowAchievements", "HideAchievements" };
 
 	// ShopInput's row templates: the children (name, component) that ShopInput, ItemManager and IABManager look up by name,
 	// and the unequip button ShopItemControl switches.
@@ -92,6 +94,7 @@ public static class Scene
 		{ "WhiteFlash", "exSprite" }, { "DiamondFlash", "exSprite" }, { "FreezeImage", "exSprite" }, { "FreezeClockControl", "exSprite" },
 		{ "FrogComboExplosion", "exSprite" }, { "HighScoreDisplay", "exSpriteFont" }, { "ExplodeButton", "UIPanel" },
 		{ "ShieldDefenseDisplay", "exSprite" }, { "UIListItem", "ShopItemControl" }, { "SmallCoinText", "exSpriteFont" },
+		{ "NumItemsDisplay", "exSpriteFont" },
 	};
 
 	// Prefab fields whose copies carry a game component.
@@ -195,6 +198,7 @@ public static class Scene
 		ai.fastFly = ai.fastFlyLOWRES = Fly("FastFly", work);
 		ai.shieldFly = ai.shieldFlyLOWRES = Fly("ShieldFly", work);
 		ai.badFly = ai.badFlyLOWRES = Fly("BadFly", work);
+		gc.bonusBug = Fly("MultiplierFly", work);
 
 		foreach (string m in ButtonMethods)
 			Button(root, m, gc);
@@ -222,6 +226,11 @@ public static class Scene
 		// The objectives board's Next button is hidden until the board shows earned objectives.
 		foreach (ObjectivesMenuControl omc in root.GetComponentsInChildren<ObjectivesMenuControl>())
 			omc.DisableNextButton();
+		// The exploder panel counts Exploders and has its button ("Explode").
+		ExplodeButton eb = Get<ExplodeButton>(root);
+		eb.item = eb.exploderDisplayCount.item = EItem.Exploder;
+		eb.exploderDisplayCount.transform.parent = eb.transform;
+		Button(eb.gameObject, "Explode", eb);
 		// The built tree stays out of the scene, like the assets the scene's data refers to.
 		Object.Instantiate(root);
 		return (GameControl)GameObject.Find("GameControl").GetComponent(typeof(GameControl));
@@ -292,7 +301,7 @@ public static class Scene
 		return go;
 	}
 
-	static void Button(GameObject root, string method, GameControl gc)
+	static void Button(GameObject root, string method, MonoBehaviour gc)
 	{
 		GameObject go = new GameObject(method);
 		go.transform.parent = root.transform;

@@ -133,6 +133,8 @@ public class BattleList : MonoBehaviour
 		if (squadTimer <= 0)
 		{
 			squadTimer = squadFrequency;
+			// A round with the multiplier bonus releases the bonus bug once, on a path of its own.
+			if (useMultiplierBonus && !gc.bonusBugCreated) { gc.bonusBugCreated = true; LaunchWave(1, 1, 1, 100, 0, 0, EFlyType.MultiplierFly); }
 			LaunchWave(Random.Range(minPaths, maxPaths + 1), minFlies, maxFlies, sameFlyChance, flyGap, 0, EFlyType.INVALID);
 			if (!encoreModeNoTimeBugs && Random.Range(0, 100) < timeBugChance) LaunchTimeBug();
 			if (cannonShots < maxCannonShots && Random.Range(0, 100) < specialChance) FireClock();
@@ -169,6 +171,7 @@ public class BattleList : MonoBehaviour
 			happyBlock.Reset();
 		}
 		happyBlock.Process();
+		ProcessFlying(); // nothing else is flying now; this answers the exploder button
 	}
 
 	public virtual bool IsHappyEndingFinished()
@@ -468,6 +471,7 @@ public class BattleList : MonoBehaviour
 		if (_f.GetNumFlies() > 0) _f.GetFlies().ClearAll();
 	}
 
+	// Moves the flying formations; after a tap on the exploder button, every fly on screen not yet caught blows up.
 	void ProcessFlying()
 	{
 		for (int i = flying.Count - 1; i >= 0; i--)
@@ -475,6 +479,10 @@ public class BattleList : MonoBehaviour
 			if (flying[i].isFinished()) flying.RemoveAt(i);
 			else flying[i].Process();
 		}
+		if (useExploder)
+			foreach (FlyControl fc in FindObjectsOfType(typeof(FlyControl)))
+				if (fc.IsOnScreen() && !fc.IsCapturedByTongue && !fc.doFadeOut) fc.DoExplode();
+		useExploder = false;
 	}
 
 	List<Formation> Formations(BattleBlock _b)

@@ -47,12 +47,13 @@ public static class Script
 					break;
 				case "tap":
 					GameObject b = GameObject.Find(w[1]);
-					if (b != null && b.GetComponent<UIButton>() == null && b.GetComponent<Collider>() != null)
+					UIButton button = b == null ? null : b.GetComponent<UIButton>();
+					if (button != null)
+						Tap(button);
+					else if (b != null && b.GetComponent<Collider>() != null)
 						Input.SetTouches(new UnityEngine.Touch(Camera.main.WorldToScreenPoint(b.transform.position), TouchPhase.Began));
-					else if (b == null || b.GetComponent<UIButton>() == null)
-						output.WriteLine("no active button " + w[1]);
 					else
-						Tap(b.GetComponent<UIButton>());
+						output.WriteLine("no active button " + w[1]);
 					Engine.Step(Frame);
 					break;
 				case "touch":

@@ -5,12 +5,12 @@ using Xunit;
 // Jobs 2, 3, 8, 9, 11, 13, 19: an arcade round in the host's scene, from the mode buttons to the results screen.
 public class ArcadeRoundTests
 {
-	internal static GameControl StartArcade(GameControl gc = null)
+	internal static GameControl StartArcade(GameControl gc = null, string mode = "PlayNormalMode")
 	{
 		gc = gc ?? Play.Boot();
 		Play.Tap("PlayInitButtonPressed");
 		Play.Run(1);
-		Play.Tap("PlayNormalMode");
+		Play.Tap(mode);
 		Play.Until(() => gc.gameState == EGameState.PlayGame, 20);
 		return gc;
 	}

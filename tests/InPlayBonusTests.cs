@@ -4,16 +4,16 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// In play: the multiplier bonus's bonus bug, the exploder button and the score achievements, in an arcade round.
+// In play: the multiplier bonus's bonus bug (arcade and survival), the exploder button and the score achievements, in an arcade round.
 public class InPlayBonusTests
 {
 	// The player holds the item (as a purchase adds it), then starts an arcade round.
-	static PlayerManager Items(EItem item, int count, out GameControl gc)
+	static PlayerManager Items(EItem item, int count, out GameControl gc, string mode = "PlayNormalMode")
 	{
 		gc = Play.Boot();
 		PlayerManager pm = Play.Get<PlayerManager>("_I_PlayerManager");
 		pm.MultiAddItem(item, EItemCategory.Item, count);
-		ArcadeRoundTests.StartArcade(gc);
+		ArcadeRoundTests.StartArcade(gc, mode);
 		return pm;
 	}
 
@@ -22,11 +22,13 @@ public class InPlayBonusTests
 		return ArcadeRoundTests.Flies().Where(f => f.IsOnScreen() && !f.IsCapturedByTongue && !f.doFadeOut).ToArray();
 	}
 
-	[Fact]
-	public void BonusBugIsReleasedOnceAndCatchingItDoublesTheNextCatches()
+	[Theory]
+	[InlineData("PlayNormalMode")]
+	[InlineData("PlaySurvivalMode")]
+	public void BonusBugIsReleasedOnceAndCatchingItDoublesTheNextCatches(string mode)
 	{
 		GameControl gc;
-		PlayerManager pm = Items(EItem.IncreaseMultiplier, 1, out gc);
+		PlayerManager pm = Items(EItem.IncreaseMultiplier, 1, out gc, mode);
 		Assert.Equal(0, pm.ItemCount(EItem.IncreaseMultiplier));
 		FlyControl bug = ArcadeRoundTests.InReach(f => f.flyType == EFlyType.MultiplierFly, 40);
 		Vector3 was = bug.transform.position;

@@ -215,6 +215,18 @@ public static class Scene
 
 		foreach (string[] l in ShopLists)
 			Find(root, l[1]).transform.parent = ((UIPanel)typeof(GameControl).GetField(l[2]).GetValue(gc)).transform;
+		// The utilities menu's upgrade bars: one for each upgradeable item, with a segment for each level.
+		foreach (Item item in Get<ItemManager>(root).items)
+			if (item.subCategory == ESubCategory.HasUpgradeBar)
+			{
+				GameObject barObject = Child(gc.utilitiesMenu.gameObject, item.type + "Bar");
+				barObject.tag = "UpgradeBar";
+				UpgradeBar bar = (UpgradeBar)Add(barObject, typeof(UpgradeBar), work);
+				bar.itemType = item.type;
+				bar.segments = new Renderer[item.maxAmount];
+				for (int i = 0; i < item.maxAmount; i++)
+					bar.segments[i] = (Renderer)Add(Child(barObject, "Segment" + i), typeof(Renderer), work);
+			}
 		// The first-purchase panel is active only while brought in; the board on it closes the prompt when touched.
 		UIPanel first = gc.firstPurchasePanel;
 		first.deactivateAllOnDismiss = true;

@@ -1,8 +1,9 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12, 14, 15: coins spent on skipping an objective and on a shop item (tapped in its row), each refused without enough
-// coins; the shop's need-more-coins prompt closes by its button.
+// Jobs 12, 14, 15: coins spent on skipping an objective and on a shop item (tapped in its row, each level at its bar's
+// price), each refused without enough coins; the shop's need-more-coins prompt closes by its button.
 public class CoinSpendingTests
 {
 	[Fact]
@@ -48,5 +49,14 @@ public class CoinSpendingTests
 		Assert.Equal(50, pm.GetNumCoins());
 		Assert.Equal(75, gc.tongueControl.maxTongueLength);
 		Assert.Equal(50, PlayerPrefs.GetInt("player-coins_0", 0));
+
+		// The upgrade bar prices the next level; the row shows it and the tap charges it.
+		Play.Run(1);
+		string second = GameObject.Find("0Parent").GetComponentsInChildren<exSpriteFont>().First(f => f.name == "Price").text;
+		Assert.Equal("500", second);
+		pm.AddNumCoins(500);
+		Play.Tap("0");
+		Assert.Equal(2, pm.ItemCount(EItem.IncreaseTongueLength));
+		Assert.Equal(50, pm.GetNumCoins());
 	}
 }

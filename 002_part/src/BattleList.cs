@@ -133,13 +133,18 @@ public class BattleList : MonoBehaviour
 		if (squadTimer <= 0)
 		{
 			squadTimer = squadFrequency;
-			// A round with the multiplier bonus releases the bonus bug once, on a path of its own (survival too).
-			if (useMultiplierBonus && !gc.bonusBugCreated) { gc.bonusBugCreated = true; LaunchWave(1, 1, 1, 100, 0, 0, EFlyType.MultiplierFly); }
+			ReleaseBonusBug();
 			LaunchWave(Random.Range(minPaths, maxPaths + 1), minFlies, maxFlies, sameFlyChance, flyGap, 0, EFlyType.INVALID);
 			if (!encoreModeNoTimeBugs && Random.Range(0, 100) < timeBugChance) LaunchTimeBug();
 			if (cannonShots < maxCannonShots && Random.Range(0, 100) < specialChance) FireClock();
 		}
 		ProcessFlying();
+	}
+
+	// A round with the multiplier bonus, arcade or survival, releases the bonus bug once, on a path of its own.
+	void ReleaseBonusBug()
+	{
+		if (useMultiplierBonus && !gc.bonusBugCreated) { gc.bonusBugCreated = true; LaunchWave(1, 1, 1, 100, 0, 0, EFlyType.MultiplierFly); }
 	}
 
 	public virtual void ProcessEndGame()
@@ -209,7 +214,7 @@ public class BattleList : MonoBehaviour
 			if (squadTimer <= 0)
 			{
 				squadTimer = squadFrequency;
-				if (useMultiplierBonus && !gc.bonusBugCreated) { gc.bonusBugCreated = true; LaunchWave(1, 1, 1, 100, 0, 0, EFlyType.MultiplierFly); }
+				ReleaseBonusBug();
 				int side = 0;
 				if (Random.Range(0, 100) < s.OneSideChance) side = Random.Range(0, 100) < s.LeftSideChance ? -1 : 1;
 				LaunchWave(Random.Range(s.minPaths, s.maxPaths + 1), s.minFlies, s.maxFlies, s.ColourComboChance, s.startDelayGap, side, EFlyType.INVALID);

@@ -20,12 +20,12 @@ public class ArcadeRoundTests
 		return Object.FindObjectsOfType(typeof(FlyControl)).Cast<FlyControl>().Where(f => f.gameObject.active).ToArray();
 	}
 
-	// Waits for an uncaught fly of the kind asked that the tongue can reach, above it.
+	// Waits for an uncaught fly of the kind asked, on screen, that the tongue can reach, above it.
 	internal static FlyControl InReach(System.Func<FlyControl, bool> kind, float maxSeconds)
 	{
 		Vector3 tongue = GameObject.Find("Tongue").transform.position;
 		FlyControl fly = null;
-		Play.Until(() => (fly = Flies().FirstOrDefault(f => kind(f) && !f.IsCapturedByTongue && f.transform.position.y > tongue.y + 8 && Vector3.Distance(f.transform.position, tongue) < 45)) != null, maxSeconds, 1f / 60f);
+		Play.Until(() => (fly = Flies().FirstOrDefault(f => kind(f) && f.IsOnScreen() && !f.IsCapturedByTongue && !f.doFadeOut && f.transform.position.y > tongue.y + 8 && Vector3.Distance(f.transform.position, tongue) < 45)) != null, maxSeconds, 1f / 60f);
 		return fly;
 	}
 

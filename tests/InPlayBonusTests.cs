@@ -7,12 +7,13 @@ using Xunit;
 // In play: the multiplier bonus's bonus bug (arcade and survival), the exploder button and the score achievements, in an arcade round.
 public class InPlayBonusTests
 {
-	// The player holds the item (as a purchase adds it), then starts an arcade round.
+	// The player holds the item (as a purchase adds it), then starts a round (arcade unless asked).
 	static PlayerManager Items(EItem item, int count, out GameControl gc, string mode = "PlayNormalMode")
 	{
 		gc = Play.Boot();
 		PlayerManager pm = Play.Get<PlayerManager>("_I_PlayerManager");
 		pm.MultiAddItem(item, EItemCategory.Item, count);
+		Play.Get<BattleList>("_BattleList").maxLives = 99; // survival: the idle player loses a life per escaped fly
 		ArcadeRoundTests.StartArcade(gc, mode);
 		return pm;
 	}
@@ -42,7 +43,8 @@ public class InPlayBonusTests
 		StatsManager sm = Play.Get<StatsManager>("_StatsManager");
 		int score = gc.frogControl.GetScore();
 		float eaten = sm.GetGameStat(EStat.TotalBugsEaten);
-		Play.Drag(ArcadeRoundTests.InReach(f => f.flyType != EFlyType.BadFly, 5).transform.position);
+		// A bad time bug on the first drag's path freezes the frog for a while.
+		Play.Drag(ArcadeRoundTests.InReach(f => f.flyType != EFlyType.BadFly && !gc.bIsFrozen, 5).transform.position);
 		Play.Run(1);
 		Assert.True(sm.GetGameStat(EStat.TotalBugsEaten) > eaten);
 		Assert.Equal(20 * (sm.GetGameStat(EStat.TotalBugsEaten) - eaten), gc.frogControl.GetScore() - score);

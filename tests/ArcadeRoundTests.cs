@@ -20,12 +20,17 @@ public class ArcadeRoundTests
 		return Object.FindObjectsOfType(typeof(FlyControl)).Cast<FlyControl>().Where(f => f.gameObject.active).ToArray();
 	}
 
+	internal static FlyControl[] OnScreen()
+	{
+		return Flies().Where(f => f.IsOnScreen() && !f.IsCapturedByTongue && !f.doFadeOut).ToArray();
+	}
+
 	// Waits for an uncaught fly of the kind asked, on screen, that the tongue can reach, above it.
 	internal static FlyControl InReach(System.Func<FlyControl, bool> kind, float maxSeconds)
 	{
 		Vector3 tongue = GameObject.Find("Tongue").transform.position;
 		FlyControl fly = null;
-		Play.Until(() => (fly = Flies().FirstOrDefault(f => kind(f) && f.IsOnScreen() && !f.IsCapturedByTongue && !f.doFadeOut && f.transform.position.y > tongue.y + 8 && Vector3.Distance(f.transform.position, tongue) < 45)) != null, maxSeconds, 1f / 60f);
+		Play.Until(() => (fly = OnScreen().FirstOrDefault(f => kind(f) && f.transform.position.y > tongue.y + 8 && Vector3.Distance(f.transform.position, tongue) < 45)) != null, maxSeconds, 1f / 60f);
 		return fly;
 	}
 

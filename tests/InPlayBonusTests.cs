@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,11 +15,6 @@ public class InPlayBonusTests
 		Play.Get<BattleList>("_BattleList").maxLives = 99; // survival: the idle player loses a life per escaped fly
 		ArcadeRoundTests.StartArcade(gc, mode);
 		return pm;
-	}
-
-	static FlyControl[] OnScreen()
-	{
-		return ArcadeRoundTests.Flies().Where(f => f.IsOnScreen() && !f.IsCapturedByTongue && !f.doFadeOut).ToArray();
 	}
 
 	[Theory]
@@ -59,19 +53,19 @@ public class InPlayBonusTests
 		PlayerManager pm = Items(EItem.Exploder, 2, out gc);
 		ExplodeButton eb = Play.Get<ExplodeButton>("ExploderPanel");
 		StatsManager sm = Play.Get<StatsManager>("_StatsManager");
-		Play.Until(() => eb.isDisplayed && OnScreen().Length >= 2, 10);
+		Play.Until(() => eb.isDisplayed && ArcadeRoundTests.OnScreen().Length >= 2, 10);
 		Assert.True(eb.panel.broughtIn);
 
 		Play.Tap("Explode");
 		float eaten = sm.GetGameStat(EStat.TotalBugsEaten);
 		Assert.True(eaten >= 2);
 		Assert.Equal(10 * eaten, gc.frogControl.GetScore());
-		Assert.Empty(OnScreen());
+		Assert.Empty(ArcadeRoundTests.OnScreen());
 		Assert.Equal(1, pm.ItemCount(EItem.Exploder));
 		Assert.Equal("1", eb.exploderDisplayCount.GetComponent<exSpriteFont>().text);
 
 		// The last one, in the happy ending after time is up.
-		Play.Until(() => Play.Get<BattleList>("_BattleList").happyEndingInit && OnScreen().Length > 0, 90);
+		Play.Until(() => Play.Get<BattleList>("_BattleList").happyEndingInit && ArcadeRoundTests.OnScreen().Length > 0, 90);
 		int score = gc.frogControl.GetScore();
 		Play.Tap("Explode");
 		Assert.True(gc.frogControl.GetScore() > score);

@@ -5,7 +5,7 @@ using UnityEngine;
 // Shared by the job tests: the host's scene at the main menu, frames, taps and a finger drag in world units.
 static class Play
 {
-	public static GameControl Boot(bool clean = true)
+	public static GameControl Boot(bool clean = true, Action beforeStart = null)
 	{
 		Engine.Reset();
 		Environment.SetEnvironmentVariable("GAME_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "t_playerprefs.json"));
@@ -15,6 +15,7 @@ static class Play
 			PlayerPrefs.SetInt("Tutorial_Mode", 0);
 		}
 		GameControl gc = Scene.Build();
+		beforeStart?.Invoke();
 		Until(() => gc.gameState == EGameState.MainMenu, 30);
 		Run(1.5f);
 		return gc;

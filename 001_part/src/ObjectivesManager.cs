@@ -308,6 +308,7 @@ public class ObjectivesManager : MonoBehaviour
                 // An earned slot takes the next pick; once the pool runs out this returns the
                 // filler index.
                 activeObjectives[i] = LoadNextObjective();
+                saveRequired = true;
                 // A slot that has just become the filler loses its skip button straight away,
                 // before its panel animates.
                 if (activeObjectives[i] == (Objectives.Length - 1))
@@ -503,10 +504,10 @@ public class ObjectivesManager : MonoBehaviour
         }
         nextObjective = 0;
         // Resets the sequence to 0 before filling, so in sequential mode the slots get sequences
-        // 0, 1 and 2.
-        activeObjectives[0] = GetNextObjective(1);
-        activeObjectives[1] = GetNextObjective(1);
-        activeObjectives[2] = GetNextObjective(1);
+        // 0, 1 and 2 when those exist; a missing one falls on to the next pick, as a refill does.
+        activeObjectives[0] = LoadNextObjective();
+        activeObjectives[1] = LoadNextObjective();
+        activeObjectives[2] = LoadNextObjective();
     }
 
     Objective GetObjectiveByEnum(EObj _objective)

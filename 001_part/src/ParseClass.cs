@@ -30,7 +30,7 @@ using System.Collections.Generic;
  		instance.isDone = false;
  		
  		
- 		string reqString  = HTTP.URL.Encode("username=" + username) + "&" + HTTP.URL.Encode("password=" + password);
+ 		string reqString  = "username=" + HTTP.URL.Encode(username) + "&password=" + HTTP.URL.Encode(password);
  		
  		HTTP.Request httpRequest  = UniParse.Instance.Request("GET", "/login?" + reqString);
  		
@@ -125,8 +125,8 @@ using System.Collections.Generic;
          ParseInstanceCollection instance  = new ParseInstanceCollection(this);
          instance.isDone = false;
  		
- 		// The whole query string is URL-encoded as one value. A null query requests the bare root.
- 		HTTP.Request httpRequest = UniParse.Instance.Request ("GET", query == null ? string.Format("{0}", this.root) : string.Format("{0}?{1}", this.root, HTTP.URL.Encode(query)));
+ 		// The query is URL-encoded but for its "=" and "&" separators. A null query requests the bare root.
+ 		HTTP.Request httpRequest = UniParse.Instance.Request ("GET", query == null ? string.Format("{0}", this.root) : string.Format("{0}?{1}", this.root, HTTP.URL.Encode(query).Replace("%3D", "=").Replace("%26", "&")));
  		
  		httpRequest.Send(delegate(HTTP.Request request) {
  			

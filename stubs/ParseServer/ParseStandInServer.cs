@@ -64,9 +64,8 @@ public class ParseStandInServer
 		if (pathAndQuery.Length > 1)
 			foreach (string pair in pathAndQuery[1].Split('&'))
 			{
-				// ParseClass escapes a whole "name=value" (even the whole query) as one, so unescape before splitting.
-				string[] nameValue = Uri.UnescapeDataString(pair.Replace('+', ' ')).Split('=', 2);
-				query[nameValue[0]] = nameValue.Length > 1 ? nameValue[1] : "";
+				string[] nameValue = pair.Replace('+', ' ').Split('=', 2);
+				query[Uri.UnescapeDataString(nameValue[0])] = nameValue.Length > 1 ? Uri.UnescapeDataString(nameValue[1]) : "";
 			}
 
 		if (path.Length < 2 || path[0] != "1")

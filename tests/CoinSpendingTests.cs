@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 12, 14, 15: coins spent on skipping an objective and on a shop item (tapped in its row, each level at its bar's
-// price), each refused without enough coins; the shop's need-more-coins prompt closes by its button.
+// price), each refused without enough coins; the shop's need-more-coins prompt closes by its button. The clothing shop
+// sets up past an unavailable hat, and packs owned turn into their items once.
 public class CoinSpendingTests
 {
 	[Fact]
@@ -58,5 +59,27 @@ public class CoinSpendingTests
 		Play.Tap("0");
 		Assert.Equal(2, pm.ItemCount(EItem.IncreaseTongueLength));
 		Assert.Equal(50, pm.GetNumCoins());
+	}
+
+	[Fact]
+	public void AnUnavailableHatLeavesTheClothingShopToFinishItsSetUp()
+	{
+		Play.Boot(beforeStart: () => Play.Get<ItemManager>("_ItemManager").items[1].available = false);
+		var im = Play.Get<ItemManager>("_ItemManager");
+		Play.Until(() => im.clothingInitialised, 10);
+	}
+
+	[Fact]
+	public void TwoPacksOwnedTurnIntoTheirItemsOnce()
+	{
+		Play.Boot();
+		var pm = Play.Get<PlayerManager>("_I_PlayerManager");
+		int encores = pm.ItemCount(EItem.Encore);
+		pm.AddItem(EItem.EncoreThreePack, EItemCategory.Item);
+		pm.AddItem(EItem.EncoreThreePack, EItemCategory.Item);
+		pm.ApplyItems();
+		pm.ApplyItems();
+		Assert.Equal(encores + 6, pm.ItemCount(EItem.Encore));
+		Assert.Equal(0, pm.ItemCount(EItem.EncoreThreePack));
 	}
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // The social and banner plug-ins' stand-ins receive what the game sends them (the main menu shows a banner) and answer as an unreachable service:
-// the like check on resume finds no like, the tweet fails with its message, and no coins are granted.
+// the like check on resume finds no like, the tweet fails with its message, and no coins are granted. The free-coins
+// notice shown again while it fades out stays shown.
 public class SocialTests
 {
 	[Fact]
@@ -35,5 +36,21 @@ public class SocialTests
 		Assert.Equal(Language.Get("TweetScoreFailed", "Social"), Play.Get<exSpriteFont>("Message").text);
 		Assert.Equal(0, Play.Get<PlayerManager>("_I_PlayerManager").GetNumCoins());
 		Assert.Equal(0, PlayerPrefs.GetInt("DoesUserLikeFacebookPage", 0));
+	}
+
+	[Fact]
+	public void FreeCoinsNoticeShownAgainWhileFadingOutStaysShown()
+	{
+		GameControl gc = Play.Boot();
+		FreeCoinsNotice notice = gc.freeCoinsNotice;
+		notice.Show();
+		Play.Run(1.5f);
+		notice.StartCoroutine(notice.Hide());
+		Play.Run(0.3f);
+		notice.Show();
+		Play.Run(1.5f);
+		Assert.True(notice.renderer.enabled);
+		Assert.True(notice.GetComponent<exSprite>().color.a >= 1f);
+		Assert.Equal(notice.visiblePos, notice.transform.localPosition);
 	}
 }

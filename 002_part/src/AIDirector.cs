@@ -576,6 +576,10 @@ public GameObject getFly(EFlyType _flyType){
 
 	}
 		break;
+
+		default:
+		// A type with no pool here is created outright.
+		return CreateFly(_flyType);
 	}
 
 	// else increase pool
@@ -584,8 +588,8 @@ public GameObject getFly(EFlyType _flyType){
 	// call getter recursively
 	GameObject retVal;
 	// Retry after growing the pool. This recursion depends on IncreasePools adding at least one
-	// inactive fly for this type. With poolIncrementAmount at 0, or for any type with no pool
-	// here, nothing is added and the call recurses again without end.
+	// inactive fly for this type. With poolIncrementAmount at 0 nothing is added and the call
+	// recurses again without end.
 	retVal = getFly(_flyType);
 
 	if(retVal == null){
@@ -649,10 +653,10 @@ public GameObject CreateFly(EFlyType _flyType){
 	}else{
 		if(DebugMode.DEBUG)
 		Debug.LogError("Unknown Fly Type");
+		// There is no prefab for a type outside the seven branches, so nothing is spawned.
+		return null;
 	}
 
-	// For a type outside the seven branches, fly stays null and only a debug message is logged
-	// before this Instantiate call.
 	spawnObj = (GameObject)Instantiate(fly,startPos,Quaternion.identity);
 
 	spawnObj.name = GetNameFromType(_flyType);

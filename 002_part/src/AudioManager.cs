@@ -372,7 +372,8 @@ public class AudioManager : MonoBehaviour
     }
 	public void TurnOnMusic()
 	{
-		audio.mute = false;
+		// The in-game track stays muted under the frozen track while the freeze music plays.
+		audio.mute = doFrozen;
 		titleMusic.mute = false;
 		frozenMusic.mute = false;
 		musicMuted = false;
@@ -410,9 +411,10 @@ public class AudioManager : MonoBehaviour
 			audio.mute = false;
 			// Maps the frozen track's fraction back onto the in-game clip.
 			audio.timeSamples = (int)Mathf.Ceil(audio.clip.samples*1f*(float)percentPlayed);
-			frozenMusic.Stop();
-			doFrozen = false;
 		}
+		// Stopped even while the music is off, so the frozen track does not come back with it.
+		frozenMusic.Stop();
+		doFrozen = false;
 	}
 
 	public void ResetMusic()

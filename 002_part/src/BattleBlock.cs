@@ -65,11 +65,10 @@ public class BattleBlock : MonoBehaviour
     public virtual void Process() //  ()-void
     {
         bool blocked = true;
-        // Moves on to the next sequence as soon as the active one reports it is finished.
-        // activeSequence can reach sequenceCount, which is an empty slot, so the null check below
-        // is the guard.
-        if (sequences[activeSequence].isFinished() == blocked)
-            if (activeSequence < sequenceCount) activeSequence++;
+        // Moves on to the next sequence as soon as the active one reports it is finished, and
+        // stays on the last one. With no sequence added the slot is empty, hence the null checks.
+        if (sequences[activeSequence] != null && sequences[activeSequence].isFinished() == blocked)
+            if (activeSequence < sequenceCount - 1) activeSequence++;
         if (sequences[activeSequence] != null) sequences[activeSequence].Process();
         else
         {
@@ -173,9 +172,9 @@ public class BattleBlock : MonoBehaviour
             AddSequence(s);
         }
         // When the newest sequence can take no more formations, another is created from the
-        // template. If AddSequence drops it at capacity, the formation goes to the last existing
+        // template. At capacity none is made, and the formation goes to the last existing
         // sequence.
-        if (sequences[sequenceCount - 1].IsFull() == blocked)
+        if (sequences[sequenceCount - 1].IsFull() == blocked && sequenceCount < maxSequences)
         { // add a sequence if no sequences, or current one is full
             Sequence s2 = (Sequence)UnityEngine.Object.Instantiate(tSequence, Vector3.zero, Quaternion.identity);
             AddSequence(s2);

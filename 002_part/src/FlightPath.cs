@@ -122,13 +122,13 @@ public class FlightPath : MonoBehaviour
 	public virtual void FindAndUpdatePoint( Vector3 _location, float _time, bool _updateLocation )
 	{
 		var bUpdateLoc = true;
-		// Returns 0 when the path is empty, so points[0] below would be null.
+		// Returns 0 when the path is empty; GetPoint and UpdatePoint then leave the path alone.
 		var _index = FindClosestPoint( _location );
 		
 		// When _updateLocation is false only the time changes, and the point keeps its current
 		// location.
 		if( _updateLocation != bUpdateLoc )
-			UpdatePoint( _index, points[_index].location , _time  );
+			UpdatePoint( _index, GetPoint( _index ) , _time  );
 		else
 			UpdatePoint( _index, _location, _time );
 		
@@ -174,9 +174,8 @@ public class FlightPath : MonoBehaviour
 					//clamp vector magnitude so its equal to the exceeded
 					_location = Vector3.ClampMagnitude(_location, _diffDist);
 				
-					// This adds an offset that points away from the neighbour, so the gap grows
-					// instead of shrinking.
-					points[_index].location = points[_index].location  + _location;
+					// The offset points away from the neighbour, so taking it off closes the gap.
+					points[_index].location = points[_index].location  - _location;
 	            }
 				_index--;
 			}
@@ -200,7 +199,7 @@ public class FlightPath : MonoBehaviour
 					//clamp vector magnitude so its equal to the exceeded
 					_location = Vector3.ClampMagnitude(_location, _diffDist);
 				
-					points[_index].location = points[_index].location + _location;
+					points[_index].location = points[_index].location - _location;
 	            }
 				_index++;
 			}
@@ -353,10 +352,10 @@ public class FlightPath : MonoBehaviour
 			pSet[i] =  new Vector3(0.0f, 0.0f, 0.0f);
 		
 		//DEBUG...................
-		if( DebugMode.DEBUG)
+		if( DebugMode.DEBUG && pSet.Length > 0)
 			print( pSet[0]);
 		
-		if( DebugMode.DEBUG)
+		if( DebugMode.DEBUG && pSet.Length > 1)
 			print( pSet[1]);
 		
 		var j = 0;
@@ -374,6 +373,7 @@ public class FlightPath : MonoBehaviour
 		} 
 		
 		BezierPath bp = new BezierPath();
+		bp.SamplePoints(new List<Vector3>(pSet), minSqr, maxSqr, interpScale);
 		
 		//get the new list
 		List<Vector3> _newPoints = bp.GetDrawingPoints2();

@@ -31,7 +31,7 @@ public class FreeCoinsNotice : MonoBehaviour {
 	}
 	
 	public virtual void Show(){
-		// Clears the flag a running Hide set, so a new fade-in can run.
+		// Clears the flag a running Hide set, so a new fade-in can run and the fade-out stops.
 		cancelFadeIn = false;
 		transform.localPosition = visiblePos;
 		renderer.enabled = true;
@@ -49,12 +49,15 @@ public class FreeCoinsNotice : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator Hide(){
-		// Stops any fade-in, otherwise both coroutines would fight over alpha.
+		// Stops any fade-in, otherwise both coroutines would fight over alpha; a Show clears the
+		// flag again, and that stops this fade-out, leaving the notice shown.
 		cancelFadeIn = true;
-		while(mySprite.color.a > 0){
+		while(mySprite.color.a > 0 && cancelFadeIn){
 			mySprite.color = new Color(mySprite.color.r, mySprite.color.g, mySprite.color.b, mySprite.color.a - Time.deltaTime);
 			yield return null;
 		}
+		if(!cancelFadeIn)
+			yield break;
 		// Clamps alpha to exactly zero, since the last step can go below it.
 		mySprite.color = new Color(mySprite.color.r, mySprite.color.g, mySprite.color.b, 0);
 		renderer.enabled = false;

@@ -181,9 +181,9 @@ public partial class ItemManager : MonoBehaviour {
 		Item[] intValidItems = items;
 		int intNumValidItems = intValidItems.Length;
 		while (intL < intNumValidItems) {
-			// Every clothing entry needs a scene object named with its numeric type plus "Parent".
-			// The listener creates these objects from the same AddShopItem ids.
-			if ((ValidClothingCategory(intValidItems[intL].category))) {
+			// Every available clothing entry needs a scene object named with its numeric type plus
+			// "Parent". The listener creates these objects from the same AddShopItem ids.
+			if ((ValidClothingCategory(intValidItems[intL].category)) && intValidItems[intL].available == intAvailableCheck) {
 				// Items in shop panel are created in correct order (defined in _ShopInputListener). Order is now E1, E2, E3, E4, e5...
 				GameObject currentShopItem = GameObject.Find(((UnityBuiltins.parseInt((int)intValidItems[intL].type)).ToString()) + "Parent");
 				ShopItemControl itemControl = currentShopItem.GetComponent(typeof(ShopItemControl)) as ShopItemControl;

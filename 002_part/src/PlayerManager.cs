@@ -133,12 +133,13 @@ public class PlayerManager : MonoBehaviour
 				else if (type == EItem.EncoreThreePack)
 				{
 					// Each pack owned adds its size in base items, so two Encore three-packs add 6
-					// Encore; the pack itself is decreased only once per call.
+					// Encore; then every pack owned is used up.
 					for (int j = 0; j < array[i].amount; j++)
 					{
 						MultiAddItem(EItem.Encore, EItemCategory.Item, 3);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.ExploderThreePack)
 				{
@@ -146,7 +147,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Exploder, EItemCategory.Item, 3);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.MultiplierThreePack)
 				{
@@ -154,7 +156,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.IncreaseMultiplier, EItemCategory.Item, 3);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.ShieldThreePack)
 				{
@@ -162,7 +165,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Shield, EItemCategory.Item, 3);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.EncoreSixPack)
 				{
@@ -170,7 +174,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Encore, EItemCategory.Item, 6);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.ExploderSixPack)
 				{
@@ -178,7 +183,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Exploder, EItemCategory.Item, 6);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.MultiplierSixPack)
 				{
@@ -186,7 +192,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.IncreaseMultiplier, EItemCategory.Item, 6);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.ShieldSixPack)
 				{
@@ -194,7 +201,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Shield, EItemCategory.Item, 6);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.EncoreNinePack)
 				{
@@ -202,7 +210,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Encore, EItemCategory.Item, 9);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.ExploderNinePack)
 				{
@@ -210,7 +219,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Exploder, EItemCategory.Item, 9);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.MultiplierNinePack)
 				{
@@ -218,7 +228,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.IncreaseMultiplier, EItemCategory.Item, 9);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.ShieldNinePack)
 				{
@@ -226,7 +237,8 @@ public class PlayerManager : MonoBehaviour
 					{
 						MultiAddItem(EItem.Shield, EItemCategory.Item, 9);
 					}
-					DecreaseItem(array[i].type);
+					while (ItemCount(array[i].type) > 0)
+						DecreaseItem(array[i].type);
 				}
 				else if (type == EItem.SkipTalentOne)
 				{

@@ -13,7 +13,7 @@ public class TapjoyControl : MonoBehaviour {
 	public string appID;
 	public string secretKey;
 	public int myTapCoins = 0;
-	public int coinsToAddAfterSuccessfulSpend = 0;
+	public System.Collections.Generic.Queue<int> coinsToAddAfterSuccessfulSpend = new System.Collections.Generic.Queue<int>(); // one amount per spend, in order
 	
 	/// <summary>
 	/// Handlers are added here and removed in OnDisable so a disabled or destroyed object receives
@@ -70,8 +70,7 @@ public class TapjoyControl : MonoBehaviour {
 		if (DebugMode.DEBUG) Debug.Log ("TapjoyControl : SpendTapPointsSuccess : " + _points);
 	
 		// YES - Let the game add ta Tappoints
-		GameObject.Find ("GameControl").SendMessage("AddTapjoyCoins",coinsToAddAfterSuccessfulSpend);
-		coinsToAddAfterSuccessfulSpend = 0; // reset this number
+		GameObject.Find ("GameControl").SendMessage("AddTapjoyCoins",coinsToAddAfterSuccessfulSpend.Dequeue());
 		
 		// The Spend function deducts the points from the returned get points json
 		// Not a synchronous request flow, as we want to be sure the spend request has succesfully completed
@@ -86,7 +85,7 @@ public class TapjoyControl : MonoBehaviour {
 	public void SpendTapPointsFailed() {
 		if (DebugMode.DEBUG) Debug.Log ("TapjoyControl : SpendTapPointsFailed ");
 		// A failed spend drops the held amount, so no coins are added for it.
-		coinsToAddAfterSuccessfulSpend = 0; // reset this number
+		coinsToAddAfterSuccessfulSpend.Dequeue();
 		
 	}
 
@@ -136,7 +135,7 @@ public class TapjoyControl : MonoBehaviour {
 	public void TapPointsEarned(int _points) {
 		
 		// SAVE THIS NUMBER FOR LATER (WE WANT TO ADD THE COINS AFTER DEDUCTING THEM)
-		coinsToAddAfterSuccessfulSpend = _points;
+		coinsToAddAfterSuccessfulSpend.Enqueue(_points);
 		
 		if (DebugMode.DEBUG) Debug.Log ("TapJoyPointsAwarded: " + _points);
 		

@@ -92,6 +92,7 @@ public class ex2DLocalizer : MonoBehaviour {
 
 			}
 			else { // if not chinese, turn the clickable ezGUI sprites on
+				ezGUIRenderer.enabled = true;
 				renderer.enabled= true; // turn on our ezGUI renderer
 
 			}

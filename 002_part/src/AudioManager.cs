@@ -95,6 +95,8 @@ public class AudioManager : MonoBehaviour
     // Play the quest complete sound
     public void ObjectiveEarned()
     {
+        if(disableFX)
+            return;
         AudioSource.PlayClipAtPoint(EarnedSound, Camera.main.transform.position);
     }
 

@@ -56,6 +56,8 @@ public class BadgeManager : MonoBehaviour
     public void Update()
     {
         // DEBUG
+        if (!DebugMode.DEBUG)
+            return;
         if(Input.GetKeyDown(KeyCode.B) == true) // ARCADE
         {
             numArcadeTalentsActive++;

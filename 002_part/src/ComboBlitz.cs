@@ -43,7 +43,10 @@ public class ComboBlitz : MonoBehaviour {
 	/// Started by iTween as the oncomplete callback, so it can run as a coroutine.
 	/// </summary>
 	public virtual IEnumerator DoDisplay(){
-		yield return new WaitForSeconds(displayTime);
+		// Waits in real time, as the moves do, so the notice leaves while the game is paused too.
+		float endTime = Time.realtimeSinceStartup + displayTime;
+		while(Time.realtimeSinceStartup < endTime)
+			yield return null;
 		iTween.MoveTo(this.gameObject, iTween.Hash("position", endPos, "speed", moveSpeed, "easetype", easeType, "ignoretimescale", true, "oncomplete", "DoDestroy"));
 	}
 	

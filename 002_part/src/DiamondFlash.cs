@@ -53,9 +53,10 @@ public class DiamondFlash : MonoBehaviour {
 		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + ZOffset);
 		sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alphaStart);
 		doFlash = true;
-		// Resetting the timer lets a new explosion restart the fade; an earlier coroutine still
-		// running also ticks fadeTimer.
+		// Resetting the timer lets a new explosion restart the fade; an earlier fade still
+		// running is stopped, so only one ticks fadeTimer.
 		fadeTimer = 0;
+		StopAllCoroutines();
 		StartCoroutine(DoFlash());
 	}
 }

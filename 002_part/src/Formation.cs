@@ -520,9 +520,9 @@ public class Formation : MonoBehaviour
 	{
 		if( flightPath != null )
 		{
+			Destroy( flightPath.gameObject );
 		}
 		
-		// Only the copied fly list is destroyed here, and the path copy is left alone.
 		if( flies != null )
 			Destroy( flies.gameObject );
 	}

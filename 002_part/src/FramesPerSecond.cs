@@ -50,8 +50,12 @@ public class FramesPerSecond : MonoBehaviour {
         timeleft -= Time.deltaTime;
         // Sums per-frame rates, scaled by timeScale, so the result is the mean of frame rates, not
         // frames over time. Example: 30 frames at 0.02 s each give 50.
-        accum += Time.timeScale / Time.deltaTime;
-        ++frames;
+        // A paused frame (no time passed) has no rate and is left out.
+        if( Time.deltaTime > 0f )
+        {
+            accum += Time.timeScale / Time.deltaTime;
+            ++frames;
+        }
      
         // Interval ended - update GUI text and start new interval
         if( timeleft <= 0.0 )

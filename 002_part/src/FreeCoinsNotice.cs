@@ -22,7 +22,9 @@ public class FreeCoinsNotice : MonoBehaviour {
 	
 	public virtual void Update(){
 		bool keyDown = true;
-		// D and F show and hide the notice from the keyboard.
+		// D and F show and hide the notice from the keyboard, in debug mode only.
+		if(!DebugMode.DEBUG)
+			return;
 		if(Input.GetKeyDown(KeyCode.D) == keyDown)
 			Show();
 		

@@ -35,6 +35,8 @@ public class FreezeImage : MonoBehaviour
 	public virtual void ShowFreeze()
 	{
 		doShow = true;
+		// Stops a running fade-out, which would undo the fade-in.
+		doHide = false;
 		renderer.enabled = true;
 		StartCoroutine(ShowRoutine());
 	}

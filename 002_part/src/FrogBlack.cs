@@ -38,12 +38,10 @@ public class FrogBlack : MonoBehaviour
 			{
 				smoke.emit = false;
 			}
-			// The fade starts at freezeDuration - 0.5. The (timer - 1.5) * 2 lerp ends at 2.0 s,
-			// so it only lines up with freezeDuration = 2. With the default 3 s, alpha is already
-			// 0 throughout the last half second.
+			// The fade runs over the last half second, from freezeDuration - 0.5 to freezeDuration.
 			if (!(freezeTimer < freezeDuration - 0.5f))
 			{
-				float num = Mathf.Lerp(1f, 0f, (freezeTimer - 1.5f) * 2f);
+				float num = Mathf.Lerp(1f, 0f, (freezeTimer - (freezeDuration - 0.5f)) * 2f);
 				float z;
 				float num2 = z = num;
 				Color col;
@@ -99,6 +97,8 @@ public class FrogBlack : MonoBehaviour
 
 	public virtual void DoFrozen()
 	{
+		// A freeze already running is stopped, so only the new one counts the timer.
+		StopAllCoroutines();
 		doFrozen = true;
 		Show();
 		StartCoroutine_Auto(BlinkEyes());

@@ -96,6 +96,8 @@ public class FrogComboExplosion : MonoBehaviour
 			// upward.
 			transform.position = originalPos;
 			renderer.enabled = true;
+			// An earlier flash still running is stopped, so only one ticks fadeTimer.
+			StopAllCoroutines();
 			StartCoroutine(DoFlash());
 		}
 	}

@@ -435,14 +435,13 @@ public partial class GameControl : MonoBehaviour
 	{
 		const bool ael = true;
 
-		if(DebugMode.DEBUG) Debug.LogWarning("UIDisabled for 0.5 seconds");
+		if(DebugMode.DEBUG) Debug.LogWarning("UIDisabled for " + _time + " seconds");
 		
-		// The condition is always true, so each call restarts the block. The duration is always
-		// 0.5 s, whatever _time is.
+		// The condition is always true, so each call restarts the block for _time seconds.
 		if(disableUI == false || disableUI == ael)
 		{
 			disableUI = ael;
-			disableUIDuration = 0.5f;
+			disableUIDuration = _time;
 			disableUITimer = 0;
 			uiMan.blockInput = ael;
 		}

@@ -66,7 +66,8 @@ public class ScoreMultiplierControl : MonoBehaviour
 		
 		isActive = true;
 		iTween.ScaleTo(gameObject,iTween.Hash("x",(float)1,"time",0.5f, "delay", 0.5f));
-		yield return new WaitForSeconds(0.5f);
+		// The lock holds until the delayed tween ends, 0.5 s delay plus 0.5 s.
+		yield return new WaitForSeconds(1.0f);
 		isActive = false;
 	}
 	public IEnumerator ScaleXToZero()

@@ -47,7 +47,13 @@ public class SfxBugCatch : MonoBehaviour {
 		_transform = transform;
 
 		if (!disbleFragments)
+		{
+			// The last burst's fragments go before a new set is made.
+			if (fragmentList != null)
+				foreach(GameObject o in fragmentList)
+					Destroy(o);
 			fragmentList = new GameObject[(int)numFragments];
+		}
 
 		// These arrays are allocated even when fragments are disabled. OnDestroy then iterates
 		// fragSprites, which holds only nulls in that case.
@@ -265,16 +271,16 @@ public class SfxBugCatch : MonoBehaviour {
 	}
 	public void OnDestroy()
 	{
-		if (!disbleFragments)
+		// Both lists are allocated only by PreInit, so they are null if no burst has happened yet.
+		if (!disbleFragments && fragmentList != null)
 		{
-			// fragmentList is only allocated by PreInit; if no burst has happened yet it is null
-			// here.
 			foreach(GameObject o in fragmentList)
 			{
 				Destroy(o);
 			}
 		}
 
+		if (fragSprites != null)
 		foreach(exSprite x in fragSprites)
 		{
 			if (x != null)

@@ -40,6 +40,8 @@ public class ShieldDefenseDisplay : MonoBehaviour
 		// FadeShield uses Time.deltaTime, so the fade stops when time scale is 0.
 		iTween.ScaleTo(gameObject, iTween.Hash("scale",scaleTo, "time",scaleTime,
             "easetype",easeType, "ignoretimescale", true, "oncomplete","Finish"));
+		// A fade still running is stopped, so only one lowers the alpha.
+		StopAllCoroutines();
 		StartCoroutine(FadeShield());
 	}
 	public System.Collections.IEnumerator FadeShield ()

@@ -137,7 +137,8 @@ public class Formation : MonoBehaviour
 			//work out the initial time point movement
 			_flyPath.currentPositionSpeed =  1.0f/ Vector3.Distance( flightPath.GetPoint(_flyPath.currentPosition), flightPath.GetPoint(_flyPath.currentPosition+1)  );
 			
-			if( tutorialMode ==  bTutorial )
+			// Spawn gives no fly for a type with no prefab.
+			if( tutorialMode ==  bTutorial && _flyPath.fly != null )
 			   _flyPath.fly.SendMessage("EnableTutorialMode"); 
 		}
 		

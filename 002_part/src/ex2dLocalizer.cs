@@ -93,6 +93,8 @@ public class ex2DLocalizer : MonoBehaviour {
 			}
 			else { // if not chinese, turn the clickable ezGUI sprites on
 				ezGUIRenderer.enabled = true;
+				if (disableIfChinese) // the button function turned off in Chinese comes back
+					((UIButton)ezGUIRenderer.GetComponent(typeof(UIButton))).enabled = true;
 				renderer.enabled= true; // turn on our ezGUI renderer
 
 			}

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 10 (freeze bug): the in-game music pitch follows the slowed time scale; one music track plays after the music
-// is turned off and on during a freeze.
+// is turned off and on during a freeze; the frozen frog puffs its smoke.
 public class FreezeAudioTests
 {
 	[Fact]
@@ -39,5 +39,20 @@ public class FreezeAudioTests
 		am.TurnOnMusic();
 		Assert.False(music.mute);
 		Assert.False(am.frozenMusic.isPlaying);
+	}
+
+	[Fact]
+	public void TheFrozenFrogsSmokeIsOnForTheFrameItFreezes()
+	{
+		Engine.Reset();
+		var frog = (FrogBlack)new GameObject("FrogBlack").AddComponent(typeof(FrogBlack));
+		frog.gameObject.AddComponent(typeof(MeshRenderer));
+		frog.eyes = frog.body = (exSprite)frog.gameObject.AddComponent(typeof(exSprite));
+		frog.smoke = (ParticleEmitter)frog.gameObject.AddComponent(typeof(ParticleEmitter));
+		Engine.Step();
+		frog.DoFrozen();
+		Assert.True(frog.smoke.emit);
+		Engine.Step();
+		Assert.False(frog.smoke.emit);
 	}
 }

@@ -41,4 +41,17 @@ public class WavePathTests
 		Assert.Contains(drawn[0], new[] { path.GetPoint(0), path.GetPoint(path.GetLength() - 1) });
 		Assert.Contains(drawn[3], new[] { path.GetPoint(0), path.GetPoint(path.GetLength() - 1) });
 	}
+
+	[Fact]
+	public void ADeletedPointLeavesThePathOneShorter()
+	{
+		Engine.Reset();
+		var path = (FlightPath)new GameObject("Path").AddComponent(typeof(FlightPath));
+		path.AddPoint(new Vector3(0, 0, 0), 0f);
+		path.AddPoint(new Vector3(3, 0, 0), 0f);
+		path.AddPoint(new Vector3(6, 0, 0), 0f);
+		path.DeletePoint(1);
+		Assert.Equal(2, path.GetLength());
+		Assert.Equal(1, path.FindClosestPoint(new Vector3(7, 0, 0)));
+	}
 }

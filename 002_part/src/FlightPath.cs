@@ -262,8 +262,8 @@ public class FlightPath : MonoBehaviour
 		if( CheckBoundsOK( _i ) )
 		{
 			points[_i]= null;
-			// pointCount is not lowered here, so the last slot stays counted and is now null.
 			ShiftLeft(_i);
+			pointCount--;
 		}
 	}
 	

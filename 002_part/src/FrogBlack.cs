@@ -30,6 +30,8 @@ public class FrogBlack : MonoBehaviour
 	public virtual System.Collections.IEnumerator UpdateFrogBlack()
 	{
 		bool flag = true;
+		// Waits a frame first, so the puff that Show turns on is emitted before it is turned off.
+		yield return null;
 		while (doFrozen)
 		{
 			freezeTimer += Time.deltaTime;

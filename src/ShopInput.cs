@@ -45,19 +45,19 @@ public class ShopInput : MonoBehaviour {
 			newItem = (UIListItem)Instantiate(coinsListItem_FreeCoinsTitle);
 			break;
 		case 1:
-			newItem = (UIListItem)coinsListItem_FaceBookLike;
+			newItem = coinsListItem_FaceBookLike;
 			break;
 		case 2:
-			newItem = (UIListItem)coinsListItem_TwitterFollow;
+			newItem = coinsListItem_TwitterFollow;
 			break;
 		case 3:
-			newItem = (UIListItem)coinsListItem_Tapjoy;
+			newItem = coinsListItem_Tapjoy;
 			break;
 		}
 		
 		
 		
-		if(newItem!=null) coinsScrollList.AddItem((IUIListObject)newItem);
+		if(newItem!=null) coinsScrollList.AddItem(newItem);
 	}
 	
     /// <summary>
@@ -141,24 +141,24 @@ public class ShopInput : MonoBehaviour {
 		
         // Clothing goes to scrollList and Items to itemsScrollList. Coins and VIP share
         // coinsScrollList.
-        if ( ((int)this.shopMode) == 0 )
+        if ( this.shopMode == EShopMode.Clothing )
         {
-            scrollList.AddItem( (IUIListObject) newItem );
+            scrollList.AddItem( newItem );
         }
         else if( this.shopMode == EShopMode.Items )
         {
-            itemsScrollList.AddItem( (IUIListObject) newItem );
+            itemsScrollList.AddItem( newItem );
         }
         else if( this.shopMode == EShopMode.VIP )
         {
             if (DebugMode.DEBUG)
                 Debug.Log("VIP Item added to coins scrolllist");
  
-  			coinsScrollList.AddItem( (IUIListObject) newItem );
+  			coinsScrollList.AddItem( newItem );
         }
         else if( this.shopMode == EShopMode.Coins )
         {
-            coinsScrollList.AddItem( (IUIListObject) newItem );
+            coinsScrollList.AddItem( newItem );
         }
     }
 	//Sets the shop mode from its index.

@@ -23,7 +23,7 @@ public class ScoreMultiplierControl : MonoBehaviour
 			yield return null;
 		
 		isActive = true;
-		iTween.MoveTo(gameObject, iTween.Hash("y", (float)15.88042, "time", 0.5f));
+		iTween.MoveTo(gameObject, iTween.Hash("y", 15.88042f, "time", 0.5f));
 		// The wait runs slightly longer than the 0.5 s tween so the move has finished before
 		// ScaleOut starts.
 		yield return new WaitForSeconds (0.52f);
@@ -36,7 +36,7 @@ public class ScoreMultiplierControl : MonoBehaviour
 			yield return null;
 		
 		isActive = true;
-		iTween.ScaleTo(gameObject,iTween.Hash("x",(float)0,"time",0.5f));
+		iTween.ScaleTo(gameObject,iTween.Hash("x",0f,"time",0.5f));
 		yield return new WaitForSeconds(0.5f);
 		isActive = false;
 	}
@@ -47,17 +47,17 @@ public class ScoreMultiplierControl : MonoBehaviour
 		
 		isActive = true;
 		Vector3 tempPos = transform.position;
-		tempPos.x = (float)-20.03331;
+		tempPos.x = -20.03331f;
 		transform.position = tempPos;
 		tempPos = transform.position;
-		tempPos.y = (float)15.88042;
+		tempPos.y = 15.88042f;
 		transform.position = tempPos;
 		Vector3 tempScale = transform.localScale;
 		tempScale.x = 0;
 		transform.localScale = tempScale;
 		// This method never clears isActive itself; ScrollUp, called by iTween on completion, does
 		// so. If that callback never fires, every other animation stays blocked.
-		iTween.ScaleTo(gameObject,iTween.Hash("x",(float)1,"time",0.5f,"oncomplete","ScrollUp"));
+		iTween.ScaleTo(gameObject,iTween.Hash("x",1f,"time",0.5f,"oncomplete","ScrollUp"));
 	}
 	public IEnumerator ScaleIn()
 	{
@@ -65,20 +65,18 @@ public class ScoreMultiplierControl : MonoBehaviour
 			yield return null;
 		
 		isActive = true;
-		iTween.ScaleTo(gameObject,iTween.Hash("x",(float)1,"time",0.5f, "delay", 0.5f));
+		iTween.ScaleTo(gameObject,iTween.Hash("x",1f,"time",0.5f, "delay", 0.5f));
 		// The lock holds until the delayed tween ends, 0.5 s delay plus 0.5 s.
 		yield return new WaitForSeconds(1.0f);
 		isActive = false;
 	}
 	public IEnumerator ScaleXToZero()
 	{
-		bool chill = true;
-		// chill is always true, so this waits exactly like the other methods.
-		while (isActive == chill)
+		while (isActive == true)
 			yield return null;
 		
 		isActive = true;
-		iTween.ScaleTo(gameObject,iTween.Hash("x",(float)0,"time",0.5f));
+		iTween.ScaleTo(gameObject,iTween.Hash("x",0f,"time",0.5f));
 		yield return new WaitForSeconds(0.5f);
 		isActive = false;
 	}

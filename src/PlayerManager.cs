@@ -64,12 +64,12 @@ public class PlayerManager : MonoBehaviour
 		}
 		// PreStart must run before Start: it looks up the other managers and loads saved players,
 		// and ApplyItems in Start uses these references and the loaded items.
-		gc = ((object)GameObject.Find("GameControl").GetComponent(typeof(GameControl))) as GameControl;
-		om = ((object)GameObject.Find("_ObjectivesManager").GetComponent(typeof(ObjectivesManager))) as ObjectivesManager;
-		itemMan = ((object)GameObject.Find("_ItemManager").GetComponent(typeof(ItemManager))) as ItemManager;
-		sm = ((object)GameObject.Find("_StatsManager").GetComponent(typeof(StatsManager))) as StatsManager;
-		tc = ((object)GameObject.Find("Tongue").GetComponent(typeof(TongueControl))) as TongueControl;
-		vipBadge = ((object)GameObject.Find("VIPBadge").GetComponent(typeof(VIPBadge))) as VIPBadge;
+		gc = GameObject.Find("GameControl").GetComponent(typeof(GameControl)) as GameControl;
+		om = GameObject.Find("_ObjectivesManager").GetComponent(typeof(ObjectivesManager)) as ObjectivesManager;
+		itemMan = GameObject.Find("_ItemManager").GetComponent(typeof(ItemManager)) as ItemManager;
+		sm = GameObject.Find("_StatsManager").GetComponent(typeof(StatsManager)) as StatsManager;
+		tc = GameObject.Find("Tongue").GetComponent(typeof(TongueControl)) as TongueControl;
+		vipBadge = GameObject.Find("VIPBadge").GetComponent(typeof(VIPBadge)) as VIPBadge;
 		InitPlayers();
 		LoadPlayers();
 	}
@@ -106,7 +106,7 @@ public class PlayerManager : MonoBehaviour
 				EItem type = array[i].type;
 				if (type == EItem.IncreaseTongueLength)
 				{
-					((TongueControl)((object)GameObject.Find("Tongue").GetComponent(typeof(TongueControl)))).maxTongueLength = 60f + (float)15 * array[i].amount;
+					((TongueControl)GameObject.Find("Tongue").GetComponent(typeof(TongueControl))).maxTongueLength = 60f + 15f * array[i].amount;
 				}
 				else if (type == EItem.Encore)
 				{
@@ -267,15 +267,15 @@ public class PlayerManager : MonoBehaviour
 				{
 					// Upgrades scale linearly from 2, so amount 3 gives a freeze of 5 seconds;
 					// likewise for time award and the bonus bug multiplier.
-					gc.freezeDuration = 2f + (float)array[i].amount * 1f;
+					gc.freezeDuration = 2f + array[i].amount * 1f;
 				}
 				else if (type == EItem.UpgradeTimeBug)
 				{
-					gc.timeAwardAmount = 2f + (float)array[i].amount * 1f;
+					gc.timeAwardAmount = 2f + array[i].amount * 1f;
 				}
 				else if (type == EItem.UpgradeDoubleScore)
 				{
-					tc.bonusBugMultiplier = 2f + (float)array[i].amount;
+					tc.bonusBugMultiplier = 2f + array[i].amount;
 				}
 				else if (type == EItem.VIP)
 				{
@@ -441,19 +441,17 @@ public class PlayerManager : MonoBehaviour
 		{
 			Debug.Log("LoadPlayers");
 		}
-		Player[] array = players;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < players.Length; i++)
 		{
-			array[i].Load();
+			players[i].Load();
 		}
 	}
 
 	public virtual void SavePlayers()
 	{
-		Player[] array = players;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < players.Length; i++)
 		{
-			array[i].Save();
+			players[i].Save();
 		}
 		// PlayerPrefs.Save flushes all players at once; Player.Save only stages the values.
 		PlayerPrefs.Save();

@@ -60,9 +60,9 @@ public class Sequence : MonoBehaviour
 
 	public virtual bool isFinished()
 	{
-		bool r = true;
-		for (int i = 0; i < squadronCount; i++) if (!squadrons[i].isFinished()) r = false;
-		return r;
+		bool allFinished = true;
+		for (int i = 0; i < squadronCount; i++) if (!squadrons[i].isFinished()) allFinished = false;
+		return allFinished;
 	}
 
 	public virtual void Process()

@@ -64,9 +64,9 @@ public class Squadron : MonoBehaviour
 
 	public virtual bool isFinished()
 	{
-		bool r = true;
-		for (int i = 0; i < formationCount; i++) if (!formations[i].isFinished()) r = false;
-		return r;
+		bool allFinished = true;
+		for (int i = 0; i < formationCount; i++) if (!formations[i].isFinished()) allFinished = false;
+		return allFinished;
 	}
 
 	public virtual void Process()

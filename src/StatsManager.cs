@@ -124,11 +124,9 @@ public class StatsManager : MonoBehaviour {
 	{
 		// Points is never stored itself; it is redirected to PointsEndless or PointsArcade by the
 		// current game mode.
-		bool endlessMode = true;
-
 		if (_stat == EStat.Points)
 			{
-			if (gm.endlessMode == endlessMode)
+			if (gm.endlessMode)
 				_stat = EStat.PointsEndless;
 			else
 				_stat = EStat.PointsArcade;
@@ -188,14 +186,14 @@ public class StatsManager : MonoBehaviour {
 		statsHeading = (GameObject)Instantiate(guiStatDisplay, transform.position, Quaternion.identity);
 
         // set the color again for browser build (why does this happen? who knows)
-        exSpriteFont _font = (exSpriteFont)statsHeading.GetComponent(typeof(exSpriteFont));
+        exSpriteFont headingFont = (exSpriteFont)statsHeading.GetComponent(typeof(exSpriteFont));
 
-        Color _topColor = _font.topColor;
-        _topColor.r = 1;
-        _font.topColor = _topColor;
-        Color _botColor = _font.botColor;
-        _botColor.r = 1;
-        _font.botColor = _botColor;
+        Color topColor = headingFont.topColor;
+        topColor.r = 1;
+        headingFont.topColor = topColor;
+        Color botColor = headingFont.botColor;
+        botColor.r = 1;
+        headingFont.botColor = botColor;
 
 
 			foreach (Statistic statItem in statistics) 

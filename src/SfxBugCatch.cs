@@ -50,8 +50,8 @@ public class SfxBugCatch : MonoBehaviour {
 		{
 			// The last burst's fragments go before a new set is made.
 			if (fragmentList != null)
-				foreach(GameObject o in fragmentList)
-					Destroy(o);
+				foreach(GameObject fragment in fragmentList)
+					Destroy(fragment);
 			fragmentList = new GameObject[(int)numFragments];
 		}
 
@@ -130,40 +130,37 @@ public class SfxBugCatch : MonoBehaviour {
 		currentAlpha = 1f;
 		if (!disbleFragments)
 		{
-			for(int x = 0; x < fragmentList.Length;x++)
+			for(int i = 0; i < fragmentList.Length;i++)
 			{
 				// Set the proper locations for the star fragments...
-				float xOffSet = transform.position.x + ((fragMoveOffsets[x].x * radius));
+				float xOffSet = transform.position.x + ((fragMoveOffsets[i].x * radius));
 				
-				Vector3 tempPos = fragmentList[x].transform.position;
+				Vector3 tempPos = fragmentList[i].transform.position;
 				tempPos.x = xOffSet;
-				fragmentList[x].transform.position = tempPos;
+				fragmentList[i].transform.position = tempPos;
 				
-				float yOffSet = transform.position.y + (fragMoveOffsets[x].y * radius);
-				tempPos = fragmentList[x].transform.position;
+				float yOffSet = transform.position.y + (fragMoveOffsets[i].y * radius);
+				tempPos = fragmentList[i].transform.position;
 				tempPos.y = yOffSet;
-				fragmentList[x].transform.position = tempPos;
+				fragmentList[i].transform.position = tempPos;
 				
-				float tempAlpha = currentAlpha;
-				Color tempColor = fragSprites[x].color;
-				tempColor.a = tempAlpha;
-				fragSprites[x].color = tempColor;
+				Color tempColor = fragSprites[i].color;
+				tempColor.a = currentAlpha;
+				fragSprites[i].color = tempColor;
 				
 			}
 		}
 
 		if (!disableFlash)
 		{
-			float tw2 = starBurstStartAlpha;
-			Color temw = starBurstSprite.color;
-			temw.a = tw2;
-			starBurstSprite.color = temw;
+			Color flashColor = starBurstSprite.color;
+			flashColor.a = starBurstStartAlpha;
+			starBurstSprite.color = flashColor;
 
 			starBurstSprite.gameObject.transform.localScale = new Vector3(burstStartScale,burstStartScale,
                                                                           burstStartScale);
-			float tempZ = zOffSet-1;
 			Vector3 burstPos = starBurstSprite.gameObject.transform.position;
-			burstPos.z = tempZ;
+			burstPos.z = zOffSet-1;
 			starBurstSprite.gameObject.transform.position = burstPos;
 		}
 	}
@@ -235,7 +232,7 @@ public class SfxBugCatch : MonoBehaviour {
         //The "current time" is our lerp value that we are going from 0 - 1.... This is how we we lerp between the different fadeout speeds...
         currentAlpha = Mathf.Lerp(startAlpha, endAlpha, lerpValue);
         
-        for (int x = 0; x < fragmentList.Length; x++) {
+        for (int i = 0; i < fragmentList.Length; i++) {
             // We want to lerp between the x,y positions. However, since we are using 3-dimensional
             //		geometry we will just use the "== travel speed" method. We will lerp the alpha values only. 
             
@@ -244,20 +241,19 @@ public class SfxBugCatch : MonoBehaviour {
             
             //Sfor each object we want to move in the direction that we originally calculated them to move from with
             // the offsets for each.
-            float xOffSet = fragmentList[x].transform.position.x + (fragMoveOffsets[x].x * moveSpeed * Time.deltaTime);
-            Vector3 tempPos = fragmentList[x].transform.position;
+            float xOffSet = fragmentList[i].transform.position.x + (fragMoveOffsets[i].x * moveSpeed * Time.deltaTime);
+            Vector3 tempPos = fragmentList[i].transform.position;
             tempPos.x = xOffSet;
-            fragmentList[x].transform.position = tempPos;
+            fragmentList[i].transform.position = tempPos;
             
-            float yOffSet = fragmentList[x].transform.position.y + (fragMoveOffsets[x].y * moveSpeed * Time.deltaTime);
-            tempPos = fragmentList[x].transform.position;
+            float yOffSet = fragmentList[i].transform.position.y + (fragMoveOffsets[i].y * moveSpeed * Time.deltaTime);
+            tempPos = fragmentList[i].transform.position;
             tempPos.y = yOffSet;
-            fragmentList[x].transform.position = tempPos;
+            fragmentList[i].transform.position = tempPos;
             
-            float tempAlpha = currentAlpha;
-            Color tempColor = fragSprites[x].color;
-            tempColor.a = tempAlpha;
-            fragSprites[x].color = tempColor;
+            Color tempColor = fragSprites[i].color;
+            tempColor.a = currentAlpha;
+            fragSprites[i].color = tempColor;
         }
     }
 	
@@ -274,17 +270,17 @@ public class SfxBugCatch : MonoBehaviour {
 		// Both lists are allocated only by PreInit, so they are null if no burst has happened yet.
 		if (!disbleFragments && fragmentList != null)
 		{
-			foreach(GameObject o in fragmentList)
+			foreach(GameObject fragment in fragmentList)
 			{
-				Destroy(o);
+				Destroy(fragment);
 			}
 		}
 
 		if (fragSprites != null)
-		foreach(exSprite x in fragSprites)
+		foreach(exSprite sprite in fragSprites)
 		{
-			if (x != null)
-				Destroy(x.gameObject);
+			if (sprite != null)
+				Destroy(sprite.gameObject);
 		}
 	}
 }

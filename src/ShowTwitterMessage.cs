@@ -40,14 +40,14 @@ public class ShowTwitterMessage : MonoBehaviour
 		// displayTime of one second shown, and one second out.
 		while (myFont.topColor.a < 1)
 		{
-			float tc1 = myFont.topColor.a + fadeSpeed*Time.deltaTime;
+			float topAlpha = myFont.topColor.a + fadeSpeed*Time.deltaTime;
 			Color c1 = myFont.topColor;
-			c1.a = tc1;
+			c1.a = topAlpha;
 			myFont.topColor = c1;
 			
-			float tc2 = myFont.botColor.a + fadeSpeed*Time.deltaTime;
+			float botAlpha = myFont.botColor.a + fadeSpeed*Time.deltaTime;
 			Color c2 = myFont.botColor;
-			c2.a = tc2;
+			c2.a = botAlpha;
 			myFont.botColor = c2;
 			yield return null;
 		}
@@ -62,14 +62,14 @@ public class ShowTwitterMessage : MonoBehaviour
 	{
 		while (myFont.topColor.a > 0)
 		{
-			float tc1 = myFont.topColor.a - fadeSpeed*Time.deltaTime;
+			float topAlpha = myFont.topColor.a - fadeSpeed*Time.deltaTime;
 			Color c1 = myFont.topColor;
-			c1.a = tc1;
+			c1.a = topAlpha;
 			myFont.topColor = c1;
 			
-			float tc2 = myFont.botColor.a - fadeSpeed*Time.deltaTime;
+			float botAlpha = myFont.botColor.a - fadeSpeed*Time.deltaTime;
 			Color c2 = myFont.botColor;
-			c2.a = tc2;
+			c2.a = botAlpha;
 			myFont.botColor = c2;
 			yield return null;
 		}

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -63,16 +62,16 @@ public class Statistic
 	{
 		// Keys are the prefix joined directly to name, so "coins" is stored under
 		// "stat_gamecoins"; names must be unique and stable between versions of the save.
-		PlayerPrefs.SetFloat(RuntimeServices.op_Addition("stat_game", name), currentGameValue);
-		PlayerPrefs.SetFloat(RuntimeServices.op_Addition("stat_bestgame", name), bestGameValue);
-		PlayerPrefs.SetFloat(RuntimeServices.op_Addition("stat_lifetime", name), lifeTimeValue);
+		PlayerPrefs.SetFloat("stat_game" + name, currentGameValue);
+		PlayerPrefs.SetFloat("stat_bestgame" + name, bestGameValue);
+		PlayerPrefs.SetFloat("stat_lifetime" + name, lifeTimeValue);
 	}
 
 	public virtual void Load()
 	{
 		// Missing keys load as 0, so a new statistic starts empty.
-		currentGameValue = PlayerPrefs.GetFloat(RuntimeServices.op_Addition("stat_game", name), 0f);
-		bestGameValue = PlayerPrefs.GetFloat(RuntimeServices.op_Addition("stat_bestgame", name), 0f);
-		lifeTimeValue = PlayerPrefs.GetFloat(RuntimeServices.op_Addition("stat_lifetime", name), 0f);
+		currentGameValue = PlayerPrefs.GetFloat("stat_game" + name, 0f);
+		bestGameValue = PlayerPrefs.GetFloat("stat_bestgame" + name, 0f);
+		lifeTimeValue = PlayerPrefs.GetFloat("stat_lifetime" + name, 0f);
 	}
 }

@@ -150,10 +150,10 @@ public class TongueControl : MonoBehaviour {
 	
 	// Angle in degrees of the tongue's last segment.
 	public float GetTongueAngle(){
-		int n = line.GetNumPoints();
-		if(n < 2)
+		int pointCount = line.GetNumPoints();
+		if(pointCount < 2)
 			return 0;
-		Vector3 dir = line.points[n - 1] - line.points[n - 2];
+		Vector3 dir = line.points[pointCount - 1] - line.points[pointCount - 2];
 		return Mathf.Atan2(dir.y, dir.x) * 57.29578f;
 	}
 	

@@ -11,7 +11,7 @@ public class UserData
 	}
 
 	/// <summary>
-	/// Replaces any existing GameData with an empty one. myData starts as null.
+	/// Replaces any existing GameData with an empty one. _iUser starts as null.
 	/// </summary>
 	public virtual void Init()
 	{

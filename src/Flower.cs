@@ -11,7 +11,7 @@ public class Flower : MonoBehaviour {
 	private AudioManager am;
 	
 	public virtual void Awake(){
-		am = (AudioManager)GameObject.Find("__AudioManager").GetComponent(typeof(AudioManager)) as AudioManager;
+		am = (AudioManager)GameObject.Find("__AudioManager").GetComponent(typeof(AudioManager));
 	}
 	
 	/// <summary>

@@ -12,7 +12,7 @@ public class FreeCoinsNotice : MonoBehaviour {
 	private bool cancelFadeIn;
 	
 	public virtual void Awake(){
-		mySprite = (exSprite)GetComponent(typeof(exSprite)) as exSprite;
+		mySprite = (exSprite)GetComponent(typeof(exSprite));
 	}
 	
 	public virtual void Start(){
@@ -21,14 +21,13 @@ public class FreeCoinsNotice : MonoBehaviour {
 	}
 	
 	public virtual void Update(){
-		bool keyDown = true;
 		// D and F show and hide the notice from the keyboard, in debug mode only.
 		if(!DebugMode.DEBUG)
 			return;
-		if(Input.GetKeyDown(KeyCode.D) == keyDown)
+		if(Input.GetKeyDown(KeyCode.D))
 			Show();
 		
-		if(Input.GetKeyDown(KeyCode.F) == keyDown)
+		if(Input.GetKeyDown(KeyCode.F))
 			StartCoroutine(Hide());
 	}
 	

@@ -24,12 +24,9 @@ public class FreezeImage : MonoBehaviour
 	public virtual void Start()
 	{
 		sprite = GetComponent(typeof(exSprite)) as exSprite;
-		float alpha = 0f;
 		Color color = sprite.color;
-		float num;
-		color.a = num = alpha;
-		Color color2;
-		sprite.color = color2 = color;
+		color.a = 0f;
+		sprite.color = color;
 	}
 
 	public virtual void ShowFreeze()
@@ -43,9 +40,8 @@ public class FreezeImage : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator HideFreeze()
 	{
-		bool flag = true;
 		// Waits for a running fade-in to finish, so hide and show never fight over alpha.
-		while (doShow == flag)
+		while (doShow)
 		{
 			yield return null;
 		}
@@ -57,25 +53,17 @@ public class FreezeImage : MonoBehaviour
 	{
 		while (doShow)
 		{
-			float a;
 			// Adds deltaTime / fadeInTime per frame. With 0.5 s, a 60 fps frame adds about 0.033.
-			float num = a = sprite.color.a + Time.deltaTime * 1f / fadeInTime;
-			Color col;
-			Color color = col = sprite.color;
-			float a2;
-			color.a = a2 = num;
-			Color color2;
-			sprite.color = color2 = color;
+			float alpha = sprite.color.a + Time.deltaTime * 1f / fadeInTime;
+			Color color = sprite.color;
+			color.a = alpha;
+			sprite.color = color;
 			// Clamps to exactly 1 and ends the loop, so any overshoot is discarded.
 			if (!(sprite.color.a < 1f))
 			{
-				float a3 = 1f;
-				Color col2;
-				Color color3 = col2 = sprite.color;
-				float a4;
-				color3.a = a4 = a3;
-				Color color4;
-				sprite.color = color4 = color3;
+				Color clamped = sprite.color;
+				clamped.a = 1f;
+				sprite.color = clamped;
 				doShow = false;
 			}
 			yield return null;
@@ -86,23 +74,15 @@ public class FreezeImage : MonoBehaviour
 	{
 		while (doHide)
 		{
-			float a;
-			float num = a = sprite.color.a - Time.deltaTime * 1f / fadeOutTime;
-			Color col;
-			Color color = col = sprite.color;
-			float a2;
-			color.a = a2 = num;
-			Color color2;
-			sprite.color = color2 = color;
+			float alpha = sprite.color.a - Time.deltaTime * 1f / fadeOutTime;
+			Color color = sprite.color;
+			color.a = alpha;
+			sprite.color = color;
 			if (!(sprite.color.a > 0f))
 			{
-				float a3 = 0f;
-				Color col2;
-				Color color3 = col2 = sprite.color;
-				float a4;
-				color3.a = a4 = a3;
-				Color color4;
-				sprite.color = color4 = color3;
+				Color clamped = sprite.color;
+				clamped.a = 0f;
+				sprite.color = clamped;
 				doHide = false;
 				// The renderer is switched off only at zero alpha, so a fully hidden overlay costs
 				// no draw.

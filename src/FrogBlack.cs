@@ -29,37 +29,26 @@ public class FrogBlack : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator UpdateFrogBlack()
 	{
-		bool flag = true;
 		// Waits a frame first, so the puff that Show turns on is emitted before it is turned off.
 		yield return null;
 		while (doFrozen)
 		{
 			freezeTimer += Time.deltaTime;
 			// Smoke is emitted for one frame only, as a single puff at Show.
-			if (smoke.emit == flag)
+			if (smoke.emit)
 			{
 				smoke.emit = false;
 			}
 			// The fade runs over the last half second, from freezeDuration - 0.5 to freezeDuration.
 			if (!(freezeTimer < freezeDuration - 0.5f))
 			{
-				float num = Mathf.Lerp(1f, 0f, (freezeTimer - (freezeDuration - 0.5f)) * 2f);
-				float z;
-				float num2 = z = num;
-				Color col;
-				Color color = col = body.color;
-				float a;
-				color.a = a = num2;
-				Color color2;
-				body.color = color2 = color;
-				float z2;
-				float x = z2 = num;
-				Color col2;
-				Color color3 = col2 = eyes.color;
-				float y;
-				color3.a = y = x;
-				Color color4;
-				eyes.color = color4 = color3;
+				float alpha = Mathf.Lerp(1f, 0f, (freezeTimer - (freezeDuration - 0.5f)) * 2f);
+				Color bodyColor = body.color;
+				bodyColor.a = alpha;
+				body.color = bodyColor;
+				Color eyesColor = eyes.color;
+				eyesColor.a = alpha;
+				eyes.color = eyesColor;
 			}
 			if (!(freezeTimer <= freezeDuration))
 			{
@@ -80,20 +69,12 @@ public class FrogBlack : MonoBehaviour
 	{
 		eyes.renderer.enabled = true;
 		body.renderer.enabled = true;
-		float a = 1f;
-		Color color = eyes.color;
-		float num;
-		Color color2;
-		float num2;
-		color.a = num2 = a;
-		Color color3;
-		eyes.color = color3 = color;
-		num = 1f;
-		color2 = body.color;
-		float a2;
-		color2.a = a2 = num;
-		Color color4;
-		body.color = color4 = color2;
+		Color eyesColor = eyes.color;
+		eyesColor.a = 1f;
+		eyes.color = eyesColor;
+		Color bodyColor = body.color;
+		bodyColor.a = 1f;
+		body.color = bodyColor;
 		smoke.emit = true;
 	}
 

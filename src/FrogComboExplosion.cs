@@ -44,10 +44,9 @@ public class FrogComboExplosion : MonoBehaviour
 
 	public virtual void Start()
 	{
-		bool flag = true;
 		sprite = ((exSprite)GetComponent(typeof(exSprite)));
 		originalPos = transform.position;
-		if (renderer.enabled == flag)
+		if (renderer.enabled)
 		{
 			renderer.enabled = false;
 		}
@@ -65,13 +64,10 @@ public class FrogComboExplosion : MonoBehaviour
 			transform.localScale = Vector3.Lerp(startScale, endScale, t);
 			if (moveY)
 			{
-				float a;
-				float num = a = Mathf.Lerp(originalPos.y, originalPos.y + YMoveDistance, t);
-				Vector3 position;
-				Vector3 vector = position = transform.position;
-				float a2;
-				vector.y = a2 = num;
-				transform.position = position = vector;
+				float y = Mathf.Lerp(originalPos.y, originalPos.y + YMoveDistance, t);
+				Vector3 position = transform.position;
+				position.y = y;
+				transform.position = position;
 			}
 			if (!(t < 1f))
 			{

@@ -68,7 +68,6 @@ public class FreezeClockControl : MonoBehaviour
 
 	public virtual void Start()
 	{
-		bool flag = true;
 		// Start assumes objects named "Tongue", "GameControl" and "__AudioManager" exist. A
 		// missing one makes these lookups throw.
 		tc = GameObject.Find("Tongue").GetComponent(typeof(TongueControl)) as TongueControl;
@@ -80,7 +79,7 @@ public class FreezeClockControl : MonoBehaviour
 		}
 		// Tutorial mode always launches from the right with fixed height and speed, so the throw
 		// is repeatable.
-		if (tutorialMode == flag)
+		if (tutorialMode)
 		{
 			StartRight();
 		}
@@ -100,7 +99,7 @@ public class FreezeClockControl : MonoBehaviour
 		{
 			startPos.y = UnityEngine.Random.Range(-15f, 20f);
 		}
-		if (tutorialMode == flag)
+		if (tutorialMode)
 		{
 			velocity.x = (minXVel + maxXVel) * 0.5f;
 		}
@@ -112,7 +111,7 @@ public class FreezeClockControl : MonoBehaviour
 		{
 			velocity.x = velocity.x * -1f;
 		}
-		if (tutorialMode == flag)
+		if (tutorialMode)
 		{
 			velocity.y = 3.75f;
 		}
@@ -120,8 +119,8 @@ public class FreezeClockControl : MonoBehaviour
 		{
 			// A lower start gets a stronger upward kick. For example, y = -15 adds 1 + 19.95 =
 			// 20.95, while y = 20 adds 1 - 26.6 = -25.6.
-			float num = 1f - startPos.y * 1.33f;
-			velocity.y = UnityEngine.Random.Range(minYVel + num, maxYVel + num);
+			float lift = 1f - startPos.y * 1.33f;
+			velocity.y = UnityEngine.Random.Range(minYVel + lift, maxYVel + lift);
 		}
 		transform.position = startPos;
 		am.PlayFX(AudioFX.CannonFuse, 1f);
@@ -139,12 +138,10 @@ public class FreezeClockControl : MonoBehaviour
 		startLeft = false;
 		// Mirrors the sprite horizontally so a clock launched from the right faces its direction
 		// of travel.
-		float y = (GetComponent(typeof(exSprite)) as exSprite).scale.x * -1f;
+		float flippedX = (GetComponent(typeof(exSprite)) as exSprite).scale.x * -1f;
 		Vector2 scale = (GetComponent(typeof(exSprite)) as exSprite).scale;
-		float num;
-		scale.x = num = y;
-		Vector2 vector;
-		(GetComponent(typeof(exSprite)) as exSprite).scale = vector = scale;
+		scale.x = flippedX;
+		(GetComponent(typeof(exSprite)) as exSprite).scale = scale;
 	}
 
 	public virtual void EnableTutorialMode()
@@ -161,10 +158,9 @@ public class FreezeClockControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// While the launch delay runs, nothing moves and no hit test is made. The fire and flying
 		// sounds start only once 2.2 s have passed.
-		if (doStartDelay == flag)
+		if (doStartDelay)
 		{
 			startDelayTimer += Time.deltaTime;
 			if (!(startDelayTimer <= startDelayDuration))
@@ -175,7 +171,7 @@ public class FreezeClockControl : MonoBehaviour
 			}
 			return;
 		}
-		if (doFadeOut == flag)
+		if (doFadeOut)
 		{
 			// Once fading, the object waits for every tail particle to vanish before it is
 			// destroyed, so the trail doesn't cut off.
@@ -185,7 +181,7 @@ public class FreezeClockControl : MonoBehaviour
 			}
 			return;
 		}
-		if (hitEffect != null && hitEffect.emit == flag)
+		if (hitEffect != null && hitEffect.emit)
 		{
 			hitEffect.emit = false;
 		}
@@ -205,7 +201,7 @@ public class FreezeClockControl : MonoBehaviour
 				doFadeOut = true;
 				tail.emit = false;
 			}
-			else if (tc.AmIHitByTongue(gameObject, hitDistance) == flag)
+			else if (tc.AmIHitByTongue(gameObject, hitDistance))
 			{
 				if (travelSound != null)
 				{

@@ -124,12 +124,11 @@ public class Formation : MonoBehaviour
 	{
 		// Sets up every fly in the list: spawns its object through the AI director and sets the
 		// speed for its first segment.
-		var bTutorial = true;
 		
 		
 		for( var i = 0; i < flies.GetFlyCount(); i++ )
 		{
-			pathFly _flyPath =  flies.GetFly( i ) as pathFly;
+			pathFly _flyPath =  flies.GetFly( i );
 
 			//init the formation fly aswell
 			 _flyPath.fly = ai.Spawn(_flyPath.flyType);
@@ -138,7 +137,7 @@ public class Formation : MonoBehaviour
 			_flyPath.currentPositionSpeed =  1.0f/ Vector3.Distance( flightPath.GetPoint(_flyPath.currentPosition), flightPath.GetPoint(_flyPath.currentPosition+1)  );
 			
 			// Spawn gives no fly for a type with no prefab.
-			if( tutorialMode ==  bTutorial && _flyPath.fly != null )
+			if( tutorialMode && _flyPath.fly != null )
 			   _flyPath.fly.SendMessage("EnableTutorialMode"); 
 		}
 		
@@ -152,7 +151,7 @@ public class Formation : MonoBehaviour
 		{
 			currentFly = 0;
 			// The first fly waits for its own startDelay before the formation releases it.
-			currentDelayDuration = ( flies.GetFly( currentFly ) as pathFly).startDelay;
+			currentDelayDuration = flies.GetFly( currentFly ).startDelay;
 			currentDelayTimer = 0.0f;
 			bIsFinished = false;
 		}
@@ -162,14 +161,13 @@ public class Formation : MonoBehaviour
 	{
 		// Puts every fly back at the start of the path and hands back its spawned object, so the
 		// next Process call spawns new ones.
-		var bActive = true;
 		
 		bInitProcess = false;
 	 	bInit=false;
 		
 		for( var i = 0; i < flies.GetFlyCount(); i++ )
 		{
-			pathFly _flyPath =  flies.GetFly( i ) as pathFly;
+			pathFly _flyPath =  flies.GetFly( i );
 			
 			_flyPath.currentPosition = 0;
 			_flyPath.hasStarted = false;
@@ -187,8 +185,8 @@ public class Formation : MonoBehaviour
 				//this is still a bug, to get flies back into the base.
 			    if( _flyPath.fly.transform.position.x > -20.0f 
 					&& _flyPath.fly.transform.position.x < 20.0f
-					&& (_flyPath.fly.GetComponent(typeof(FlyControl))as FlyControl).IsActive() == bActive
-					&& RuntimeServices.EqualityOperator((_flyPath.fly.GetComponent(typeof(FlyControl))as FlyControl).isCapturedByTongue(), false) 
+					&& (_flyPath.fly.GetComponent(typeof(FlyControl))as FlyControl).IsActive()
+					&& (_flyPath.fly.GetComponent(typeof(FlyControl))as FlyControl).isCapturedByTongue() == false 
 					)
 				{
 					
@@ -202,7 +200,7 @@ public class Formation : MonoBehaviour
 				
 				// Deactivates only objects that are still active, then lets go of the reference so
 				// the object is not touched again.
-				if( (_flyPath.fly.GetComponent(typeof(FlyControl))as FlyControl).IsActive() == bActive )
+				if( (_flyPath.fly.GetComponent(typeof(FlyControl))as FlyControl).IsActive() )
 					_flyPath.fly.SendMessage("SetActive", false);
 				
 				_flyPath.fly = null;
@@ -224,7 +222,6 @@ public class Formation : MonoBehaviour
 
 	public virtual bool isFinished()
 	{
-		var bIsTrue = true;
 		
 		// - this doesnt handle the pausing too well...
 		var _isFinished = true;
@@ -236,7 +233,7 @@ public class Formation : MonoBehaviour
 		}
 		
 		// Clearing bInit makes the next Process run InitFormation again.
-		if( _isFinished == bIsTrue)
+		if( _isFinished )
 		{
 			canProcess = false;
 			bInit = false;
@@ -302,7 +299,7 @@ public class Formation : MonoBehaviour
 					
 					if( currentFly < flies.GetFlyCount() )
 					{
-						currentDelayDuration = ( flies.GetFly( currentFly ) as pathFly ).startDelay;
+						currentDelayDuration = flies.GetFly( currentFly ).startDelay;
 						currentDelayTimer = 0.0f;				
 					}
 					else
@@ -319,14 +316,13 @@ public class Formation : MonoBehaviour
 	
 	public virtual void ProcessActiveFlies()
 	{
-		var bTrue = true;
 		
 		//for each of the flys that are active
 		for( var i = 0; i < flies.GetFlyCount(); i++ )
 		{
 			// A captured or finished fly has a null fly and is skipped. It stays in the list so
 			// that isFinished can still see it.
-			pathFly tPath = flies.flies[i] as pathFly;
+			pathFly tPath = flies.flies[i];
 			FlyControl tFlyCtrl;
 			
 			if( tPath.fly != null )
@@ -336,15 +332,15 @@ public class Formation : MonoBehaviour
 				tFlyCtrl = tPath.fly.GetComponent(typeof(FlyControl)) as FlyControl;
 				
 				//lock the fly position to the tongue here so we can call the fly stop movement off tongue controller
-				if( tFlyCtrl.isCapturedByTongue() == bTrue  && tPath.isFinished == false)
+				if( tFlyCtrl.isCapturedByTongue() && tPath.isFinished == false)
 				{	//set the fly to be not finished
 					bHit = true;
 					tPath.isFinished = true;
-				    ResetFly( tPath, bTrue );	
+				    ResetFly( tPath, true );	
 				}
 						
 			 	//if its started the movement, we are moving it.
-				if( tPath.hasStarted == bTrue && !tPath.isFinished && !bHit)
+				if( tPath.hasStarted && !tPath.isFinished && !bHit)
 				{			
 					//move the fly and update its direction
 					tPath.currentPositionTimer += Time.deltaTime * tPath.currentPositionSpeed * tFlyCtrl.baseSpeed;

@@ -320,7 +320,6 @@ public class FlyControl : MonoBehaviour {
     /// pack, and speed and facing set from flyType.
     /// </summary>
     public void PreInit() {//flyType is to enable alterations at runtime
-    	bool isSet = true;
     	EnableRendering();
     	
         Quaternion tempRotation = transform.rotation;
@@ -361,8 +360,7 @@ public class FlyControl : MonoBehaviour {
 			case EFlyType.BadFly:
 				baseSpeed = 4f;
 				
-				// isSet is always true, so this is the same as checking tutorialMode.
-				if (tutorialMode == isSet) 
+				if (tutorialMode) 
 					StartCoroutine(SetLightBugToBad());
 				else if(bl.encoreModeNoTimeBugs) {
 					Color tempWarningColor = warning.color;
@@ -577,11 +575,11 @@ public class FlyControl : MonoBehaviour {
 					if( DebugMode.DEBUG ) Debug.Log("LIGHTBUG IS GOOD");
 					audioMan.PlayFX(AudioFX.EatTimeBug, 1.0f);
 					
-					Vector3 tempv3 = new Vector3(0,0,0);
+					Vector3 awardTarget = new Vector3(0,0,0);
 					
 					float dist = 0;
 					float curInterpSpeed = 40;
-					GameObject tempObj = null;
+					GameObject award = null;
 					
 					if(gameControl.endlessMode == isTrue) {
 					
@@ -589,40 +587,40 @@ public class FlyControl : MonoBehaviour {
 						// target is set and no award or time is given.
 						switch(bl.currentLives) {
 							case 0:
-								tempv3 = lifeOnePos;
+								awardTarget = lifeOnePos;
 								break;
 								
 							case 1:
-								tempv3 = lifeTwoPos;
+								awardTarget = lifeTwoPos;
 								break;
 								
 							case 2:
-								tempv3 = lifeThreePos;
+								awardTarget = lifeThreePos;
 								break;
 								
 							case 3:
-								tempv3 = lifeFullPos;
+								awardTarget = lifeFullPos;
 								break;
 						}
 						
-						dist = Vector3.Distance(transform.position, tempv3);
+						dist = Vector3.Distance(transform.position, awardTarget);
 						
-						// tempObj stays null when lives are 3, and the check below skips MoveTo
+						// award stays null when lives are 3, and the check below skips MoveTo
 						// for that case.
 						if( bl.currentLives >= 0 && bl.currentLives <= 2 )
-							tempObj = (GameObject)Instantiate(lifeAward, transform.position, Quaternion.identity);
+							award = (GameObject)Instantiate(lifeAward, transform.position, Quaternion.identity);
 					} else {
 						// Same point as lifeFullPos; outside endless mode the award always flies
 						// there.
-						tempv3 = new Vector3(15.27f, 28.26944f,-7.37969f);
-						dist = Vector3.Distance(transform.position, tempv3);
-						tempObj = (GameObject)GameObject.Instantiate(timeAward, transform.position, Quaternion.identity);
+						awardTarget = new Vector3(15.27f, 28.26944f,-7.37969f);
+						dist = Vector3.Distance(transform.position, awardTarget);
+						award = (GameObject)GameObject.Instantiate(timeAward, transform.position, Quaternion.identity);
 					}
 					
 					if((gameControl.endlessMode == isTrue && bl.currentLives >= 0 && bl.currentLives <= 2) || gameControl.endlessMode == false) {
 						// Flight time is distance over 40 units per second and ignores timeScale;
 						// the same time is passed to AteGoodTimeBug.
-						iTween.MoveTo(tempObj, iTween.Hash("position", (Vector3)tempv3, "time", dist/curInterpSpeed, "easetype", iTween.EaseType.easeInCirc, "ignoretimescale", true, "oncomplete", "Finish"));
+						iTween.MoveTo(award, iTween.Hash("position", awardTarget, "time", dist/curInterpSpeed, "easetype", iTween.EaseType.easeInCirc, "ignoretimescale", true, "oncomplete", "Finish"));
 						audioMan.PlayFX(AudioFX.BonusTimeFlying, 1.0f);
 						gameControl.AteGoodTimeBug(dist/curInterpSpeed);
 					}
@@ -701,7 +699,6 @@ public class FlyControl : MonoBehaviour {
 		if (Vector3.Distance(currentPosition, prevPosition) > 4.0f)
 			prevPosition = currentPosition;
 
-		Vector3 dir = prevPosition - currentPosition;	
 		
 		float toAngle = Mathf.Atan2(currentPosition.y - prevPosition.y,
 									currentPosition.x - prevPosition.x);

@@ -271,7 +271,7 @@ public class GameSaveLoad : MonoBehaviour {
           XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8); 
           // Reads straight from the memory stream; the XmlTextWriter built just above takes no
           // part in the result.
-          return (object)xs.Deserialize(memoryStream); 
+          return xs.Deserialize(memoryStream); 
     } 	
 	
 	public bool FileExists(object _fileNum){//no looping!

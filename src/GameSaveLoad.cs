@@ -89,8 +89,7 @@ public class GameSaveLoad : MonoBehaviour {
 									_pos.y = float.Parse(myData._iUser.myData.Shift().ToString() );
 									_pos.z = float.Parse(myData._iUser.myData.Shift().ToString() );
 									
-									float _time = new float();
-									_time = float.Parse(myData._iUser.myData.Shift().ToString() );							
+									float _time = float.Parse(myData._iUser.myData.Shift().ToString() );							
 									
 									// The first and last saved points each get an extra point
 									// pushed 3 units further outward on x, so a path with n saved
@@ -241,18 +240,15 @@ public class GameSaveLoad : MonoBehaviour {
 	
 	public string UTF8ByteArrayToString(byte[] characters) { 
 	      UTF8Encoding encoding = new UTF8Encoding(); 
-	      string constructedString = encoding.GetString(characters); 
-	      return (constructedString); 
+	      return encoding.GetString(characters); 
 	} 
 	
 	public byte[] StringToUTF8ByteArray(string pXmlString) { 
 	      UTF8Encoding encoding = new UTF8Encoding(); 
-	      byte[] byteArray = encoding.GetBytes(pXmlString); 
-	      return byteArray; 
+	      return encoding.GetBytes(pXmlString); 
 	}   
 	
     public string SerializeObject(object pObject) { 
-              string XmlizedString = null; 
               MemoryStream memoryStream = new MemoryStream(); 
               XmlSerializer xs = new XmlSerializer(typeof(UserData)); 
               XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8); 
@@ -260,8 +256,7 @@ public class GameSaveLoad : MonoBehaviour {
               // Serialize writes into the same MemoryStream the writer was built on, so ToArray
               // yields the whole UTF-8 document.
               memoryStream = (MemoryStream)xmlTextWriter.BaseStream; 
-              XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray()); 
-              return XmlizedString; 
+              return UTF8ByteArrayToString(memoryStream.ToArray()); 
     } 
 	
 	

@@ -57,7 +57,6 @@ public class MessageBox : UnityEngine.MonoBehaviour
 	
 	public void Update()
 	{
-		MessageBox gc = this;
 		if (isShowing)
 		{
 			// Input stays blocked on every frame while shown, so other code clearing the flag is
@@ -89,13 +88,13 @@ public class MessageBox : UnityEngine.MonoBehaviour
 					// Several colliders can match only one name each, so at most one of these
 					// branches runs per click, and every branch ends in Hide.
 					if (hit.collider.name == "MessageBox")
-						gc.Hide();
+						Hide();
 					if (hit.collider.name == "Cancel")
-						gc.Cancel();
+						Cancel();
 					if (hit.collider.name == "Yes")
-						gc.Yes();
+						Yes();
 					if (hit.collider.name == "No")
-						gc.No();
+						No();
 				}
 			}
 		}
@@ -137,8 +136,7 @@ public class MessageBox : UnityEngine.MonoBehaviour
 	
 	public void Dismiss()
 	{
-		MessageBox gc = this;
-		gc.Hide();
+		Hide();
 	}
 	
 	private void Hide()
@@ -152,19 +150,16 @@ public class MessageBox : UnityEngine.MonoBehaviour
 	
 	private void Cancel()
 	{
-		MessageBox gc = this;
-		gc.Hide();
+		Hide();
 	}
 	
 	private void Yes()
 	{
-		MessageBox gc = this;
-		gc.Hide();
+		Hide();
 	}
 	
 	private void No()
 	{
-		MessageBox gc = this;
-		gc.Hide();
+		Hide();
 	}
 }

@@ -29,22 +29,21 @@ public class MessageBox : UnityEngine.MonoBehaviour
 		UnityEngine.Component[] subs = this.GetComponentsInChildren(typeof(exSpriteFont));
 		if (DebugMode.DEBUG)
 			UnityEngine.Debug.Log("MESSAGE BOX SUB COUNT " + subs.Length);
-		UnityEngine.Component[] subArray = subs;
-		for( int i = 0, count = subArray.Length; i < count; i++)
+		for( int i = 0, count = subs.Length; i < count; i++)
 		{
-			UnityEngine.Component sub = subArray[ i ];
+			exSpriteFont sub = (exSpriteFont)subs[ i ];
 			if (DebugMode.DEBUG)
-				UnityEngine.Debug.Log("MESSAGE BOX SUB NAME " + ((exSpriteFont)sub).name);
+				UnityEngine.Debug.Log("MESSAGE BOX SUB NAME " + sub.name);
 			// Children are matched by exact GameObject name; a renamed child leaves its field null
 			// and ShowDialog then throws.
-			if (((exSpriteFont)sub).name == "Yes")
-				yes = ((exSpriteFont)sub);
-			if (((exSpriteFont)sub).name == "No")
-				no = ((exSpriteFont)sub);
-			if (((exSpriteFont)sub).name == "Cancel")
-				cancel = ((exSpriteFont)sub);
-			if (((exSpriteFont)sub).name == "Message")
-				message = ((exSpriteFont)sub);
+			if (sub.name == "Yes")
+				yes = sub;
+			if (sub.name == "No")
+				no = sub;
+			if (sub.name == "Cancel")
+				cancel = sub;
+			if (sub.name == "Message")
+				message = sub;
 		}
 	}
 	

@@ -65,17 +65,13 @@ public class MessageBox : UnityEngine.MonoBehaviour
 			{
 				if (DebugMode.DEBUG)
 					UnityEngine.Debug.Log("FIRE PRESSED");
-				UnityEngine.Vector3 pos = UnityEngine.Vector3.zero;
-				pos = UnityEngine.Input.mousePosition;
+				UnityEngine.Vector3 pos = UnityEngine.Input.mousePosition;
 				UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(pos);
 				// The ray origin is pulled back to z = -20 so it starts in front of the panel at z
 				// = -9; the 100-unit range then reaches well past it.
-				float zPos = -20f;
-				UnityEngine.Vector3 old = ray.origin;
-				float newZ;
-				old.z = newZ = zPos;
-				UnityEngine.Vector3 newOrigin;
-				ray.origin = newOrigin = old;
+				UnityEngine.Vector3 origin = ray.origin;
+				origin.z = -20f;
+				ray.origin = origin;
 				UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit();
 				// 1024 is bit 10, so the ray only hits colliders on layer 10; the panel and its
 				// buttons must sit on that layer to be clickable.

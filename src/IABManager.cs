@@ -184,23 +184,21 @@ public class IABManager : MonoBehaviour
 		if(DebugMode.DEBUG) UnityEngine.Debug.Log("PURCHASES : " + purchases.Count);
 		if(purchases.Count > 0)
 		{
-			GooglePurchase p;
 			foreach(GooglePurchase purchase in purchases)
 			{
-				p = purchase;
 				
 				if(DebugMode.DEBUG)
 				{
-					UnityEngine.Debug.Log("PURCHASE ID : " + p.productId);
+					UnityEngine.Debug.Log("PURCHASE ID : " + purchase.productId);
 				}
 				
-				if(p.productId == "vip")
+				if(purchase.productId == "vip")
 				{
 					hasPurchasedVIP = true;
                 }
 				else
                 {
-					GoogleIAB.consumeProduct(p.productId);
+					GoogleIAB.consumeProduct(purchase.productId);
                 }
 			}
 		}

@@ -271,7 +271,7 @@ public class IABManager : MonoBehaviour
 			if(DebugMode.DEBUG) UnityEngine.Debug.Log("COIN SHOP ITEM NOT FOUND - UNABLE TO UPDATE PRICE -> SHOULD WE DISABLE THE COIN MENU PART SOMEHOW?");
         }
 		// NOADS = 50
-		if(_itemType == 50)
+		if(_itemType == (int)EItem.VIP)
         {
 			if(DebugMode.DEBUG) UnityEngine.Debug.Log("VIP Item - Setting Price to NoadsPromptBase");
 			item = GameObject.Find("NoAdsPromptBase");

@@ -150,7 +150,7 @@ public partial class ItemManager : MonoBehaviour {
 		// Add VIP here to ensure it appears at the top of the shop list
 		if (player.ItemCount(EItem.DoubleCoins) == 0) {
 			_inputObj.SendMessage("SetShopMode",EMenuMode.VIP);
-			_inputObj.SendMessage("AddShopItem",UnityBuiltins.parseInt(50));
+			_inputObj.SendMessage("AddShopItem",UnityBuiltins.parseInt((int)EItem.VIP));
 		}
 		
 		_inputObj.SendMessage("SetShopMode",EMenuMode.Coins);
@@ -599,10 +599,10 @@ public partial class ItemManager : MonoBehaviour {
 		if (DebugMode.DEBUG)
 			Debug.Log("NAME:" + itemFromScroller.gameObject.name);
 		if (DebugMode.DEBUG)
-			Debug.Log(String.Empty + UnityBuiltins.parseInt(50) + "Parent");
+			Debug.Log(String.Empty + UnityBuiltins.parseInt((int)EItem.VIP) + "Parent");
 		// Only removes the first list entry, and only when it is the VIP row. PopulateCoins adds
 		// that row first, under the same "50Parent" name, so that it sits at index 0.
-		if (itemFromScroller.gameObject.name == (String.Empty + UnityBuiltins.parseInt(50) + "Parent")) {
+		if (itemFromScroller.gameObject.name == (String.Empty + UnityBuiltins.parseInt((int)EItem.VIP) + "Parent")) {
 			((UIScrollList) GameObject.Find("_CoinsList")
 		 .GetComponent(typeof(UIScrollList))).RemoveItem(0, true);
 		}

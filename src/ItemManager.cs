@@ -102,12 +102,12 @@ public partial class ItemManager : MonoBehaviour {
 	/// after the remote price wait.
 	/// </summary>
 	public void UpdateUpgradeBarPrices(){
-		int intI = 0;
-		GameObject[] intBars = GameObject.FindGameObjectsWithTag("UpgradeBar");
-		while(intI < intBars.Length){
-			UpgradeBar currentUpgradeBar = intBars[intI].GetComponent("UpgradeBar") as UpgradeBar;
+		int i = 0;
+		GameObject[] bars = GameObject.FindGameObjectsWithTag("UpgradeBar");
+		while(i < bars.Length){
+			UpgradeBar currentUpgradeBar = bars[i].GetComponent("UpgradeBar") as UpgradeBar;
 			currentUpgradeBar.UpdateBasePrices();
-			intI++;
+			i++;
 		}
 	}
 	

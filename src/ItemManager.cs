@@ -610,7 +610,7 @@ public partial class ItemManager : MonoBehaviour {
 	
 	// MAIN BUY HANDLER
 	public void BuyItem(EItem _type) {
-		bool intSuccess = true;
+		bool success = true;
 		Item currentItem = GetItemByType(_type);
 		// Coin-category items are never charged in game coins. They go to the store purchase
 		// calls, and VIP opens the no-ads prompt.
@@ -641,7 +641,7 @@ public partial class ItemManager : MonoBehaviour {
 				Debug.Log("ItemManager:BuyItem: " + _type);
 			// This looks the item up by type and then again by name. Names must therefore be
 			// unique, which ValidateItems only logs about.
-			if (Buy(GetItemByType(_type).name) == intSuccess) {
+			if (Buy(GetItemByType(_type).name) == success) {
 				StartCoroutine_Auto(frogAnim.PlayWelcome());
 			}else{
 				if (DebugMode.DEBUG)
@@ -653,7 +653,7 @@ public partial class ItemManager : MonoBehaviour {
 	public bool Buy(string _name) {
 		if (DebugMode.DEBUG)
 			Debug.Log("ITEM NAME: " + _name);
-		bool intSuccess = true;
+		bool success = true;
 		
 		// Validate to check if buyable!
 		if (DebugMode.DEBUG)
@@ -677,7 +677,7 @@ public partial class ItemManager : MonoBehaviour {
 			}else{
 			purchaseMessage.ShowMessage(Language.Get("PurchaseFailedFor", "Shop") + "\n" + Language.Get(currentItem.name + "_N") + "\n" + Language.Get("MaxAmountIs", "Shop") + " (" + currentItem.maxAmount + ")!",EMessageColour.Bad);
 			}
-			intSuccess = false;
+			success = false;
 		}else{
 			// The count check against maxAmount is repeated here for clothing, which skips the
 			// first check. It stops a second purchase of a piece the player already owns.
@@ -745,7 +745,7 @@ public partial class ItemManager : MonoBehaviour {
 					Debug.Log("Unable to buy, check money");
 				gc.ShowNeedMoreCoinsPrompt();
 				am.PlayFX(AudioFX.Error, 1);
-				intSuccess = false;
+				success = false;
 			}
 			if (DebugMode.DEBUG)
 				Debug.Log("Re-Initilise Menu Items");
@@ -759,28 +759,28 @@ public partial class ItemManager : MonoBehaviour {
 			saveRequired = true;
 			SaveItems();
 		}
-		return intSuccess;
+		return success;
 	}
 	
 	//checks if player has max ammount or more... cant be more, but just checking
 	public bool PlayerHasMaxAmount(Item _item) {
 		if (DebugMode.DEBUG)
 			Debug.Log("Does player have max amount of item: " + _item.name);
-		bool intHasMax = false;
+		bool hasMax = false;
 		// The count is taken on baseType, while the limit is taken from the entry for type.
 		// Several pack sizes can share one counter this way. For example, with 8 held, a pack of 5
 		// and a max of 10, 8 + 5 = 13 > 10, so the check returns true.
-		int intCurrentAmount = player.ItemCount(_item.baseType);
-		int intMaxAmmount = GetItemByType(_item.type).maxAmount; 
+		int heldAmount = player.ItemCount(_item.baseType);
+		int maxAmount = GetItemByType(_item.type).maxAmount; 
 		if (DebugMode.DEBUG)
-			Debug.Log("Player Amount: " + intCurrentAmount);
+			Debug.Log("Player Amount: " + heldAmount);
 		if (DebugMode.DEBUG)
 			Debug.Log("Item Pack Amount: " + _item.packAmount);
 		if (DebugMode.DEBUG)
-			Debug.Log("Item max amount: " + intMaxAmmount);
-		if ((intCurrentAmount) + _item.packAmount > intMaxAmmount) //+ pack amount to check if they will now have too many
-			intHasMax = true;
-		return intHasMax;
+			Debug.Log("Item max amount: " + maxAmount);
+		if ((heldAmount) + _item.packAmount > maxAmount) //+ pack amount to check if they will now have too many
+			hasMax = true;
+		return hasMax;
 	}
 
 	
@@ -788,13 +788,13 @@ public partial class ItemManager : MonoBehaviour {
 		// Duplicate names are only logged, and only in debug builds. Lookups by name return the
 		// first match.
 		if (items.Length == 0) return;
-		System.Collections.ArrayList intNames = new System.Collections.ArrayList();
+		System.Collections.ArrayList names = new System.Collections.ArrayList();
 		foreach (Item item in items) {
-			if (intNames.Contains(item.name)) {
+			if (names.Contains(item.name)) {
 				if (DebugMode.DEBUG)
 					Debug.LogError("ItemManager::ValidateItems() - Duplicate item names! " + item.name);
 			}
-			intNames.Add(item.name);
+			names.Add(item.name);
 		}
 	}
 	

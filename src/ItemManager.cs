@@ -586,9 +586,9 @@ public partial class ItemManager : MonoBehaviour {
 
 		((VIPBadge) GameObject.Find("VIPBadge").GetComponent(typeof(VIPBadge))).Init();
 		
-		GameObject go2 = GameObject.Find("_8_PlayButton");
-		if (go2 != null)
-			go2.SendMessage("VIPCheck");
+		GameObject playButton = GameObject.Find("_8_PlayButton");
+		if (playButton != null)
+			playButton.SendMessage("VIPCheck");
 	}
 	
 	public IEnumerator RemoveAdsFromCoinsList(float _delay) {

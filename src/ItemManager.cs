@@ -203,13 +203,11 @@ public partial class ItemManager : MonoBehaviour {
 					// The coin icon is hidden by scaling it to zero on both axes once the player
 					// owns at least one of the item.
 					if (intCurrentShopItem.gameObject.name == "CoinImage" && player.ItemCount(intValidItems[intL].type) > 0) {
-						float intZeroValue = 0;
-						float intZeroYValue = 0;
 						Vector2 intCurrentScale = intCurrentShopItem.scale;
-						intCurrentScale.x = intZeroValue;
+						intCurrentScale.x = 0;
 						intCurrentShopItem.scale = intCurrentScale;
 						Vector2 intCurrentYScale = intCurrentShopItem.scale;
-						intCurrentYScale.y = intZeroYValue;
+						intCurrentYScale.y = 0;
 						intCurrentShopItem.scale = intCurrentYScale;
 					}
 				}

@@ -465,26 +465,26 @@ public class ObjectivesManager : MonoBehaviour
         {
             // Holds the candidate indices for this level; more than 32 unearned, inactive
             // objectives at one level would overflow it.
-            int[] towers = new int[32];
-            int counter = 0;
+            int[] candidates = new int[32];
+            int candidateCount = 0;
             for (int i = 0; i < Objectives.Length; ++i)
             {
                 // Only objectives that are neither earned nor already in a slot are candidates, so
                 // no objective can fill two slots.
                 if (Objectives[i].Difficulty == _level && Objectives[i].Earned == false && Objectives[i].isActive == false)
                 {
-                    towers[counter] = i;
-                    counter++;
+                    candidates[candidateCount] = i;
+                    candidateCount++;
                 }
             }
             int randomIndex = 0;
-            if (counter > 0)
+            if (candidateCount > 0)
             {
                 // Random.Range with ints excludes the upper bound, so the pick is among the
-                // counter matches; for example, counter = 3 gives 0, 1 or 2.
-                randomIndex = towers[UnityEngine.Random.Range(0, counter)];
+                // candidateCount matches; for example, candidateCount = 3 gives 0, 1 or 2.
+                randomIndex = candidates[UnityEngine.Random.Range(0, candidateCount)];
                 Objectives[randomIndex].isActive = true;
-                towers = null;
+                candidates = null;
                 return randomIndex;
             }
             return -1;

@@ -203,23 +203,23 @@ public class ObjectivesManager : MonoBehaviour
 
     public void CompleteObjective(EObj _obj)
     {
-        Objective objectiveToSetTargetProgress = GetObjectiveByEnum(_obj);
-        if (objectiveToSetTargetProgress == null)
+        Objective objective = GetObjectiveByEnum(_obj);
+        if (objective == null)
         {
             if (DebugMode.DEBUG) Debug.Log("ObjectiveManager::AddProgressToObjective() - Trying to add progress to an achievemnet that doesn't exist: " + _obj);
             return;
         }
-        if (DebugMode.DEBUG) Debug.Log("Objective Name/Type/GameMode: " + objectiveToSetTargetProgress.Name + "/" + objectiveToSetTargetProgress.ObjectiveType + "/" + GameMode);
+        if (DebugMode.DEBUG) Debug.Log("Objective Name/Type/GameMode: " + objective.Name + "/" + objective.ObjectiveType + "/" + GameMode);
             // 10000 is passed as progress large enough to finish any objective outright.
-            if (objectiveToSetTargetProgress.AddProgress(10000f) == true)
+            if (objective.AddProgress(10000f) == true)
             {
                 ObjectiveEarned();
-                ShowObjectiveDropDown(objectiveToSetTargetProgress);
+                ShowObjectiveDropDown(objective);
                 for (int i = 0; i < activeObjectives.Length; ++i)
                 {
                     // Slots are matched by Name, so duplicate names would mark every matching
                     // slot; ValidateObjectives only logs such duplicates.
-                    if (Objectives[activeObjectives[i]].Name == objectiveToSetTargetProgress.Name)
+                    if (Objectives[activeObjectives[i]].Name == objective.Name)
                     {
                         AddStarsToObjectivesBoard(i);
                         skipButtons[i].SetActiveRecursively(false);
@@ -547,8 +547,8 @@ public class ObjectivesManager : MonoBehaviour
         // Progress is ignored entirely during the tutorial.
         if ( tutorialMode == true ) { return; }
 
-        Objective objectiveToSetTargetProgress = GetObjectiveByEnum(_objective);
-        if (objectiveToSetTargetProgress == null)
+        Objective objective = GetObjectiveByEnum(_objective);
+        if (objective == null)
         {
             if (DebugMode.DEBUG) Debug.Log("ObjectiveManager::AddProgressToObjective() - Trying to add progress to an achievemnet that doesn't exist: " + _objective);
             return;
@@ -556,15 +556,15 @@ public class ObjectivesManager : MonoBehaviour
 
         // Progress counts only for objectives of the current mode or of type All; debugMode lets
         // any objective count.
-        if (objectiveToSetTargetProgress.ObjectiveType == GameMode || objectiveToSetTargetProgress.ObjectiveType == EObjectiveType.All || debugMode)        
+        if (objective.ObjectiveType == GameMode || objective.ObjectiveType == EObjectiveType.All || debugMode)        
         {
-            if (objectiveToSetTargetProgress.AddProgress(progressAmount) == true)
+            if (objective.AddProgress(progressAmount) == true)
             {
                 ObjectiveEarned();
-                ShowObjectiveDropDown(objectiveToSetTargetProgress);
+                ShowObjectiveDropDown(objective);
                 for (int i = 0; i < activeObjectives.Length; ++i)
                 {
-                    if (Objectives[activeObjectives[i]].Name == objectiveToSetTargetProgress.Name)
+                    if (Objectives[activeObjectives[i]].Name == objective.Name)
                     {
                         AddStarsToObjectivesBoard(i);
                     }
@@ -584,23 +584,23 @@ public class ObjectivesManager : MonoBehaviour
             return;
         }
 
-        Objective objectiveToSetTargetProgress = GetObjectiveByEnum(_objective);
-        if (objectiveToSetTargetProgress == null)
+        Objective objective = GetObjectiveByEnum(_objective);
+        if (objective == null)
         {
             if (DebugMode.DEBUG) Debug.Log("ObjectiveManager::SetProgressToObjective() - Trying to set progress to an achievemnet that doesn't exist: " + _objective);
             return;
         }
 
         // Unlike Add, there is no debugMode bypass here.
-        if (objectiveToSetTargetProgress.ObjectiveType == GameMode || objectiveToSetTargetProgress.ObjectiveType == EObjectiveType.All)
+        if (objective.ObjectiveType == GameMode || objective.ObjectiveType == EObjectiveType.All)
         {
-            if (objectiveToSetTargetProgress.SetProgress(newProgress) == true)
+            if (objective.SetProgress(newProgress) == true)
             {
                 ObjectiveEarned();
-                ShowObjectiveDropDown(objectiveToSetTargetProgress);
+                ShowObjectiveDropDown(objective);
                 for (int i = 0; i < activeObjectives.Length; ++i)
                 {
-                    if (Objectives[activeObjectives[i]].Name == objectiveToSetTargetProgress.Name)
+                    if (Objectives[activeObjectives[i]].Name == objective.Name)
                     {
                         AddStarsToObjectivesBoard(i);
                     }

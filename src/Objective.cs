@@ -106,8 +106,6 @@ public class Objective {
     }
 
     public string GetFormattedProgress() {
-        string formattedProgress = Mathf.Min(currentProgress, TargetProgress) + "/" + TargetProgress;
-
-        return formattedProgress;
+        return Mathf.Min(currentProgress, TargetProgress) + "/" + TargetProgress;
     }
 }

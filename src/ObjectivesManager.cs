@@ -963,8 +963,7 @@ public class ObjectivesManager : MonoBehaviour
     
     private string CleanUpChineseString( string _myString )
     {
-        string tempString = _myString.Replace(".", string.Empty);
-        return tempString;
+        return _myString.Replace(".", string.Empty);
     }
     /// <summary>
     /// This function formats the latin-based objective to display the word write-up and progress.

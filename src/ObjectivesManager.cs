@@ -662,7 +662,7 @@ public class ObjectivesManager : MonoBehaviour
         TextMesh tMesh = disp.GetComponentInChildren<TextMesh>();
         // Changes the shared font material, so every TextMesh using that font turns white as well.
         tMesh.font.material.color = Color.white;
-        string text = Language.Get("ObjectiveEarned", "Objectives");
+        string earnedTitle = Language.Get("ObjectiveEarned", "Objectives");
         if (languageIsCharBased)
         {
             exDisp.renderer.enabled = false;
@@ -680,11 +680,11 @@ public class ObjectivesManager : MonoBehaviour
             // Runs before the dots are removed, because the dots act as spacing markers when the
             // overlay is built.
             InsertGraphicForObjectiveDropDown(tMesh, disp, objective, tempString);
-            tMesh.text = text + "\n" + CleanUpChineseString( tempString );
+            tMesh.text = earnedTitle + "\n" + CleanUpChineseString( tempString );
         }
         else
         {
-            exDisp.text = text + "\n" + tempString;
+            exDisp.text = earnedTitle + "\n" + tempString;
             exDisp.renderer.enabled = true;
             tMesh.renderer.enabled = false;
         }
@@ -718,12 +718,12 @@ public class ObjectivesManager : MonoBehaviour
                     // the same width as the marker.
                     if (_myString[k] == '#')    // reduce by one to account for the second hash mark
                     {
-                        string text = string.Empty;
+                        string trimmed = string.Empty;
                         for (int k2 = 0; k2 < exDisp.text.Length - 1; ++k2) // reduce the string length by one.
                         {
-                            text += exDisp.text[k2];
+                            trimmed += exDisp.text[k2];
                         }
-                        exDisp.text = text;
+                        exDisp.text = trimmed;
                     }
                     exDisp.text += _myString[k];
                 }
@@ -939,12 +939,12 @@ public class ObjectivesManager : MonoBehaviour
                 {
                     if (_myString[k] == '#')    // reduce by one to account for the second hash mark
                     {
-                        string text = string.Empty;
+                        string trimmed = string.Empty;
                         for (int k2 = 0; k2 < exDisp.text.Length - 1; ++k2) // reduce the string length by one.
                         {
-                            text += exDisp.text[k2];
+                            trimmed += exDisp.text[k2];
                         }
-                        exDisp.text = text;
+                        exDisp.text = trimmed;
                     }
                     if (_myString[k] == '\n')
                         if ( DebugMode.DEBUG ) Debug.Log("Which was a newline");

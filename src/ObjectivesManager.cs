@@ -618,9 +618,9 @@ public class ObjectivesManager : MonoBehaviour
         GameObject.Find("_PlayerLevelManager").SendMessage("RewardStarsToPlayer", _stars);
     }
 
-    public void AddStarsToObjectivesBoard( int _obj)
+    public void AddStarsToObjectivesBoard( int _slot)
     {
-        GameObject.Find("_Objectives_Container").SendMessage("ShowFlower",_obj);
+        GameObject.Find("_Objectives_Container").SendMessage("ShowFlower",_slot);
     }
 
     public void ShowObjectiveDropDown( Objective objective )
@@ -1120,10 +1120,10 @@ public class ObjectivesManager : MonoBehaviour
         UpdateCompleted();
     }
 
-    public void AddFlowerToObjective( int _obj)
+    public void AddFlowerToObjective( int _slot)
     {
-        RewardStarsToPlayer(Objectives[activeObjectives[_obj]].StarsRewardedOnCompletion);
-        GameObject.Find("_Objectives_Container").SendMessage("ObjectiveCompleted", _obj);
+        RewardStarsToPlayer(Objectives[activeObjectives[_slot]].StarsRewardedOnCompletion);
+        GameObject.Find("_Objectives_Container").SendMessage("ObjectiveCompleted", _slot);
     }
 
     public void UpdateCompleted()

@@ -147,7 +147,6 @@ public class Player : System.Object
 	
 	public virtual bool EquipItem( EItem _item )
 	{
-		var _success = false;
 		if (ItemExists(_item))
 		{
 			foreach (PlayerItem item in items)
@@ -159,12 +158,11 @@ public class Player : System.Object
 				}
 			}
 		}
-		return _success;
+		return false;
 	}
 	
 	public virtual bool UnEquipItem( EItem _item )
 	{
-		var _success = false;
 		if (ItemExists(_item))
 		{
 			foreach (PlayerItem item in items)
@@ -176,7 +174,7 @@ public class Player : System.Object
 				}
 			}
 		}
-		return _success;
+		return false;
 	}
 	
 	public virtual void UnEquipCategory( EItemCategory _cat )

@@ -82,8 +82,7 @@ using System.Collections.Generic;
  	
      public ParseInstance New()
      {
-         ParseInstance instance = new ParseInstance(this);
-         return instance;
+         return new ParseInstance(this);
      }
  	
  	public ParseInstance Get(string objectId)

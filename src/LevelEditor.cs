@@ -15,8 +15,8 @@ public class LevelEditor : MonoBehaviour
 
 	public virtual void AddSequence(int _block)
 	{
-		BattleBlock b = battleList.GetBlock(_block);
-		b.AddSequence((Sequence)Instantiate(b.tSequence, Vector3.zero, Quaternion.identity));
+		BattleBlock block = battleList.GetBlock(_block);
+		block.AddSequence((Sequence)Instantiate(block.tSequence, Vector3.zero, Quaternion.identity));
 	}
 
 	public virtual void AddSquadron(int _block, int _sequence)

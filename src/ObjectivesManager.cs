@@ -405,10 +405,9 @@ public class ObjectivesManager : MonoBehaviour
 
     int LoadNextObjective()
     {
-        int index = 0;
         // Tries difficulty 1 first and moves up to 4; in sequential mode the level is ignored and
         // each try uses up one sequence number.
-        index = GetNextObjective(1);
+        int index = GetNextObjective(1);
         if (index == -1)
         {
             index = GetNextObjective(2);

@@ -26,10 +26,10 @@ public class BattleBlock : MonoBehaviour
 
     public virtual bool isFinished() //  ()-boolean
     {
-        bool r = true;
+        bool allFinished = true;
         int i;
-        for (i = 0; i < sequenceCount; i++) if (!sequences[i].isFinished()) r = false;
-        return r;
+        for (i = 0; i < sequenceCount; i++) if (!sequences[i].isFinished()) allFinished = false;
+        return allFinished;
     }
 
     public virtual int GetActiveSequence() //  ()-int
@@ -64,10 +64,9 @@ public class BattleBlock : MonoBehaviour
 
     public virtual void Process() //  ()-void
     {
-        bool blocked = true;
         // Moves on to the next sequence as soon as the active one reports it is finished, and
         // stays on the last one. With no sequence added the slot is empty, hence the null checks.
-        if (sequences[activeSequence] != null && sequences[activeSequence].isFinished() == blocked)
+        if (sequences[activeSequence] != null && sequences[activeSequence].isFinished())
             if (activeSequence < sequenceCount - 1) activeSequence++;
         if (sequences[activeSequence] != null) sequences[activeSequence].Process();
         else
@@ -137,10 +136,8 @@ public class BattleBlock : MonoBehaviour
 
     public virtual bool CheckBoundsOK(int _i) //  (int)-boolean
     {
-        bool r;
         // Valid indices run from 0 to sequenceCount-1. When sequenceCount is 0, every index fails.
-        r = (_i >= 0) && (_i <= (sequenceCount - 1));
-        return r;
+        return (_i >= 0) && (_i <= (sequenceCount - 1));
     }
 
     public virtual void OnDestroy()
@@ -157,27 +154,25 @@ public class BattleBlock : MonoBehaviour
     public virtual bool IsFull() //  ()-boolean
     {
         // is the sequence full ? if sequence ==0 then not full
-        bool r = !((sequenceCount < maxSequences) || ((sequenceCount == maxSequences) && !(sequences[sequenceCount - 1].IsFull())));
-        return r;
+        return !((sequenceCount < maxSequences) || ((sequenceCount == maxSequences) && !(sequences[sequenceCount - 1].IsFull())));
     }
 
     public virtual bool AddFormation() //  ()-boolean add a formation
     { // add a new sequence if; no sequences, or current one is full
-        bool blocked = true;
         // Creates the first sequence from the template, so the sequenceCount-1 lookup below has an
         // element to use.
         if (sequenceCount == 0)
         {//first time through, no sequences, add one
-            Sequence s = (Sequence)UnityEngine.Object.Instantiate(tSequence, Vector3.zero, Quaternion.identity);
-            AddSequence(s);
+            Sequence firstSequence = (Sequence)UnityEngine.Object.Instantiate(tSequence, Vector3.zero, Quaternion.identity);
+            AddSequence(firstSequence);
         }
         // When the newest sequence can take no more formations, another is created from the
         // template. At capacity none is made, and the formation goes to the last existing
         // sequence.
-        if (sequences[sequenceCount - 1].IsFull() == blocked && sequenceCount < maxSequences)
+        if (sequences[sequenceCount - 1].IsFull() && sequenceCount < maxSequences)
         { // add a sequence if no sequences, or current one is full
-            Sequence s2 = (Sequence)UnityEngine.Object.Instantiate(tSequence, Vector3.zero, Quaternion.identity);
-            AddSequence(s2);
+            Sequence nextSequence = (Sequence)UnityEngine.Object.Instantiate(tSequence, Vector3.zero, Quaternion.identity);
+            AddSequence(nextSequence);
         }
 
         sequences[sequenceCount - 1].AddFormation();

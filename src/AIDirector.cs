@@ -195,23 +195,22 @@ public int AIQuickCount(){
 /// is logged.
 /// </summary>
 public int GetNumActiveFlies(bool _includeBomb){
-	bool helpTrue = true;
 	float tTimeStart = Time.realtimeSinceStartup;
 
 	FlyControl fC;
-	int retVal = 0;
+	int activeCount = 0;
 
 	foreach(GameObject enemy in masterPool){
 		fC = enemy.GetComponent(typeof(FlyControl)) as FlyControl;
 
-		if(fC.isActive == helpTrue && fC.doFadeOut == false)
-		retVal++;
+		if(fC.isActive && fC.doFadeOut == false)
+		activeCount++;
 	}
 
 	float tTimeEnd = Time.realtimeSinceStartup;
 	if(DebugMode.DEBUG)
 	Debug.Log("AI:GetNumActiveFliesTimeElapsed: " + (tTimeEnd - tTimeStart));
-	return retVal;
+	return activeCount;
 }	
 
 public void IncreasePools( EFlyType _enemyType ){
@@ -603,53 +602,53 @@ public GameObject getFly(EFlyType _flyType){
 public GameObject CreateFly(EFlyType _flyType){
 	Vector3 startPos = new Vector3(-10,-100,0);
 
-	GameObject fly = null;
+	GameObject prefab = null;
 
-	string enemyType = null;//tag
+	string enemyTag = null;//tag
 
 	GameObject spawnObj = null;//instatiated object
 
 	if(_flyType == EFlyType.NormalFly){
 		if(useLowRes)
-		fly = normalFlyLOWRES;
+		prefab = normalFlyLOWRES;
 		else
-		fly = normalFly;
+		prefab = normalFly;
 
-		enemyType = "Fly";
+		enemyTag = "Fly";
 	}else if(_flyType == EFlyType.NormalFlyTwo){
 		if(useLowRes)
-		fly = normalFlyTwoLOWRES;
+		prefab = normalFlyTwoLOWRES;
 		else
-		fly = normalFlyTwo;
+		prefab = normalFlyTwo;
 
-		enemyType = "Fly";
+		enemyTag = "Fly";
 	}else if(_flyType == EFlyType.NormalFlyThree){
 		if(useLowRes)
-		fly = normalFlyThreeLOWRES;
+		prefab = normalFlyThreeLOWRES;
 		else
-		fly = normalFlyThree;
+		prefab = normalFlyThree;
 
-		enemyType = "Fly";
+		enemyTag = "Fly";
 	}else if(_flyType == EFlyType.FastFly){
 		if(useLowRes)
-		fly = fastFlyLOWRES;
+		prefab = fastFlyLOWRES;
 		else
-		fly = fastFly;
+		prefab = fastFly;
 
-		enemyType = "Fly";
+		enemyTag = "Fly";
 	}else if(_flyType == EFlyType.ShieldFly){
 		if(useLowRes)
-		fly = shieldFlyLOWRES;
+		prefab = shieldFlyLOWRES;
 		else
-		fly = shieldFly;
+		prefab = shieldFly;
 
-		enemyType = "Fly";
+		enemyTag = "Fly";
 	}else if(_flyType == EFlyType.BadFly){
-		fly = badFly;
-		enemyType = "Bug";
+		prefab = badFly;
+		enemyTag = "Bug";
 	}else if(_flyType == EFlyType.MultiplierFly){
-		fly = gc.bonusBug;
-		enemyType = "BonusBug";
+		prefab = gc.bonusBug;
+		enemyTag = "BonusBug";
 	}else{
 		if(DebugMode.DEBUG)
 		Debug.LogError("Unknown Fly Type");
@@ -657,10 +656,10 @@ public GameObject CreateFly(EFlyType _flyType){
 		return null;
 	}
 
-	spawnObj = (GameObject)Instantiate(fly,startPos,Quaternion.identity);
+	spawnObj = (GameObject)Instantiate(prefab,startPos,Quaternion.identity);
 
 	spawnObj.name = GetNameFromType(_flyType);
-	spawnObj.tag = enemyType;
+	spawnObj.tag = enemyTag;
 
 	FlyControl tFlyScript = spawnObj.GetComponent(typeof(FlyControl)) as FlyControl;
 	tFlyScript.flyType = _flyType;

@@ -18,8 +18,8 @@ public class ExplodeButton : MonoBehaviour {
 	
 	public virtual void Awake(){
 		panel = GetComponent(typeof(UIPanel)) as UIPanel;
-		gc = (GameControl)GameObject.Find("GameControl").GetComponent(typeof(GameControl)) as GameControl;
-		playMan = (PlayerManager)GameObject.Find("_I_PlayerManager").GetComponent(typeof(PlayerManager)) as PlayerManager;
+		gc = GameObject.Find("GameControl").GetComponent(typeof(GameControl)) as GameControl;
+		playMan = GameObject.Find("_I_PlayerManager").GetComponent(typeof(PlayerManager)) as PlayerManager;
 	}
 	
 	public virtual void Start(){
@@ -33,7 +33,6 @@ public class ExplodeButton : MonoBehaviour {
 		
 		EGameState state = gc.getState();
 		int numExploders = playMan.ItemCount(item);
-		bool display = true;
 		if(!gc.playTutorial){
 			switch(state){
 				case EGameState.PlayGame:
@@ -45,7 +44,7 @@ public class ExplodeButton : MonoBehaviour {
 				default:
 					// In any state other than play, encore or pause the panel is dismissed and
 					// nothing else runs.
-					if(isDisplayed == display){
+					if(isDisplayed){
 						panel.Dismiss();
 						isDisplayed = false;
 					}
@@ -60,7 +59,7 @@ public class ExplodeButton : MonoBehaviour {
 						exploderDisplayCount.RefreshDisplay();
 					}
 					
-			if(isDisplayed == display && numExploders == 0){
+			if(isDisplayed && numExploders == 0){
 				panel.Dismiss();
 				isDisplayed = false;
 			}

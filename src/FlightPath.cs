@@ -121,19 +121,18 @@ public class FlightPath : MonoBehaviour
 	
 	public virtual void FindAndUpdatePoint( Vector3 _location, float _time, bool _updateLocation )
 	{
-		var bUpdateLoc = true;
 		// Returns 0 when the path is empty; GetPoint and UpdatePoint then leave the path alone.
 		var _index = FindClosestPoint( _location );
 		
 		// When _updateLocation is false only the time changes, and the point keeps its current
 		// location.
-		if( _updateLocation != bUpdateLoc )
+		if( !_updateLocation )
 			UpdatePoint( _index, GetPoint( _index ) , _time  );
 		else
 			UpdatePoint( _index, _location, _time );
 		
 		//have we moved a point
-		if( _updateLocation == bUpdateLoc )
+		if( _updateLocation )
 		 	DragPoints( _index);
 	}
 	
@@ -151,7 +150,7 @@ public class FlightPath : MonoBehaviour
 		
 		float _dist = 0.0f;
 		float _diffDist = 0.0f;
-		Vector3 _location;
+		Vector3 _offset;
 		
 		if( _centralPoint > 0 )//lower boundary
         {
@@ -169,13 +168,13 @@ public class FlightPath : MonoBehaviour
 	            {
 					_diffDist = _dist - maxDistBetweenPoints;
 		
-					_location = points[_index].location - points[_index+1].location;
+					_offset = points[_index].location - points[_index+1].location;
 				
 					//clamp vector magnitude so its equal to the exceeded
-					_location = Vector3.ClampMagnitude(_location, _diffDist);
+					_offset = Vector3.ClampMagnitude(_offset, _diffDist);
 				
 					// The offset points away from the neighbour, so taking it off closes the gap.
-					points[_index].location = points[_index].location  - _location;
+					points[_index].location = points[_index].location  - _offset;
 	            }
 				_index--;
 			}
@@ -194,12 +193,12 @@ public class FlightPath : MonoBehaviour
 	            {
 					_diffDist = _dist - maxDistBetweenPoints;
 		
-					_location = points[_index].location - points[_index-1].location;
+					_offset = points[_index].location - points[_index-1].location;
 				
 					//clamp vector magnitude so its equal to the exceeded
-					_location = Vector3.ClampMagnitude(_location, _diffDist);
+					_offset = Vector3.ClampMagnitude(_offset, _diffDist);
 				
-					points[_index].location = points[_index].location - _location;
+					points[_index].location = points[_index].location - _offset;
 	            }
 				_index++;
 			}
@@ -282,7 +281,7 @@ public class FlightPath : MonoBehaviour
 	
 	public virtual bool CheckBoundsOK( int _i )
 	{
-		return ( _i >= 0 && _i <= points.Length && _i < pointCount)? true:false;
+		return ( _i >= 0 && _i <= points.Length && _i < pointCount);
 	}
 	
 	

@@ -107,12 +107,12 @@ public class Flies : MonoBehaviour
 	{
 		// The _i < flyCount test is the one that limits the index, because flyCount never exceeds
 		// flies.Length.
-		return ( _i >= 0 && _i <= flies.Length && _i < flyCount)? true:false;
+		return ( _i >= 0 && _i <= flies.Length && _i < flyCount);
 	}
 	
 	public virtual void OnDestroy()
 	{
-		if( !RuntimeServices.EqualityOperator(flies , null) )
+		if( flies != null )
 		{
 			// Goes only up to flyCount, since entries above it are null.
 			for( var i=0; i < flyCount; i++ )

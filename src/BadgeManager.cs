@@ -104,15 +104,15 @@ public class BadgeManager : MonoBehaviour
 
         // Count All the ACTIVE objectives
         EObjectiveType objType;
-        foreach(var obj in om.activeObjectives) // Loop all active objectives
+        foreach(var objIndex in om.activeObjectives) // Loop all active objectives
         {
             //if obj has been earned but the money hasnt been awarded yet, dont include it in our tally
-            if(includeEarnedButNotAwardedYetObjectives == false && om.Objectives[obj].Earned == true)
+            if(includeEarnedButNotAwardedYetObjectives == false && om.Objectives[objIndex].Earned == true)
             {
                 continue;
             }
            
-            objType = om.Objectives[obj].ObjectiveType;
+            objType = om.Objectives[objIndex].ObjectiveType;
             if(objType == EObjectiveType.Arcade)
                 numArcadeTalentsActive++;
             else if(objType == EObjectiveType.Survival)
@@ -121,10 +121,10 @@ public class BadgeManager : MonoBehaviour
             {
                 // Special, handle Special
                 if(DebugMode.DEBUG)
-                    Debug.Log("Special Case objective: " + om.Objectives[obj].Name);
+                    Debug.Log("Special Case objective: " + om.Objectives[objIndex].Name);
                 // Special objectives are matched by their objectives-table index. Each listed
                 // index turns on its group of badges.
-                switch(obj)
+                switch(objIndex)
                 {
                     default:
                         break;
@@ -163,14 +163,14 @@ public class BadgeManager : MonoBehaviour
 
     public void ClearArcadeBadges()
     {
-        foreach(exSprite t in arcadeTalentsActive)
-            t.renderer.enabled = false;
+        foreach(exSprite badge in arcadeTalentsActive)
+            badge.renderer.enabled = false;
     }
 
     public void ClearSurvivalBadges()
     {
-        foreach(exSprite t in survivalTalentsActive)
-            t.renderer.enabled = false;
+        foreach(exSprite badge in survivalTalentsActive)
+            badge.renderer.enabled = false;
     }
 
     public void SetArcadeTalentsActive(int _num)

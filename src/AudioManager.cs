@@ -279,8 +279,8 @@ public class AudioManager : MonoBehaviour
 		AudioSource tempSource = (AudioSource) temp.AddComponent(typeof(AudioSource));
         // Random.Range with int arguments excludes the upper bound, so any index into tongueOut is
         // valid. The array must not be empty.
-        int random = Random.Range(0,tongueOut.Length);
-		tempSource.clip = tongueOut[random];
+        int clipIndex = Random.Range(0,tongueOut.Length);
+		tempSource.clip = tongueOut[clipIndex];
         tempSource.volume = 1f;
         // A small random pitch change keeps repeated tongue sounds from sounding identical.
         tempSource.pitch = Random.Range(0.9f, 1.1f);
@@ -303,8 +303,8 @@ public class AudioManager : MonoBehaviour
 		
 		GameObject temp = new GameObject("One shot audio_" + "TONGUE_BACK");
 		AudioSource tempSource = (AudioSource) temp.AddComponent(typeof(AudioSource));
-        int random = Random.Range(0,tongueBack.Length);
-        tempSource.clip = tongueBack[random];
+        int clipIndex = Random.Range(0,tongueBack.Length);
+        tempSource.clip = tongueBack[clipIndex];
         tempSource.volume = 1f;
         tempSource.pitch = Random.Range(0.9f, 1.1f);
 		tempSource.Play();

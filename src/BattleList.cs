@@ -493,15 +493,15 @@ public class BattleList : MonoBehaviour
 
 	List<Formation> Formations(BattleBlock _b)
 	{
-		List<Formation> r = new List<Formation>();
+		List<Formation> formations = new List<Formation>();
 		for (int s = 0; s < _b.GetNumSequences(); s++)
 		{
 			Sequence seq = _b.GetSequence(s);
 			for (int q = 0; q < seq.GetNumSquadrons(); q++)
 				for (int f = 0; f < seq.GetSquadron(q).GetNumFormations(); f++)
-					r.Add(seq.GetSquadron(q).GetFormation(f));
+					formations.Add(seq.GetSquadron(q).GetFormation(f));
 		}
-		return r;
+		return formations;
 	}
 
 	EFlyType RandomFlyType()

@@ -395,9 +395,6 @@ public IEnumerator InitPools(){
 	
 	GameObject enemy;
 
-	Quaternion angleStart = new Quaternion();
-	angleStart.eulerAngles = new Vector3(270f,180f,0);
-
 	Vector3 startPos = new Vector3(-10,-200,0);
 	
 	for(i = 0; i < normalFlyPoolSize; i++){

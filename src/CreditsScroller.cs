@@ -18,10 +18,10 @@ public class CreditsScroller : MonoBehaviour {
 	
 	public virtual void Update(){
 		if(basicScroll){
-			transform.transform.localPosition = new Vector3(transform.transform.localPosition.x, transform.transform.localPosition.y + scrollSpeed * Time.deltaTime, transform.transform.localPosition.z);
+			transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + scrollSpeed * Time.deltaTime, transform.localPosition.z);
 			
 			// Once past wrapPosition the credits jump back to the origin and scroll again.
-			if(transform.transform.localPosition.y > wrapPosition)
+			if(transform.localPosition.y > wrapPosition)
 				ResetPosition();
 		}
 	}

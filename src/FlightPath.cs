@@ -18,10 +18,10 @@ public class flypoint
 		location = new Vector3(0.0f,0.0f,0.0f);
 	}
 	
-	public virtual void setPoint( Vector3 _position, object _timeAtLocation )
+	public virtual void setPoint( Vector3 _position, float _timeAtLocation )
 	{
 		location = _position;
-		timeAtLocation = RuntimeServices.UnboxSingle(_timeAtLocation);
+		timeAtLocation = _timeAtLocation;
 	}
 	
 	public virtual Vector3 getPoint()

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 
 [Serializable]

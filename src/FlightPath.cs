@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 //Class that stores the formation and path variables
 [Serializable]

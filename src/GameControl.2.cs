@@ -301,13 +301,11 @@ public partial class GameControl : MonoBehaviour
 	//** APP STARTUP -> MAIN MENU BUTTONS **//
 	public virtual void MainMenuButtonPressed()
 	{
-		const bool ael = true;
-
 		if (disableBackgroundButtons == true)
 			return;
 
 		// Taps are ignored while the new-best text is showing, so its animation is not cut off.
-		if(newBestText.IsActive() == ael)
+		if(newBestText.IsActive() == true)
 			return;
 		
 		if(getState() != EGameState.MainMenu)
@@ -433,25 +431,22 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void DisableUI(float _time)
 	{
-		const bool ael = true;
-
 		if(DebugMode.DEBUG) Debug.LogWarning("UIDisabled for " + _time + " seconds");
 		
 		// The condition is always true, so each call restarts the block for _time seconds.
-		if(disableUI == false || disableUI == ael)
+		if(disableUI == false || disableUI == true)
 		{
-			disableUI = ael;
+			disableUI = true;
 			disableUIDuration = _time;
 			disableUITimer = 0;
-			uiMan.blockInput = ael;
+			uiMan.blockInput = true;
 		}
 		
 	}
 	
 	public virtual void ShowQuitButton()
 	{
-		var ael = true;
-		quitButtonActive = ael;
+		quitButtonActive = true;
 		iTween.MoveTo(quitButton, iTween.Hash("position", quitButtonVisiblePos, "time", 0.5f, "easetype", iTween.EaseType.easeInSine));
 	}
 	
@@ -465,8 +460,6 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void HideMainMenuButtons()
 	{
-		const bool ael = true;
-		
 		spotLight.Dismiss();
 		backBoard.Dismiss();
 		frogText.Dismiss();
@@ -497,7 +490,7 @@ public partial class GameControl : MonoBehaviour
 		
 		
 		// Closes the options if they were open, using the toggle.
-		if(showOptions == ael)
+		if(showOptions == true)
 		    ShowOptions();
 	}
 	public virtual IEnumerator MoveMainMenuIntoPlace(float _timeDelay)
@@ -566,10 +559,9 @@ public partial class GameControl : MonoBehaviour
 	//curtains
 	public virtual void CloseCurtains()
 	{
-		const bool ael = true;
 		// The guard stops the close animation from replaying. It also keeps the lives and shields
 		// hiding only once per close.
-		if(curtainsOpen == ael)
+		if(curtainsOpen == true)
 		{
 			
 			curtains.Play("closecurtain");
@@ -606,16 +598,14 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void ConfirmQuit()
 	{
-		const bool ael = true;
 		// Quit only works while the quit prompt is up.
-		if(quitButtonActive == ael)
+		if(quitButtonActive == true)
 			Application.Quit();
 	}
 	
 	public virtual void CancelQuit()
 	{			
-		const bool ael = true;
-		if(quitButtonActive == ael)
+		if(quitButtonActive == true)
 		{
 			HideQuitButton();
 			gameState = EGameState.MainMenu;
@@ -637,9 +627,7 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		const bool ael = true;
-		
-		if(disableUI == ael)
+		if(disableUI == true)
 		{
 			// While timeScale is 0, deltaTime is 0, so a fixed 0.033 s step is used. This lets the
 			// UI block still run out while paused.
@@ -666,7 +654,7 @@ public partial class GameControl : MonoBehaviour
 		{
 			// Back on the main menu closes the no-ads panel if it is open. Otherwise it quits the
 			// app straight away.
-			if(Input.GetKeyDown(KeyCode.Escape) == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true)
 			{           
 				if(noAdsPanelDisplayed)
 				{
@@ -713,10 +701,10 @@ public partial class GameControl : MonoBehaviour
 			if(didPlayGameUpsideDown == true)
 				CheckOrientation();
 
-			if (doFreezeEffect == ael)
+			if (doFreezeEffect == true)
 				ProcessFreezeEffect ();
 			
-			if(playTutorial == ael)
+			if(playTutorial == true)
 			{
 				if(! battleList.IsTutorialFinished() )
 				{
@@ -818,7 +806,7 @@ public partial class GameControl : MonoBehaviour
 			/////////////////////////////////////////////////////
 			//BACK BUTTON
 			/////////////////////////////////////////////////////
-			if(Input.GetKeyDown(KeyCode.Escape) == ael && backButtonEnabled == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true && backButtonEnabled == true)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -835,7 +823,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.ShopMainMenu)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -851,7 +839,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.Paused)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -869,7 +857,7 @@ public partial class GameControl : MonoBehaviour
 		if (eGameState == EGameState.Credits)
 		{
 			//BACK BUTTON
-			if(Input.GetKeyDown(KeyCode.Escape) == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -886,9 +874,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.ShowObjectives)
 		{
-			const bool ael1 = true;
-
-			if (Input.GetKeyDown(KeyCode.Escape) == ael1)
+			if (Input.GetKeyDown(KeyCode.Escape) == true)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -915,7 +901,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.QuitPrompt)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == ael && quitButtonActive == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true && quitButtonActive == true)
 			{
 				HideQuitButton();
 				gameState = EGameState.MainMenu;
@@ -978,14 +964,14 @@ public partial class GameControl : MonoBehaviour
 			if(didPlayGameUpsideDown == true)
 				CheckOrientation();
 				
-			if (doFreezeEffect == ael)
+			if (doFreezeEffect == true)
 				ProcessFreezeEffect ();
 			
 			// During an encore in endless mode, no time bugs are spawned. When the wave and screen
 			// are clear, the level ends with no further continue.
-			if(endlessMode == ael)
+			if(endlessMode == true)
 			{
-				battleList.encoreModeNoTimeBugs = ael;
+				battleList.encoreModeNoTimeBugs = true;
 				if(!battleList.EndlessModeComplete() )
 				{
 					battleList.ProcessEndlessMode ();
@@ -1069,7 +1055,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.ClothingMenu)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -1089,7 +1075,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.UtilitiesMenu)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -1115,7 +1101,7 @@ public partial class GameControl : MonoBehaviour
 				coinsList.SelectedItem = null;
 			}
 			
-			if(Input.GetKeyDown(KeyCode.Escape) == ael)
+			if(Input.GetKeyDown(KeyCode.Escape) == true)
 			{
 				if(noAdsPanelDisplayed)
 				{

@@ -139,8 +139,7 @@ public partial class GameControl : MonoBehaviour
 	/// </summary>
 	public virtual void CancelFreezeEffect()
 	{
-		bool bTemp1 = true;
-		if(doFreezeEffect == bTemp1)
+		if(doFreezeEffect == true)
 			freezeTimer =freezeDuration;
 	}
 
@@ -358,8 +357,7 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void ProcessInput()
 	{
-		bool bTemp = true;
-		if(playTutorial == false && Input.GetKeyDown(KeyCode.Escape) == bTemp )
+		if(playTutorial == false && Input.GetKeyDown(KeyCode.Escape) == true )
 			PauseGame();
 		
 		if(!tongueDisabled && canProcessTouch){
@@ -369,16 +367,15 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void ProcessMouse()
 	{
-		bool bTemp = true;
 		// While frozen, mouse input only advances the frozen timer; the frog is frozen until
 		// frozenTimer passes frozenDuration.
-		if(bIsFrozen == bTemp)
+		if(bIsFrozen == true)
 		{
 			ProcessFrozen();
 			return;
 		}
 		
-		if(Input.GetButtonDown("Fire1") == bTemp)
+		if(Input.GetButtonDown("Fire1") == true)
 		{
 			bCanDragWithMouse = true;
 			FrogOneMoveTimer = 0;
@@ -390,7 +387,7 @@ public partial class GameControl : MonoBehaviour
 				fingerTrail.emit = true;
 			}
 		}
-		if(Input.GetButtonUp("Fire1") == bTemp)
+		if(Input.GetButtonUp("Fire1") == true)
 		{
 			bCanDragWithMouse = false;
 			RetractTongue();
@@ -398,7 +395,7 @@ public partial class GameControl : MonoBehaviour
 			if(enableFingerTrail)
 				fingerTrail.emit = false;
 		}
-		if(bCanDragWithMouse == bTemp )
+		if(bCanDragWithMouse == true )
 		{
 			Vector3 temp;
 			temp = Camera.main.ScreenToWorldPoint(Input.mousePosition); 
@@ -445,8 +442,7 @@ public partial class GameControl : MonoBehaviour
 	}
 	public virtual void ProcessTouch()
 	{
-		bool bTemp = true;
-		if(bIsFrozen == bTemp)
+		if(bIsFrozen == true)
 		{
 			ProcessFrozen();
 			return;
@@ -596,12 +592,11 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void Freeze()
 	{
-		bool bTemp = true;
 		if(bIsFrozen == false)
 		{
 			frogAnim.StopAllAnimations();
 			
-			bIsFrozen = bTemp;
+			bIsFrozen = true;
 			frozenTimer = 0;
 			RetractTongue();
 			flash.Flash();
@@ -609,19 +604,17 @@ public partial class GameControl : MonoBehaviour
 			if(enableFingerTrail) fingerTrail.emit = false;
 			
 			// In endless mode a freeze also counts as catching a bad time bug.
-			if(endlessMode == bTemp)	
+			if(endlessMode == true)	
 			battleList.CaughtBadTimeBug();
 		}
 	}
 	public virtual void AteGoodTimeBug()
 	{
-		bool bTemp = true;
-		
 		if(DebugMode.DEBUG){
 			Debug.LogWarning("ATE GOOD TIME BUG NO DELAY");
 		}
 		
-		if(endlessMode == bTemp)
+		if(endlessMode == true)
 		{
 			StartCoroutine(battleList.RestoreOneLife(0));
 		
@@ -639,8 +632,7 @@ public partial class GameControl : MonoBehaviour
 			Debug.Log("ENDLESS MODE: " + endlessMode);
 		}
 		
-		bool bTemp = true;
-		if(endlessMode == bTemp)
+		if(endlessMode == true)
 		{
 			if(DebugMode.DEBUG){
 				Debug.Log("About to yield for  : " +_delay);
@@ -665,7 +657,6 @@ public partial class GameControl : MonoBehaviour
 	}
 	public virtual void startGame()
 	{
-		bool bTemp = true;
 		StartCoroutine(setState(EGameState.PlayGame));
 		battleList.Reset();
 		
@@ -689,7 +680,7 @@ public partial class GameControl : MonoBehaviour
 		
 		// The tutorial runs on a fixed 10-second timer and does not reset or start the level
 		// timer, nor schedule a coin drop.
-		if(playTutorial == bTemp)
+		if(playTutorial == true)
 		{
 			levelTimer.levelTimer = 10f;
 			levelTimer.levelDuration = 10f;

@@ -10,7 +10,6 @@ public partial class GameControl : MonoBehaviour {
 	/// exitState runs before gameState is overwritten so it still sees the old state.
 	/// </summary>
 	public virtual IEnumerator setState(EGameState _state) {
-		bool gm = true;
 		if (gameState == _state) {
 			if (DebugMode.DEBUG) Debug.LogWarning("Game ALREADY in state: (" + _state + ") - ABORTING");
 			yield break;
@@ -86,14 +85,14 @@ public partial class GameControl : MonoBehaviour {
 			// per game, and both flags are cleared first so an earlier game's bonus never carries
 			// over.
 			if (!playTutorial) {
-				if (playMan.HasItem(EItem.IncreaseMultiplier) == gm) {
+				if (playMan.HasItem(EItem.IncreaseMultiplier) == true) {
 					if (playMan.ItemCount(EItem.IncreaseMultiplier) > 0) {
 						playMan.DecreaseItem(EItem.IncreaseMultiplier);
 						battleList.useMultiplierBonus = true;
 					}
 				}
 				
-				if (playMan.HasItem(EItem.Shield) == gm) {
+				if (playMan.HasItem(EItem.Shield) == true) {
 					int numShields = playMan.ItemCount(EItem.Shield);
 					// At most three shields are shown, however many are owned.
 					if (numShields >= 3) 
@@ -118,7 +117,7 @@ public partial class GameControl : MonoBehaviour {
 			
 			// The tutorial keeps a hidden 10 second timer; arcade gets a visible 60 second one;
 			// survival gets neither.
-			if (playTutorial == gm) {
+			if (playTutorial == true) {
 				levelTimer.levelTimer = 10.0f;
 				levelTimer.setActive(false);
 				battleList.tutorialFinished = false;
@@ -209,7 +208,7 @@ public partial class GameControl : MonoBehaviour {
 			
 			// The objective needs at least one drag, so a game with no drags does not count as
 			// having no missed drags.
-			if (tongueControl.NoMissedDrags() == gm && tongueControl.totalDragCount > 0)
+			if (tongueControl.NoMissedDrags() == true && tongueControl.totalDragCount > 0)
 				om.Add(EObj.NoMissedDrags, 1);
 			
 			tongueControl.ResetTongue();
@@ -220,7 +219,7 @@ public partial class GameControl : MonoBehaviour {
 			thisGameScore.DoScore((int) sm.GetGameStat(EStat.Points));
 			bestGameScore.UpdateHighScore();
 
-			if (endlessMode == gm) {
+			if (endlessMode == true) {
 				LogFlurryEvent("Score", "Survival", string.Empty + sm.GetGameStat(EStat.Points));
 				LogFlurryEvent("Coins", "Survival", string.Empty + sm.GetGameStat(EStat.CoinsEarned));
 			}
@@ -278,7 +277,7 @@ public partial class GameControl : MonoBehaviour {
 			// menu shows directly.
 			yield return new WaitForSeconds(0.5f);
 			
-			if (om.IsAnyObjectiveComplete() == gm) {
+			if (om.IsAnyObjectiveComplete() == true) {
 				objectivesMenuControl.EnableNextButton();
 				CloseCurtains();
 				yield return new WaitForSeconds(0.5f);
@@ -440,13 +439,12 @@ public partial class GameControl : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator InitEncore() {
-		bool gm = true;
 		frogAnim.StopAllAnimations();
 		StartCoroutine(frogAnim.Welcome(0));
 		
 		// Survival resumes with one life and no time bugs; arcade gets a fresh 10 second timer
 		// that starts only after the hat tip finishes.
-		if (endlessMode == gm) {
+		if (endlessMode == true) {
 			battleList.encoreModeNoTimeBugs = true;
 			battleList.endlessModeComplete = false;
 			battleList.currentLives = 1;
@@ -472,7 +470,7 @@ public partial class GameControl : MonoBehaviour {
 		foreach (GameObject b in bonusBugs)
 			Destroy(b);
 		
-		if (endlessMode == gm) {
+		if (endlessMode == true) {
 			
 		}
 		else {
@@ -547,14 +545,12 @@ public partial class GameControl : MonoBehaviour {
 	}
 	
 	public virtual void RetryButtonPressed() {
-		bool gm = true;
-
 		if (disableBackgroundButtons)
 			return;
 		
 		// Retry is ignored while the new best banner is showing or still in GameOver, so it cannot
 		// restart mid-sequence.
-		if (newBestText.IsActive() == gm)
+		if (newBestText.IsActive() == true)
 			return;
 		
 		if (getState() == EGameState.GameOver)
@@ -641,8 +637,6 @@ public partial class GameControl : MonoBehaviour {
 	}
 
 	public virtual void PlayButtonPressed() {
-		bool gm = true;
-
 		if (disableBackgroundButtons)
 			return;
 
@@ -658,8 +652,8 @@ public partial class GameControl : MonoBehaviour {
 		}
 
 		if (getState() != EGameState.StartGame) {
-			if (endlessMode == gm) {
-				if (makeEndlessModeCrazy == gm)
+			if (endlessMode == true) {
+				if (makeEndlessModeCrazy == true)
 					battleList.doCrazyMode = true;
 			} else
 				battleList.doCrazyMode = false;
@@ -675,7 +669,7 @@ public partial class GameControl : MonoBehaviour {
 			StartCoroutine(audioMan.PlayFXDelayed(AudioFX.StartGameClapping, 1.0f, 1.0f));
 			OpenCurtains();
 			
-			if (objectivesVisibleOnMainMenu == gm)
+			if (objectivesVisibleOnMainMenu == true)
 				HideObjectivesOnMainMenu();
 		}
 	}
@@ -779,7 +773,6 @@ public partial class GameControl : MonoBehaviour {
 	}
 
 	public virtual void CreditsButtonPressed () {
-		bool gm = true;
 		if (disableBackgroundButtons)
 			return;
 
@@ -790,7 +783,7 @@ public partial class GameControl : MonoBehaviour {
 			DisableUI(1f);
 			HideMenuMasks();
 			
-			if (objectivesVisibleOnMainMenu == gm)
+			if (objectivesVisibleOnMainMenu == true)
 				HideObjectivesOnMainMenu();
 			
 			HideMainMenuButtons();
@@ -891,7 +884,6 @@ public partial class GameControl : MonoBehaviour {
 	}
 
 	public virtual void DropCoin(Vector3 _pos) {
-		bool gm = true;
 		GameObject coins = null;
 		GameObject g = null;
 		int value = 0;
@@ -950,7 +942,7 @@ public partial class GameControl : MonoBehaviour {
 			}
 		}
 
-		if (hasCoin == gm) {
+		if (hasCoin == true) {
 			audioMan.PlayFX(AudioFX.CoinJump, 1.0f);
 			hasCoin = false;
 		}

@@ -234,12 +234,11 @@ public partial class GameControl : MonoBehaviour
 	/// </summary>
 	public virtual void OnApplicationPause(bool _paused)
 	{
-	    bool PAUSE = true;
 		var state = getState();
 		
 		if ((state==EGameState.PlayGame)||(state==EGameState.Encore))
 	    {
-	    	if ((_paused == PAUSE) && (playTutorial == false))
+	    	if ((_paused == true) && (playTutorial == false))
 			{
 				if (DebugMode.DEBUG) Debug.Log("Pausing game in progress");
 	  			PauseGame();		

@@ -188,8 +188,6 @@ public partial class GameControl : MonoBehaviour
 
     public virtual void UserLikesFacebookPage(bool _likes)
     {
-        bool FIND_ME = true;
-
         if (DebugMode.DEBUG)
         {
             Debug.Log("liked : " + _likes);
@@ -198,7 +196,7 @@ public partial class GameControl : MonoBehaviour
         // The stored flag makes this reward one-time: once it is 1, later calls only log.
         if (PlayerPrefs.GetInt("DoesUserLikeFacebookPage", 0) == 0)
         {
-            if (_likes == FIND_ME)
+            if (_likes == true)
             {
                 // The flag is set before the reward is shown so a repeated callback cannot grant
                 // the 1000 coins twice.
@@ -219,8 +217,6 @@ public partial class GameControl : MonoBehaviour
 
     public virtual void UserFollowsTwitterPage(bool _follows)
     {
-        bool FIND_ME = true;
-
         if (DebugMode.DEBUG)
         {
             Debug.Log("follows : " + _follows);
@@ -229,7 +225,7 @@ public partial class GameControl : MonoBehaviour
         // Same one-time rule as the like reward, keyed on its own PlayerPrefs flag.
         if (PlayerPrefs.GetInt("DoesUserFollowTwitterPage", 0) == 0)
         {
-            if (_follows == FIND_ME)
+            if (_follows == true)
             {
                 // Set before granting so that a second positive callback finds the flag and skips
                 // the reward.

@@ -78,39 +78,37 @@ public partial class GameControl : MonoBehaviour
 
 	public virtual void CreateBugExplosion(Vector3 _pos,EFlyType _flyType)
 	{
-		EFlyType enumType = _flyType;
-		EFlyType _enum = enumType;
 		// Maps each fly type to its explosion style. A fly type not listed here produces no
 		// explosion and no diamond flash.
-		if ((_enum == EFlyType.NormalFly))
+		if ((_flyType == EFlyType.NormalFly))
 		{
 			FireExplosion(SFX.Pink,_pos);
 		}
-		else if ((_enum == EFlyType.NormalFlyTwo))
+		else if ((_flyType == EFlyType.NormalFlyTwo))
 		{
 			FireExplosion(SFX.Green,_pos);
 		}
-		else if ((_enum == EFlyType.NormalFlyThree))
+		else if ((_flyType == EFlyType.NormalFlyThree))
 		{
 			FireExplosion(SFX.Red,_pos);
 		}
-		else if ((_enum == EFlyType.FastFly))
+		else if ((_flyType == EFlyType.FastFly))
 		{
 			FireExplosion(SFX.Fast,_pos);
 		}
-		else if ((_enum == EFlyType.ShieldFly))
+		else if ((_flyType == EFlyType.ShieldFly))
 		{
 			FireExplosion(SFX.Strong,_pos);
 		}
-		else if ((_enum == EFlyType.FreezeFly))
+		else if ((_flyType == EFlyType.FreezeFly))
 		{
 			FireExplosion(SFX.Freeze,_pos);
 		}
-		else if ((_enum == EFlyType.BadFly))
+		else if ((_flyType == EFlyType.BadFly))
 		{
 			FireExplosion(SFX.Bad,_pos);
 		}
-		else if ((_enum == EFlyType.MultiplierFly))
+		else if ((_flyType == EFlyType.MultiplierFly))
 		{
 			FireExplosion(SFX.Multiplier,_pos);
 		}
@@ -127,10 +125,9 @@ public partial class GameControl : MonoBehaviour
 		if (!disableDiamondFlash)
 		{
 			int i = 0;
-			GameObject[] aaArray = diamondArray;
-			int length = aaArray.Length;
+			int length = diamondArray.Length;
 			while (i < length){
-				GameObject diamond = aaArray[i];
+				GameObject diamond = diamondArray[i];
 				// A hidden renderer marks the diamond as free. If no diamond is free, the flash is
 				// skipped for this catch.
 				if (!diamond.renderer.enabled)
@@ -168,29 +165,28 @@ public partial class GameControl : MonoBehaviour
 			// Types not given a colour below keep white for the particle tint. Freeze, Bad and
 			// Multiplier also create their own extra effect, which is destroyed after 1.2 seconds.
 			Color color = Color.white;
-			GameObject fx = null as GameObject;
-			SFX _enum = _sfxType;
-			if ((_enum == SFX.Pink))
+			GameObject fx = null;
+			if ((_sfxType == SFX.Pink))
 			{
 				color = new Color(0.99215686f,0.5764706f,0.58431375f,1f);
 			}
-			else if ((_enum == SFX.Green))
+			else if ((_sfxType == SFX.Green))
 			{
 				color = new Color(0.18039216f,0.6313726f,0.22352941f,1f);
 			}
-			else if ((_enum == SFX.Red))
+			else if ((_sfxType == SFX.Red))
 			{
 				color = new Color(0.972549f,0.078431375f,0.078431375f,1f);
 			}
-			else if ((_enum == SFX.Fast))
+			else if ((_sfxType == SFX.Fast))
 			{
 				color = new Color(0.9411765f,0.77254903f,0.02745098f,1f);
 			}
-			else if ((_enum == SFX.Strong))
+			else if ((_sfxType == SFX.Strong))
 			{
 				color = new Color(0.039215688f,0.6313726f,0.98039216f,1f);
 			}
-			else if ((_enum == SFX.Freeze))
+			else if ((_sfxType == SFX.Freeze))
 			{
 				// Indexes 5, 6 and 7 of SFXPrefabs are used here, so that array must hold at least
 				// eight entries.
@@ -198,13 +194,13 @@ public partial class GameControl : MonoBehaviour
 				fx.SendMessage("Explode",_pos);
 				Destroy(fx,1.2f);
 			}
-			else if ((_enum == SFX.Bad))
+			else if ((_sfxType == SFX.Bad))
 			{
 				fx = (GameObject)Instantiate(SFXPrefabs[6],_pos,Quaternion.identity);
 				fx.SendMessage("Explode",_pos);
 				Destroy(fx,1.2f);
 			}
-			else if ((_enum == SFX.Multiplier))
+			else if ((_sfxType == SFX.Multiplier))
 			{
 				fx = (GameObject)Instantiate(SFXPrefabs[7],_pos,Quaternion.identity);
 				fx.SendMessage("Explode",_pos);
@@ -212,7 +208,7 @@ public partial class GameControl : MonoBehaviour
 			}
 			
 			fx = (GameObject)Instantiate(newBugCatchExplosion,_pos,Quaternion.identity);
-			ParticleAnimator pa = (ParticleAnimator)fx.GetComponentInChildren(typeof(ParticleAnimator)) as ParticleAnimator;
+			ParticleAnimator pa = (ParticleAnimator)fx.GetComponentInChildren(typeof(ParticleAnimator));
 			// Overwrites the first five colour keys of the animator. Its colorAnimation array
 			// therefore needs at least five entries.
 			Color[] arregloColor = pa.colorAnimation;

@@ -884,8 +884,7 @@ public partial class GameControl : MonoBehaviour {
 	}
 
 	public virtual void DropCoin(Vector3 _pos) {
-		GameObject coins = null;
-		GameObject g = null;
+		GameObject coinEffect = null;
 		int value = 0;
 		bool hasCoin = false;
 
@@ -917,11 +916,11 @@ public partial class GameControl : MonoBehaviour {
 				// Reaching the drop rate only earns a roll; the counter resets whether or not a
 				// coin appears, so a failed roll waits a full interval again.
 				if (Random.value < chanceToActuallyDropCoin) {
-					g = Instantiate(coinParticles, _pos, Quaternion.identity) as GameObject;
+					coinEffect = Instantiate(coinParticles, _pos, Quaternion.identity) as GameObject;
 					value = 1;
 					sm.Add(EStat.CoinsEarned, value);
-					((ParticleEmitter) g.GetComponent(typeof(ParticleEmitter))).minEmission = value;
-					((ParticleEmitter) g.GetComponent(typeof(ParticleEmitter))).maxEmission = value;
+					((ParticleEmitter) coinEffect.GetComponent(typeof(ParticleEmitter))).minEmission = value;
+					((ParticleEmitter) coinEffect.GetComponent(typeof(ParticleEmitter))).maxEmission = value;
 					hasCoin = true;
 				}
 			}
@@ -932,11 +931,11 @@ public partial class GameControl : MonoBehaviour {
 				CalcNextCoinDropEndless();
 
 				if (Random.value < chanceToActuallyDropCoin) {
-					g = Instantiate(coinParticles, _pos, Quaternion.identity) as GameObject;
+					coinEffect = Instantiate(coinParticles, _pos, Quaternion.identity) as GameObject;
 					value = 1;
 					sm.Add(EStat.CoinsEarned, value);
-					((ParticleEmitter) g.GetComponent(typeof(ParticleEmitter))).minEmission = value;
-					((ParticleEmitter) g.GetComponent(typeof(ParticleEmitter))).maxEmission = value;
+					((ParticleEmitter) coinEffect.GetComponent(typeof(ParticleEmitter))).minEmission = value;
+					((ParticleEmitter) coinEffect.GetComponent(typeof(ParticleEmitter))).maxEmission = value;
 					hasCoin = true;
 				}
 			}

@@ -41,38 +41,38 @@ public partial class GameControl : MonoBehaviour
 
 	public virtual void CoinPackCollected(Vector3 _pos,int _amount)
 	{
-		GameObject obj = null as GameObject;
-		GameObject text = null as GameObject;
+		GameObject particles = null;
+		GameObject coinText = null;
 		int coins = 0;
 		
 		// Emission is coins/10 with integer division before the cast, so 25 coins give 2 particles
 		// and any amount under 10 gives none.
-		obj = (GameObject)Instantiate(coinParticles,_pos,Quaternion.identity);
-		text = (GameObject)Instantiate(smallCoinText,_pos,Quaternion.identity);
-		text.SendMessage("DoInit",_amount);
+		particles = (GameObject)Instantiate(coinParticles,_pos,Quaternion.identity);
+		coinText = (GameObject)Instantiate(smallCoinText,_pos,Quaternion.identity);
+		coinText.SendMessage("DoInit",_amount);
 		coins = _amount;
 		// The stat is added before the display refresh at the end, so DoScore shows the running
 		// total including this pack.
 		sm.Add(EStat.CoinsEarned,coins);
-		(((ParticleEmitter)obj.GetComponent(typeof(ParticleEmitter)))).minEmission = (float)(coins/10);
-		(((ParticleEmitter)obj.GetComponent(typeof(ParticleEmitter)))).maxEmission = (float)(coins/10);
+		(((ParticleEmitter)particles.GetComponent(typeof(ParticleEmitter)))).minEmission = (float)(coins/10);
+		(((ParticleEmitter)particles.GetComponent(typeof(ParticleEmitter)))).maxEmission = (float)(coins/10);
 		audioMan.PlayFX(AudioFX.CoinJump,1.0f);
 		guiCoinsEarnedDisplay.DoScore((int)(sm.GetGameStat(EStat.CoinsEarned)));
 	}
 	
 	public virtual void DropBlitzCoins(Vector3 _pos,int _coins)
 	{
-		GameObject obj = null as GameObject;
+		GameObject particles = null;
 		int coins = _coins;
 		audioMan.PlayFX(AudioFX.CoinJump,1.0f);
 		// Blitz coins emit one particle per coin, unlike CoinPackCollected, which emits one per
 		// ten. The stat is added before the display reads it back.
-		obj = (GameObject)Instantiate(coinParticles,_pos,Quaternion.identity);
+		particles = (GameObject)Instantiate(coinParticles,_pos,Quaternion.identity);
 		coins = _coins;
 		sm.Add(EStat.CoinsEarned,coins);
-		(((ParticleEmitter)obj.GetComponent(typeof(ParticleEmitter)))).minEmission = (float)(coins);
-		(((ParticleEmitter)obj.GetComponent(typeof(ParticleEmitter)))).maxEmission = (float)(coins);
-		(((ParticleEmitter)obj.GetComponent(typeof(ParticleEmitter)))).rndVelocity = new Vector3(40.0f,40.0f,0);
+		(((ParticleEmitter)particles.GetComponent(typeof(ParticleEmitter)))).minEmission = coins;
+		(((ParticleEmitter)particles.GetComponent(typeof(ParticleEmitter)))).maxEmission = coins;
+		(((ParticleEmitter)particles.GetComponent(typeof(ParticleEmitter)))).rndVelocity = new Vector3(40.0f,40.0f,0);
 		guiCoinsEarnedDisplay.DoScore((int)(sm.GetGameStat(EStat.CoinsEarned)));
 	}
 
@@ -417,8 +417,8 @@ public partial class GameControl : MonoBehaviour
 		battleList.ResetSquadFrequency();
 		battleList.DisableAllFliesOnScreen();
 		levelTimer.DestroyClockSound();
-		levelTimer.levelDuration = (float)60;
-		levelTimer.setTime((float)60);
+		levelTimer.levelDuration = 60;
+		levelTimer.setTime(60);
 
 		StartCoroutine(CloseAndOpenCurtains());
 	

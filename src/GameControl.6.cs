@@ -25,7 +25,7 @@ public partial class GameControl : MonoBehaviour
                 GameObject.Find("TwitterControl").SendMessage("PostEndlessScore", sm.GetGameStat(EStat.Points));
                 // The points are turned into a string by concatenating with an empty string, so
                 // the analytics value is the decimal score.
-                LogFlurryEvent("MenuGameOver:PostScoreToTwitter", "Survival", (string.Empty + (sm.GetGameStat(EStat.Points)) as string));
+                LogFlurryEvent("MenuGameOver:PostScoreToTwitter", "Survival", string.Empty + sm.GetGameStat(EStat.Points));
             }
             else
             {
@@ -33,7 +33,7 @@ public partial class GameControl : MonoBehaviour
                 {
  Debug.Log("Post Score To Twitter : ARCADE");}
                 GameObject.Find("TwitterControl").SendMessage("PostArcadeScore", sm.GetGameStat(EStat.Points));
-                LogFlurryEvent("MenuGameOver:PostScoreToTwitter", "Arcade", (string.Empty + (sm.GetGameStat(EStat.Points)) as string));
+                LogFlurryEvent("MenuGameOver:PostScoreToTwitter", "Arcade", string.Empty + sm.GetGameStat(EStat.Points));
             }
         }
         
@@ -48,7 +48,7 @@ public partial class GameControl : MonoBehaviour
                 if (DebugMode.DEBUG)
                 {
  Debug.LogWarning("PUT WEIBO CODE HERE");}
-                LogFlurryEvent("MenuGameOver:PostScoreToWeibo", "Survival", (string.Empty + (sm.GetGameStat(EStat.Points)) as string));
+                LogFlurryEvent("MenuGameOver:PostScoreToWeibo", "Survival", string.Empty + sm.GetGameStat(EStat.Points));
             }
 
             else
@@ -60,7 +60,7 @@ public partial class GameControl : MonoBehaviour
                 if (DebugMode.DEBUG)
                 {
  Debug.LogWarning("PUT WEIBO CODE HERE");}
-                LogFlurryEvent("MenuGameOver:PostScoreToWeibo", "Arcade", (string.Empty + (sm.GetGameStat(EStat.Points)) as string));
+                LogFlurryEvent("MenuGameOver:PostScoreToWeibo", "Arcade", string.Empty + sm.GetGameStat(EStat.Points));
             }
         }
     }
@@ -294,7 +294,7 @@ public partial class GameControl : MonoBehaviour
         messageBox.ShowDialog("Tapjoy coins earned: " + _coins, true, true);
 
         StartCoroutine (this.DismissMessageBoxWithDelay(1.0f));
-        LogFlurryEvent("TapJoy", "CoinsEarned", (string.Empty + (_coins) as string));
+        LogFlurryEvent("TapJoy", "CoinsEarned", string.Empty + _coins);
     }
 
     public virtual IEnumerator DismissMessageBoxWithDelay(float _delay)
@@ -341,7 +341,7 @@ public partial class GameControl : MonoBehaviour
         }
 
 
-        LogFlurryEvent("NoAds:Show", "GameState", (string.Empty + (gameState) as string));
+        LogFlurryEvent("NoAds:Show", "GameState", string.Empty + gameState);
 
         menuMaskBlack.ShowMask();
 
@@ -359,7 +359,7 @@ public partial class GameControl : MonoBehaviour
             Debug.Log("No Ads Button Pressed");
         }
 
-        LogFlurryEvent("NoAds:Dismiss", "GameState", (string.Empty + (gameState) as string));
+        LogFlurryEvent("NoAds:Dismiss", "GameState", string.Empty + gameState);
 
         noAdsPanel.Dismiss();
         noAdsPanelDisplayed = false;
@@ -370,7 +370,7 @@ public partial class GameControl : MonoBehaviour
 
     public virtual void NoAdsVIPBuyButtonPressed()
     {
-        LogFlurryEvent("NoAds:BuyVIP", "GameState", (string.Empty + (gameState) as string));
+        LogFlurryEvent("NoAds:BuyVIP", "GameState", string.Empty + gameState);
 
         im.BuyVIP();
     }
@@ -430,10 +430,9 @@ public partial class GameControl : MonoBehaviour
 
                 // Moves the new-best text to x = 60, which puts it back at that fixed position
                 // before the menu change.
-                float _posX = 60.0f;
-                Vector3 _temp = newBestText.transform.position;
-                _temp.x = _posX;
-                newBestText.transform.position = _temp;
+                Vector3 newBestPos = newBestText.transform.position;
+                newBestPos.x = 60.0f;
+                newBestText.transform.position = newBestPos;
 
                 audioMan.Play(Music.Title);
 

@@ -30,8 +30,8 @@ public partial class GameControl : MonoBehaviour
 			diamondArray = new GameObject[(int)diamondPoolSize];
 			for(int i = 0; i < diamondPoolSize; i++)
 			{
-				GameObject obj = (GameObject)Instantiate(diamondEffect, new Vector3(-50,-50,-50), Quaternion.identity);
-				diamondArray[i] = obj;
+				GameObject diamond = (GameObject)Instantiate(diamondEffect, new Vector3(-50,-50,-50), Quaternion.identity);
+				diamondArray[i] = diamond;
 			}
 		}
 		fingerTrail.emit = false;
@@ -43,10 +43,9 @@ public partial class GameControl : MonoBehaviour
 		gameOverMenu.transform.position = gameOverPos;
 		
 		// hide level complete flash 
-		float setWidth = 0;
-		Vector3 tempPos = flash.gameObject.transform.position;
-		tempPos.x = setWidth;
-		flash.gameObject.transform.position = tempPos;
+		Vector3 flashPos = flash.gameObject.transform.position;
+		flashPos.x = 0;
+		flash.gameObject.transform.position = flashPos;
 		
 		// Starts the freeze overlay hidden, so a freeze left from an earlier run never shows over
 		// the intro.
@@ -314,10 +313,9 @@ public partial class GameControl : MonoBehaviour
 		    FlurryControl.LogEvent("MenuGameOver:HomeButton");
 		    HideGameOverMenu();
 		    sm.HideStats();
-			float tEndX = 60;
-			Vector3 text = newBestText.transform.position;
-			text.x = tEndX;
-			newBestText.transform.position = text;
+			Vector3 newBestPos = newBestText.transform.position;
+			newBestPos.x = 60;
+			newBestText.transform.position = newBestPos;
 			// The one-second delay matches the UI block above, so the game-over menu and stats
 			// finish leaving before the main menu is built.
 			Invoke("GotoMainMenu", 1.0f);

@@ -397,19 +397,18 @@ public partial class GameControl : MonoBehaviour
 		}
 		if(bCanDragWithMouse == true )
 		{
-			Vector3 temp;
-			temp = Camera.main.ScreenToWorldPoint(Input.mousePosition); 
-			temp.z = 0;
-			currMousePos = temp;
-			tongueControl.addVertex(temp);
+			Vector3 mouseWorldPos;
+			mouseWorldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition); 
+			mouseWorldPos.z = 0;
+			currMousePos = mouseWorldPos;
+			tongueControl.addVertex(mouseWorldPos);
 			
 			if(enableFingerTrail)
 			{
-				fingerTrail.transform.position = temp;
-				float zTemp = fingerTrailZPos;
-				Vector3 tempVec = fingerTrail.transform.position;
-				tempVec.z = zTemp;
-				fingerTrail.transform.position = tempVec;
+				fingerTrail.transform.position = mouseWorldPos;
+				Vector3 trailPos = fingerTrail.transform.position;
+				trailPos.z = fingerTrailZPos;
+				fingerTrail.transform.position = trailPos;
 			}
 			
 			prevMousePos = currMousePos;
@@ -521,10 +520,9 @@ public partial class GameControl : MonoBehaviour
 					if(enableFingerTrail)
 					{
 						fingerTrail.transform.position = touchPos;
-						float zTemp = fingerTrailZPos;
-						Vector3 tempVec = fingerTrail.transform.position;
-						tempVec.z = zTemp;
-						fingerTrail.transform.position = tempVec;
+						Vector3 trailPos = fingerTrail.transform.position;
+						trailPos.z = fingerTrailZPos;
+						fingerTrail.transform.position = trailPos;
 						
 						if(fingerTrail.emit != true)
 							fingerTrail.emit = true;
@@ -663,11 +661,11 @@ public partial class GameControl : MonoBehaviour
 		timePlayed = 0;
 	
 		bonusBugCreated = false;
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("BonusBug");
+		GameObject[] bonusBugs = GameObject.FindGameObjectsWithTag("BonusBug");
 		
-		for(int i = 0; i < temp.Length; i++)
+		for(int i = 0; i < bonusBugs.Length; i++)
 		{
-			Destroy(temp[i]);
+			Destroy(bonusBugs[i]);
 		}
 		
 		//to make sure in case the  tongue was left extended on game over
@@ -814,13 +812,13 @@ public partial class GameControl : MonoBehaviour
 
 	public virtual void ShowTwinkles()
 	{
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("Twinkle");
+		GameObject[] twinkles = GameObject.FindGameObjectsWithTag("Twinkle");
 		
 
-		for(int i = 0 ;i < temp.Length;i++)
+		for(int i = 0 ;i < twinkles.Length;i++)
 		{
 
-			df script = (df)temp[i].GetComponent(typeof(df));
+			df script = (df)twinkles[i].GetComponent(typeof(df));
 			script.SetActive(true);
 		}
 	}

@@ -823,8 +823,7 @@ public partial class GameControl : MonoBehaviour
          if(DebugMode.DEBUG) Debug.Log("OpenClickDisplayChance : "+playtomicOCInterstitialChance);
         // A fresh random roll is made on every call, so repeated calls for the same location can
         // give different answers.
-        bool _displayOC=(Random.value<playtomicOCInterstitialChance)?true:false;
-        return _displayOC;
+        return (Random.value<playtomicOCInterstitialChance)?true:false;
     }
     /// <summary>
     /// Processes the current message.
@@ -1019,17 +1018,15 @@ public partial class GameControl : MonoBehaviour
             // and parked at (-50,-50,0) until it is used.
             for(int a=0; a<_count; a++) 
             {
-                GameObject _new = (GameObject)Instantiate(SFXPrefabs[(int)_sfxType], new Vector3(-50,-50,0), Quaternion.identity);
+                GameObject fx = (GameObject)Instantiate(SFXPrefabs[(int)_sfxType], new Vector3(-50,-50,0), Quaternion.identity);
 				
-                SFXArray[(int)_sfxType].fxArray[a]=_new;
+                SFXArray[(int)_sfxType].fxArray[a]=fx;
         }
      
         
     }//------------------------------------------------------------------------------------------------
 	public virtual bool HighEndDevice() 
     {
-        bool _isHigh=false;
-
         return true;
     }//------------------------------------------------------------------------------------------------
 	

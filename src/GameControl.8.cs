@@ -101,13 +101,13 @@ public partial class GameControl : MonoBehaviour
 				case 1:
 					return false;
 				case 2:
-					((UIPanelBase)owner.clothingButton).BringIn();
-					((UIPanelBase)owner.utilitiesButton).BringIn();
-					((UIPanelBase)owner.coinsButton).BringIn();
-					((UIPanelBase)owner.shopMainMenuBackButton).BringIn();
+					owner.clothingButton.BringIn();
+					owner.utilitiesButton.BringIn();
+					owner.coinsButton.BringIn();
+					owner.shopMainMenuBackButton.BringIn();
 					// The back button's visibility is settled separately through BackButtonFix,
 					// 0.9 seconds later, after the four panels have started their BringIn.
-					owner.StartCoroutine_Auto(((BackButtonFix)((Component)owner.shopMainMenuBackButton).GetComponent(typeof(BackButtonFix))).SetShouldBeVisible(0.9f));
+					owner.StartCoroutine_Auto(((BackButtonFix)owner.shopMainMenuBackButton.GetComponent(typeof(BackButtonFix))).SetShouldBeVisible(0.9f));
 					YieldDefault(1);
 					return false;
 				default:
@@ -155,13 +155,13 @@ public partial class GameControl : MonoBehaviour
 				case 1:
 					return false;
 				case 2:
-					((UIPanelBase)owner.clothingButton).Dismiss();
-					((UIPanelBase)owner.utilitiesButton).Dismiss();
-					((UIPanelBase)owner.coinsButton).Dismiss();
-					((UIPanelBase)owner.shopMainMenuBackButton).Dismiss();
+					owner.clothingButton.Dismiss();
+					owner.utilitiesButton.Dismiss();
+					owner.coinsButton.Dismiss();
+					owner.shopMainMenuBackButton.Dismiss();
 					// The hide counterpart uses 0.4 seconds, shorter than the 0.9 used when
 					// showing, so the back button is marked hidden soon after Dismiss.
-					owner.StartCoroutine_Auto(((BackButtonFix)((Component)owner.shopMainMenuBackButton).GetComponent(typeof(BackButtonFix))).SetShouldBeHidden(0.4f));
+					owner.StartCoroutine_Auto(((BackButtonFix)owner.shopMainMenuBackButton.GetComponent(typeof(BackButtonFix))).SetShouldBeHidden(0.4f));
 					YieldDefault(1);
 					return false;
 				default:
@@ -209,8 +209,8 @@ public partial class GameControl : MonoBehaviour
 				case 1:
 					return false;
 				case 2:
-					((UIPanelBase)owner.utilitiesMenu).BringIn();
-					((UIPanelBase)owner.utilitiesStatusBar).BringIn();
+					owner.utilitiesMenu.BringIn();
+					owner.utilitiesStatusBar.BringIn();
 					// A fixed one-second pause after the menu comes in, separate from the caller's
 					// delay, before the tongue object and badges are handled.
 					return Yield(3, new WaitForSeconds(1f));
@@ -270,8 +270,8 @@ public partial class GameControl : MonoBehaviour
 				case 1:
 					return false;
 				case 2:
-					((UIPanelBase)owner.coinMenu).BringIn();
-					((UIPanelBase)owner.utilitiesStatusBar).BringIn();
+					owner.coinMenu.BringIn();
+					owner.utilitiesStatusBar.BringIn();
 					// The first-purchase prompt is requested only after the coin menu and status
 					// bar have begun to come in.
 					owner.ShowFirstPurchasePrompt();

@@ -581,17 +581,15 @@ public partial class GameControl : MonoBehaviour
             selectChineseLanguageButton.controlIsEnabled = false;
             selectChineseLanguageButton.renderer.enabled=false;
             //Move selected button to center
-            float move = 0;
-            Vector3 _x = selectChineseLanguageButton.transform.localPosition;
-            _x.z = move;
-            selectChineseLanguageButton.transform.localPosition = _x;
+            Vector3 chinesePos = selectChineseLanguageButton.transform.localPosition;
+            chinesePos.z = 0;
+            selectChineseLanguageButton.transform.localPosition = chinesePos;
             selectEnglishLanguageButton.controlIsEnabled = true;
             selectEnglishLanguageButton.renderer.enabled=true;
             //Move other button to back
-            float move2 = -1;
-            Vector3 _x2 = selectEnglishLanguageButton.transform.localPosition;
-            _x2.z = move2;
-            selectEnglishLanguageButton.transform.localPosition = _x2;
+            Vector3 englishPos = selectEnglishLanguageButton.transform.localPosition;
+            englishPos.z = -1;
+            selectEnglishLanguageButton.transform.localPosition = englishPos;
         }
         else
         {
@@ -599,17 +597,15 @@ public partial class GameControl : MonoBehaviour
             selectChineseLanguageButton.controlIsEnabled = true;
             selectChineseLanguageButton.renderer.enabled=true;
             //Move selected button to center
-            float move = -1;
-            Vector3 _x = selectChineseLanguageButton.transform.localPosition;
-            _x.z = move;
-            selectChineseLanguageButton.transform.localPosition = _x;
+            Vector3 chinesePos = selectChineseLanguageButton.transform.localPosition;
+            chinesePos.z = -1;
+            selectChineseLanguageButton.transform.localPosition = chinesePos;
             selectEnglishLanguageButton.controlIsEnabled = false;
             selectEnglishLanguageButton.renderer.enabled=false;
             //Move other button to back
-            float move2 = 0;
-            Vector3 _x2 = selectEnglishLanguageButton.transform.localPosition;
-            _x2.z = move2;
-            selectEnglishLanguageButton.transform.localPosition = _x2;
+            Vector3 englishPos = selectEnglishLanguageButton.transform.localPosition;
+            englishPos.z = 0;
+            selectEnglishLanguageButton.transform.localPosition = englishPos;
         }
     }
 	

@@ -818,7 +818,7 @@ public partial class GameControl : MonoBehaviour
 		for(int i = 0 ;i < twinkles.Length;i++)
 		{
 
-			df script = (df)twinkles[i].GetComponent(typeof(df));
+			Twinkle script = (Twinkle)twinkles[i].GetComponent(typeof(Twinkle));
 			script.SetActive(true);
 		}
 	}

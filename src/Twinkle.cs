@@ -2,7 +2,7 @@ using UnityEngine;
 
 // A twinkle (objects tagged "Twinkle"): while active its sprite pulses in and out.
 [System.Serializable]
-public class df : MonoBehaviour {
+public class Twinkle : MonoBehaviour {
 	
 	public float twinkleSpeed = 3f;
 	public bool isActive;

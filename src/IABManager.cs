@@ -184,21 +184,23 @@ public class IABManager : MonoBehaviour
 		if(DebugMode.DEBUG) UnityEngine.Debug.Log("PURCHASES : " + purchases.Count);
 		if(purchases.Count > 0)
 		{
+			GooglePurchase p;
 			foreach(GooglePurchase purchase in purchases)
 			{
+				p = purchase;
 				
 				if(DebugMode.DEBUG)
 				{
-					UnityEngine.Debug.Log("PURCHASE ID : " + purchase.productId);
+					UnityEngine.Debug.Log("PURCHASE ID : " + p.productId);
 				}
 				
-				if(purchase.productId == "vip")
+				if(p.productId == "vip")
 				{
 					hasPurchasedVIP = true;
                 }
 				else
                 {
-					GoogleIAB.consumeProduct(purchase.productId);
+					GoogleIAB.consumeProduct(p.productId);
                 }
 			}
 		}

@@ -608,7 +608,7 @@ public partial class ItemManager : MonoBehaviour {
 	
 	// MAIN BUY HANDLER
 	public void BuyItem(EItem _type) {
-		bool success = true;
+		bool intSuccess = true;
 		Item currentItem = GetItemByType(_type);
 		// Coin-category items are never charged in game coins. They go to the store purchase
 		// calls, and VIP opens the no-ads prompt.
@@ -639,7 +639,7 @@ public partial class ItemManager : MonoBehaviour {
 				Debug.Log("ItemManager:BuyItem: " + _type);
 			// This looks the item up by type and then again by name. Names must therefore be
 			// unique, which ValidateItems only logs about.
-			if (Buy(GetItemByType(_type).name) == success) {
+			if (Buy(GetItemByType(_type).name) == intSuccess) {
 				StartCoroutine_Auto(frogAnim.PlayWelcome());
 			}else{
 				if (DebugMode.DEBUG)
@@ -651,7 +651,7 @@ public partial class ItemManager : MonoBehaviour {
 	public bool Buy(string _name) {
 		if (DebugMode.DEBUG)
 			Debug.Log("ITEM NAME: " + _name);
-		bool success = true;
+		bool intSuccess = true;
 		
 		// Validate to check if buyable!
 		if (DebugMode.DEBUG)
@@ -675,7 +675,7 @@ public partial class ItemManager : MonoBehaviour {
 			}else{
 			purchaseMessage.ShowMessage(Language.Get("PurchaseFailedFor", "Shop") + "\n" + Language.Get(currentItem.name + "_N") + "\n" + Language.Get("MaxAmountIs", "Shop") + " (" + currentItem.maxAmount + ")!",EMessageColour.Bad);
 			}
-			success = false;
+			intSuccess = false;
 		}else{
 			// The count check against maxAmount is repeated here for clothing, which skips the
 			// first check. It stops a second purchase of a piece the player already owns.
@@ -743,7 +743,7 @@ public partial class ItemManager : MonoBehaviour {
 					Debug.Log("Unable to buy, check money");
 				gc.ShowNeedMoreCoinsPrompt();
 				am.PlayFX(AudioFX.Error, 1);
-				success = false;
+				intSuccess = false;
 			}
 			if (DebugMode.DEBUG)
 				Debug.Log("Re-Initilise Menu Items");
@@ -757,28 +757,28 @@ public partial class ItemManager : MonoBehaviour {
 			saveRequired = true;
 			SaveItems();
 		}
-		return success;
+		return intSuccess;
 	}
 	
 	//checks if player has max ammount or more... cant be more, but just checking
 	public bool PlayerHasMaxAmount(Item _item) {
 		if (DebugMode.DEBUG)
 			Debug.Log("Does player have max amount of item: " + _item.name);
-		bool hasMax = false;
+		bool intHasMax = false;
 		// The count is taken on baseType, while the limit is taken from the entry for type.
 		// Several pack sizes can share one counter this way. For example, with 8 held, a pack of 5
 		// and a max of 10, 8 + 5 = 13 > 10, so the check returns true.
-		int heldAmount = player.ItemCount(_item.baseType);
-		int maxAmount = GetItemByType(_item.type).maxAmount; 
+		int intCurrentAmount = player.ItemCount(_item.baseType);
+		int intMaxAmmount = GetItemByType(_item.type).maxAmount; 
 		if (DebugMode.DEBUG)
-			Debug.Log("Player Amount: " + heldAmount);
+			Debug.Log("Player Amount: " + intCurrentAmount);
 		if (DebugMode.DEBUG)
 			Debug.Log("Item Pack Amount: " + _item.packAmount);
 		if (DebugMode.DEBUG)
-			Debug.Log("Item max amount: " + maxAmount);
-		if ((heldAmount) + _item.packAmount > maxAmount) //+ pack amount to check if they will now have too many
-			hasMax = true;
-		return hasMax;
+			Debug.Log("Item max amount: " + intMaxAmmount);
+		if ((intCurrentAmount) + _item.packAmount > intMaxAmmount) //+ pack amount to check if they will now have too many
+			intHasMax = true;
+		return intHasMax;
 	}
 
 	
@@ -786,13 +786,13 @@ public partial class ItemManager : MonoBehaviour {
 		// Duplicate names are only logged, and only in debug builds. Lookups by name return the
 		// first match.
 		if (items.Length == 0) return;
-		System.Collections.ArrayList names = new System.Collections.ArrayList();
+		System.Collections.ArrayList intNames = new System.Collections.ArrayList();
 		foreach (Item item in items) {
-			if (names.Contains(item.name)) {
+			if (intNames.Contains(item.name)) {
 				if (DebugMode.DEBUG)
 					Debug.LogError("ItemManager::ValidateItems() - Duplicate item names! " + item.name);
 			}
-			names.Add(item.name);
+			intNames.Add(item.name);
 		}
 	}
 	

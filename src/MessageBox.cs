@@ -100,7 +100,7 @@ public class MessageBox : UnityEngine.MonoBehaviour
 		isShowing = true;
 		// Chinese text goes to a TextMesh instead of the sprite font, so exactly one of the two
 		// renderers is on at a time.
-		if (Language.CurrentLanguage() == GDELocalize.Language.Chinese)
+		if (Language.CurrentLanguage() == LanguageCode.CN)
 		{
 			message.GetComponent<UnityEngine.Renderer>().enabled = false;
 			message_chinese.GetComponent<UnityEngine.Renderer>().enabled = true;

@@ -576,7 +576,7 @@ public partial class GameControl : MonoBehaviour
         if(DebugMode.DEBUG) Debug.Log(this.gameObject.name+" -> The language has changed to: "+_code);
         // Here we toggle the language buttons so that only
         // the button of the other language can be pressed
-        if(_code == LanguageCode.cn)
+        if(_code == LanguageCode.CN)
         {
             selectChineseLanguageButton.controlIsEnabled = false;
             selectChineseLanguageButton.renderer.enabled=false;
@@ -619,7 +619,7 @@ public partial class GameControl : MonoBehaviour
 	public virtual void SelectChineseLanguage()
     {
        		
-		  StartCoroutine(lc.ApplyLanguage(LanguageCode.cn));
+		  StartCoroutine(lc.ApplyLanguage(LanguageCode.CN));
     }
 
 	

@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-// The game spells Chinese CN, cn and ZH; all three are the one Chinese value.
-public enum LanguageCode { EN, CN, cn = CN, ZH = CN }
+// The game spells Chinese CN and ZH; both are the one Chinese value.
+public enum LanguageCode { EN, CN, ZH = CN }
 
 public static class Language
 {

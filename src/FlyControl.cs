@@ -396,9 +396,7 @@ public class FlyControl : MonoBehaviour {
     }
     
     public void Init(bool goingright) {
-        bool isTrue = true;
-
-        if (goingright == isTrue) {
+        if (goingright) {
             flyRight = true;
 
 			if ( flyType != EFlyType.ShieldFly ) {
@@ -516,11 +514,10 @@ public class FlyControl : MonoBehaviour {
 
 	
 	public void Update() {
-		bool isTrue = true;	
 		// An inactive bad timer bug still has its looping buzz stopped here.
 		if (isActive == false) {
 			if (flyType == EFlyType.BadFly)
-				if (audio.isPlaying == isTrue)
+				if (audio.isPlaying)
 					audio.Stop();
 			return;
 		}
@@ -531,7 +528,7 @@ public class FlyControl : MonoBehaviour {
 			return;
 		}
 		
-		if (tutorialMode == isTrue) {
+		if (tutorialMode) {
 			if( bl.tutPaused != true )
 				UpdateSpriteAngle();
 		} else if (flyType != EFlyType.BadFly)
@@ -545,9 +542,9 @@ public class FlyControl : MonoBehaviour {
 		
 		
 		
-		if (doFadeOut == isTrue) {
+		if (doFadeOut) {
 			if ( trailEmitter != null ) {
-				if ( trailEmitter.emit == isTrue )
+				if ( trailEmitter.emit )
 					trailEmitter.emit= false;
 				
 				// Waits until the trail has no particles left before deactivating, so the trail
@@ -571,7 +568,7 @@ public class FlyControl : MonoBehaviour {
 			if(flyType == EFlyType.BadFly) {
 				audio.Stop();
 				
-				if(lightBugGood == isTrue) {
+				if(lightBugGood) {
 					if( DebugMode.DEBUG ) Debug.Log("LIGHTBUG IS GOOD");
 					audioMan.PlayFX(AudioFX.EatTimeBug, 1.0f);
 					
@@ -581,7 +578,7 @@ public class FlyControl : MonoBehaviour {
 					float curInterpSpeed = 40;
 					GameObject award = null;
 					
-					if(gameControl.endlessMode == isTrue) {
+					if(gameControl.endlessMode) {
 					
 						// Lives 0 to 2 fly a life award to the next life slot; at 3 only the
 						// target is set and no award or time is given.
@@ -617,7 +614,7 @@ public class FlyControl : MonoBehaviour {
 						award = (GameObject)GameObject.Instantiate(timeAward, transform.position, Quaternion.identity);
 					}
 					
-					if((gameControl.endlessMode == isTrue && bl.currentLives >= 0 && bl.currentLives <= 2) || gameControl.endlessMode == false) {
+					if((gameControl.endlessMode && bl.currentLives >= 0 && bl.currentLives <= 2) || gameControl.endlessMode == false) {
 						// Flight time is distance over 40 units per second and ignores timeScale;
 						// the same time is passed to AteGoodTimeBug.
 						iTween.MoveTo(award, iTween.Hash("position", awardTarget, "time", dist/curInterpSpeed, "easetype", iTween.EaseType.easeInCirc, "ignoretimescale", true, "oncomplete", "Finish"));
@@ -643,10 +640,8 @@ public class FlyControl : MonoBehaviour {
 	}
 	
 	public void UpdateTimeBugStats() {
-		bool isTrue = true;
-		
 		if(!lightBugGood) {
-			if(playerProtected == isTrue)
+			if(playerProtected)
 				om.Add(EObj.ETBPupSaved, 1.0f);
 			
 			sm.Add(EStat.TimeBugBad, 1.0f);
@@ -727,9 +722,7 @@ public class FlyControl : MonoBehaviour {
 	}
 	
 	public void ResetLightBugTimers() {
-		bool isTrue = true;
-		
-		if( tutorialMode == isTrue) {
+		if( tutorialMode) {
 			// The tutorial uses fixed 2s phases so each step is predictable.
 			lightBugBadDuration = 2f;
 	  		lightBugGoodDuration = 2f;
@@ -746,7 +739,6 @@ public class FlyControl : MonoBehaviour {
 
 	
 	public void ProcessLightBug() {
-		bool isTrue = true;
 		float delta = 1.0f;
 		
 		// Above normal speed the frame delta is divided by timeScale, so timer bug durations stay
@@ -761,17 +753,17 @@ public class FlyControl : MonoBehaviour {
 				lightBugTimer += delta;
 				if(lightBugTimer > lightBugBadDuration) SetLightBugToGood();
 			}
-		} else if(lightBugGood == isTrue) {
+		} else if(lightBugGood) {
 			lightBugTimer += delta;
 			
 			// 0.73 marks where the good phase begins its warning; the sound plays once because
 			// doTimeBugBadTransition stays set until SetLightBugToBad clears it.
 			if ( lightBugTimer > (lightBugGoodDuration * 0.73f) && doTimeBugBadTransition == false) {
 				doTimeBugBadTransition = true;
-				if ( audioMan != null && isActive == isTrue) audioMan.PlayFX(AudioFX.TimeBugChangeToBad, 1.0f);
+				if ( audioMan != null && isActive) audioMan.PlayFX(AudioFX.TimeBugChangeToBad, 1.0f);
 			}
 			
-			if ( doTimeBugBadTransition == isTrue) {
+			if ( doTimeBugBadTransition) {
 				// Runs 0 to 1 over the last 27% of the good duration. Example: good duration 2s,
 				// start 1.46s, timer 1.73s gives (1.73-1.46)/0.54 = 0.5.
 				float percent = ((lightBugTimer - (lightBugGoodDuration * 0.73f) )/ ( lightBugGoodDuration - (lightBugGoodDuration * 0.73f)) );
@@ -794,7 +786,7 @@ public class FlyControl : MonoBehaviour {
 				if ( rotateWarning)
 					warning.transform.Rotate(0, 0, warningRotateSpeed * percent * Time.deltaTime);
 				
-				if ( lightBugTimer > ( lightBugGoodDuration * showTransitionParticlesTimePercent ) && canShowParticles == isTrue )
+				if ( lightBugTimer > ( lightBugGoodDuration * showTransitionParticlesTimePercent ) && canShowParticles )
 					canShowParticles = false;
 			}
 				
@@ -845,18 +837,15 @@ public class FlyControl : MonoBehaviour {
 		doTimeBugBadTransition = false;
 		
 		//reset trans
-		float alpha = 0;
 		Color tempColor = warning.color;
-		tempColor.a = alpha;
+		tempColor.a = 0;
 		warning.color = tempColor;
-		float tempWarningSize = 1.0f;
 		Vector3 tempWarningVector = warning.transform.localScale;
-		tempWarningVector.x = tempWarningSize;
+		tempWarningVector.x = 1.0f;
 		warning.transform.localScale = tempWarningVector;
 			
-		float tempWarningSizeOne = 1.0f;
 		Vector3 tempWarningVectorTwo = warning.transform.localScale;
-		tempWarningVectorTwo.y = tempWarningSizeOne;
+		tempWarningVectorTwo.y = 1.0f;
 		warning.transform.localScale = tempWarningVectorTwo;
 	}
 

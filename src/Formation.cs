@@ -322,55 +322,55 @@ public class Formation : MonoBehaviour
 		{
 			// A captured or finished fly has a null fly and is skipped. It stays in the list so
 			// that isFinished can still see it.
-			pathFly tPath = flies.flies[i];
+			pathFly flyPath = flies.flies[i];
 			FlyControl tFlyCtrl;
 			
-			if( tPath.fly != null )
+			if( flyPath.fly != null )
 			{
 				bool bHit = false;
 				
-				tFlyCtrl = tPath.fly.GetComponent(typeof(FlyControl)) as FlyControl;
+				tFlyCtrl = flyPath.fly.GetComponent(typeof(FlyControl)) as FlyControl;
 				
 				//lock the fly position to the tongue here so we can call the fly stop movement off tongue controller
-				if( tFlyCtrl.isCapturedByTongue() && tPath.isFinished == false)
+				if( tFlyCtrl.isCapturedByTongue() && flyPath.isFinished == false)
 				{	//set the fly to be not finished
 					bHit = true;
-					tPath.isFinished = true;
-				    ResetFly( tPath, true );	
+					flyPath.isFinished = true;
+				    ResetFly( flyPath, true );	
 				}
 						
 			 	//if its started the movement, we are moving it.
-				if( tPath.hasStarted && !tPath.isFinished && !bHit)
+				if( flyPath.hasStarted && !flyPath.isFinished && !bHit)
 				{			
 					//move the fly and update its direction
-					tPath.currentPositionTimer += Time.deltaTime * tPath.currentPositionSpeed * tFlyCtrl.baseSpeed;
+					flyPath.currentPositionTimer += Time.deltaTime * flyPath.currentPositionSpeed * tFlyCtrl.baseSpeed;
 					
  					// Reaching the last point counts as a miss and the fly leaves the path.
- 					if( tPath.currentPosition < flightPath.GetLength()-1  )
+ 					if( flyPath.currentPosition < flightPath.GetLength()-1  )
 					{	
-						UpdateFacingDirection( tPath, tFlyCtrl );
-						tPath.fly.transform.position = Vector3.Lerp(flightPath.GetPoint(tPath.currentPosition), flightPath.GetPoint(tPath.currentPosition+1), tPath.currentPositionTimer);
+						UpdateFacingDirection( flyPath, tFlyCtrl );
+						flyPath.fly.transform.position = Vector3.Lerp(flightPath.GetPoint(flyPath.currentPosition), flightPath.GetPoint(flyPath.currentPosition+1), flyPath.currentPositionTimer);
 					}
 					else
 					{	
-						gc.IncrementBugsMissed( tPath.fly.name, tPath.fly.transform.position);
-						ResetFly( tPath, false );	
+						gc.IncrementBugsMissed( flyPath.fly.name, flyPath.fly.transform.position);
+						ResetFly( flyPath, false );	
 					}
 					
 			
 			        // When ResetFly has run above, this check sees the timer it has already reset.
-			        if( tPath.currentPositionTimer >= tPath.currentPositionDuration )
+			        if( flyPath.currentPositionTimer >= flyPath.currentPositionDuration )
 					{
-						tPath.currentPositionTimer = 0.0f;
-						tPath.pauseTimer = 0.0f;
+						flyPath.currentPositionTimer = 0.0f;
+						flyPath.pauseTimer = 0.0f;
 						
 						//increment it to the next position :D
-						tPath.currentPosition = tPath.currentPosition+1;
+						flyPath.currentPosition = flyPath.currentPosition+1;
 						
 						// Speed is only recalculated while a next segment exists, so there is no
 						// division by a zero-length segment past the end.
-						if( tPath.currentPosition < flightPath.GetLength()-1  )
-							tPath.currentPositionSpeed =  1.0f/ Vector3.Distance( flightPath.GetPoint(tPath.currentPosition), flightPath.GetPoint(tPath.currentPosition+1)  );
+						if( flyPath.currentPosition < flightPath.GetLength()-1  )
+							flyPath.currentPositionSpeed =  1.0f/ Vector3.Distance( flightPath.GetPoint(flyPath.currentPosition), flightPath.GetPoint(flyPath.currentPosition+1)  );
 					}
 				}
 			}

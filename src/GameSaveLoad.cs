@@ -128,10 +128,8 @@ public class GameSaveLoad : MonoBehaviour {
 								int _iNumFlies = int.Parse(myData._iUser.myData.Shift().ToString() );
 								
 								for(int iFlyNum = 0; iFlyNum < _iNumFlies; iFlyNum++){
-									string _strType = null;
-									_strType = myData._iUser.myData.Shift().ToString();
-									float _fDelay = new Single();
-									_fDelay = Single.Parse(myData._iUser.myData.Shift().ToString() );		
+									string _strType = myData._iUser.myData.Shift().ToString();
+									float _fDelay = Single.Parse(myData._iUser.myData.Shift().ToString() );		
 								}	//for FlyNum
 
 								float _fPathSpeed = float.Parse(myData._iUser.myData.Shift().ToString() );

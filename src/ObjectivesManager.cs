@@ -834,26 +834,26 @@ public class ObjectivesManager : MonoBehaviour
         if (languageIsCharBased)
         {
             //obj 0
-            TextMesh obj0 = GameObject.Find("_ObjectiveBackground_1").GetComponentInChildren<TextMesh>();
-            UpdateObj(obj0, 0);
+            TextMesh slotText = GameObject.Find("_ObjectiveBackground_1").GetComponentInChildren<TextMesh>();
+            UpdateObj(slotText, 0);
             //obj 1
-            obj0 = GameObject.Find("_ObjectiveBackground_2").GetComponentInChildren<TextMesh>();
-            UpdateObj(obj0, 1);
+            slotText = GameObject.Find("_ObjectiveBackground_2").GetComponentInChildren<TextMesh>();
+            UpdateObj(slotText, 1);
             //obj 2
-            obj0 = GameObject.Find("_ObjectiveBackground_3").GetComponentInChildren<TextMesh>();
-            UpdateObj(obj0, 2);
+            slotText = GameObject.Find("_ObjectiveBackground_3").GetComponentInChildren<TextMesh>();
+            UpdateObj(slotText, 2);
         }
         else
         {
             //obj 0
-            exSpriteFont obj0 = GameObject.Find("_ObjectiveBackground_1").GetComponentInChildren<exSpriteFont>();
-            UpdateObj(obj0, 0);
+            exSpriteFont slotText = GameObject.Find("_ObjectiveBackground_1").GetComponentInChildren<exSpriteFont>();
+            UpdateObj(slotText, 0);
             //obj 1
-            obj0 = GameObject.Find("_ObjectiveBackground_2").GetComponentInChildren<exSpriteFont>();
-            UpdateObj(obj0, 1);
+            slotText = GameObject.Find("_ObjectiveBackground_2").GetComponentInChildren<exSpriteFont>();
+            UpdateObj(slotText, 1);
             //obj 2
-            obj0 = GameObject.Find("_ObjectiveBackground_3").GetComponentInChildren<exSpriteFont>();
-            UpdateObj(obj0, 2);
+            slotText = GameObject.Find("_ObjectiveBackground_3").GetComponentInChildren<exSpriteFont>();
+            UpdateObj(slotText, 2);
         }
     }
     /// <summary>
@@ -1010,11 +1010,11 @@ public class ObjectivesManager : MonoBehaviour
     /// This function displays the appropriate icon for the Objective depending on what game mode the player can use to 
     /// complete the objective.
     /// </summary>
-    /// <param name="_objective"></param>
-    public void UpdateObjectiveIcon( int _objective)
+    /// <param name="_slot"></param>
+    public void UpdateObjectiveIcon( int _slot)
     {
         Component[] sprites = null;
-        switch (_objective)
+        switch (_slot)
         {
             case 0:
                 {
@@ -1034,7 +1034,7 @@ public class ObjectivesManager : MonoBehaviour
         }
 
         // A Completed objective hides all three mode icons.
-        if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.Completed)
+        if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.Completed)
         {
             //all invisible
             foreach (exSprite s in sprites)
@@ -1051,39 +1051,39 @@ public class ObjectivesManager : MonoBehaviour
             {
                 // Arcade shows only the arcade icon, Endless only the survival icon, and All only
                 // the shop icon; any other type leaves the icons unchanged.
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.Arcade && s.name == "Obj_Arcade")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.Arcade && s.name == "Obj_Arcade")
                 {
                     s.gameObject.renderer.enabled = true;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.Arcade && s.name == "Obj_Survival")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.Arcade && s.name == "Obj_Survival")
                 {
                     s.gameObject.renderer.enabled = false;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.Arcade && s.name == "Obj_Shop")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.Arcade && s.name == "Obj_Shop")
                 {
                     s.gameObject.renderer.enabled = false;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.Endless && s.name == "Obj_Arcade")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.Endless && s.name == "Obj_Arcade")
                 {
                     s.gameObject.renderer.enabled = false;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.Endless && s.name == "Obj_Survival")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.Endless && s.name == "Obj_Survival")
                 {
                     s.gameObject.renderer.enabled = true;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.Endless && s.name == "Obj_Shop")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.Endless && s.name == "Obj_Shop")
                 {
                     s.gameObject.renderer.enabled = false;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.All && s.name == "Obj_Survival")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.All && s.name == "Obj_Survival")
                 {
                     s.gameObject.renderer.enabled = false;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.All && s.name == "Obj_Arcade")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.All && s.name == "Obj_Arcade")
                 {
                     s.gameObject.renderer.enabled = false;
                 }
-                if (Objectives[activeObjectives[_objective]].ObjectiveType == EObjectiveType.All && s.name == "Obj_Shop")
+                if (Objectives[activeObjectives[_slot]].ObjectiveType == EObjectiveType.All && s.name == "Obj_Shop")
                 {
                     s.gameObject.renderer.enabled = true;
                 }

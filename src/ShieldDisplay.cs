@@ -60,27 +60,27 @@ public class ShieldDisplay : MonoBehaviour
 		return shieldsAmount;
 	}
 	
-	public IEnumerator SetNumShields(int _numShields)
+	public IEnumerator SetNumShields(int _shieldIndex)
 	{
 		// The shield shrinks in x and y by fadeSpeed per second until x reaches 0. It is then
 		// hidden and reset to scale 1, ready for ShowStartingShields to show it again.
-		while (shields[_numShields].transform.localScale.x > 0)
+		while (shields[_shieldIndex].transform.localScale.x > 0)
 		{
-			Vector3 tempScale = shields[_numShields].transform.localScale;
+			Vector3 tempScale = shields[_shieldIndex].transform.localScale;
 			tempScale.x -= Time.deltaTime*fadeSpeed;
-			shields[_numShields].transform.localScale = tempScale;
-			tempScale = shields[_numShields].transform.localScale;
+			shields[_shieldIndex].transform.localScale = tempScale;
+			tempScale = shields[_shieldIndex].transform.localScale;
 			tempScale.y -= Time.deltaTime*fadeSpeed;
-			shields[_numShields].transform.localScale = tempScale;
+			shields[_shieldIndex].transform.localScale = tempScale;
 			yield return null;
 		}
-		shields[_numShields].renderer.enabled = false;
-		Vector3 resetScale = shields[_numShields].transform.localScale;
+		shields[_shieldIndex].renderer.enabled = false;
+		Vector3 resetScale = shields[_shieldIndex].transform.localScale;
 		resetScale.x = 1;
-		shields[_numShields].transform.localScale = resetScale;
-		resetScale = shields[_numShields].transform.localScale;
+		shields[_shieldIndex].transform.localScale = resetScale;
+		resetScale = shields[_shieldIndex].transform.localScale;
 		resetScale.y = 1;
-		shields[_numShields].transform.localScale = resetScale;
+		shields[_shieldIndex].transform.localScale = resetScale;
 	}
 	//Just Hide All Of the Shields and Blanks
 	public void HideAll(){

@@ -222,16 +222,16 @@ public class AudioManager : MonoBehaviour
 		if(disableFX)
 			return null;
 
-		GameObject temp = new GameObject("One shot audio_" + _fx);
-		AudioSource tempSource = (AudioSource) temp.AddComponent(typeof(AudioSource));
-		tempSource.clip = fxArray[(int)_fx].sample;
-		tempSource.volume = _vol;
-		tempSource.Play();
+		GameObject oneShotObject = new GameObject("One shot audio_" + _fx);
+		AudioSource oneShotSource = (AudioSource) oneShotObject.AddComponent(typeof(AudioSource));
+		oneShotSource.clip = fxArray[(int)_fx].sample;
+		oneShotSource.volume = _vol;
+		oneShotSource.Play();
 		// Lifetime is the clip length scaled by Time.timeScale. At timeScale 0 the object is
 		// destroyed at once.
-		Destroy (temp, tempSource.clip.length*Time.timeScale);
+		Destroy (oneShotObject, oneShotSource.clip.length*Time.timeScale);
 
-		return tempSource;
+		return oneShotSource;
 	}
 
 	// Play a specific clip over top of current music
@@ -243,12 +243,12 @@ public class AudioManager : MonoBehaviour
 		// disableFX is checked before the wait, so turning FX off during the delay does not stop
 		// the sound.
 		yield return new WaitForSeconds(_delay);
-		GameObject temp = new GameObject("One shot audio_" + _fx);
-		AudioSource tempSource = (AudioSource) temp.AddComponent(typeof(AudioSource));
-		tempSource.clip = fxArray[(int)_fx].sample;
-		tempSource.volume = _vol;
-		tempSource.Play();
-		Destroy (temp, tempSource.clip.length*Time.timeScale);
+		GameObject oneShotObject = new GameObject("One shot audio_" + _fx);
+		AudioSource oneShotSource = (AudioSource) oneShotObject.AddComponent(typeof(AudioSource));
+		oneShotSource.clip = fxArray[(int)_fx].sample;
+		oneShotSource.volume = _vol;
+		oneShotSource.Play();
+		Destroy (oneShotObject, oneShotSource.clip.length*Time.timeScale);
 	}
 
 	// Play a specific clip over top of current music
@@ -257,17 +257,17 @@ public class AudioManager : MonoBehaviour
 		if(disableFX)
 			return null;
 
-		GameObject temp = new GameObject("One shot audio_" + _fx);
-		AudioSource tempSource = (AudioSource) temp.AddComponent(typeof(AudioSource));
-		tempSource.clip = fxArray[(int)_fx].sample;
-		tempSource.volume = _vol;
-		tempSource.loop = true;
-		tempSource.Play();
+		GameObject oneShotObject = new GameObject("One shot audio_" + _fx);
+		AudioSource oneShotSource = (AudioSource) oneShotObject.AddComponent(typeof(AudioSource));
+		oneShotSource.clip = fxArray[(int)_fx].sample;
+		oneShotSource.volume = _vol;
+		oneShotSource.loop = true;
+		oneShotSource.Play();
 		// The source loops, so _loopCount decides how long it plays. For example, a 1.5 s clip
 		// with _loopCount 3 at timeScale 1 is destroyed after 4.5 s.
-		Destroy (temp, tempSource.clip.length*Time.timeScale*_loopCount);
+		Destroy (oneShotObject, oneShotSource.clip.length*Time.timeScale*_loopCount);
 
-		return tempSource;
+		return oneShotSource;
 	}
 
 	public AudioSource PlayTongueOut()
@@ -275,19 +275,19 @@ public class AudioManager : MonoBehaviour
 		if(disableFX)
 			return null;
 		
-		GameObject temp = new GameObject("One shot audio_" + "TONGUE_OUT");
-		AudioSource tempSource = (AudioSource) temp.AddComponent(typeof(AudioSource));
+		GameObject oneShotObject = new GameObject("One shot audio_" + "TONGUE_OUT");
+		AudioSource oneShotSource = (AudioSource) oneShotObject.AddComponent(typeof(AudioSource));
         // Random.Range with int arguments excludes the upper bound, so any index into tongueOut is
         // valid. The array must not be empty.
         int clipIndex = Random.Range(0,tongueOut.Length);
-		tempSource.clip = tongueOut[clipIndex];
-        tempSource.volume = 1f;
+		oneShotSource.clip = tongueOut[clipIndex];
+        oneShotSource.volume = 1f;
         // A small random pitch change keeps repeated tongue sounds from sounding identical.
-        tempSource.pitch = Random.Range(0.9f, 1.1f);
-		tempSource.Play();
-		Destroy (temp, tempSource.clip.length*Time.timeScale);
+        oneShotSource.pitch = Random.Range(0.9f, 1.1f);
+		oneShotSource.Play();
+		Destroy (oneShotObject, oneShotSource.clip.length*Time.timeScale);
 		
-		return tempSource;
+		return oneShotSource;
 	}
 
     // Play the quest complete sound
@@ -301,16 +301,16 @@ public class AudioManager : MonoBehaviour
 		if(disableFX)
 			return null;
 		
-		GameObject temp = new GameObject("One shot audio_" + "TONGUE_BACK");
-		AudioSource tempSource = (AudioSource) temp.AddComponent(typeof(AudioSource));
+		GameObject oneShotObject = new GameObject("One shot audio_" + "TONGUE_BACK");
+		AudioSource oneShotSource = (AudioSource) oneShotObject.AddComponent(typeof(AudioSource));
         int clipIndex = Random.Range(0,tongueBack.Length);
-        tempSource.clip = tongueBack[clipIndex];
-        tempSource.volume = 1f;
-        tempSource.pitch = Random.Range(0.9f, 1.1f);
-		tempSource.Play();
-		Destroy (temp, tempSource.clip.length*Time.timeScale);
+        oneShotSource.clip = tongueBack[clipIndex];
+        oneShotSource.volume = 1f;
+        oneShotSource.pitch = Random.Range(0.9f, 1.1f);
+		oneShotSource.Play();
+		Destroy (oneShotObject, oneShotSource.clip.length*Time.timeScale);
 		
-		return tempSource;
+		return oneShotSource;
 	}
 
     public void PlayFXObjectiveFly()
@@ -327,14 +327,14 @@ public class AudioManager : MonoBehaviour
         if (disableFX)
             return null;
 
-        GameObject temp = new GameObject("One shot audio_" + "Generic");
-        AudioSource tempSource = (AudioSource)temp.AddComponent(typeof(AudioSource));
-        tempSource.clip = _clip;
-        tempSource.volume = _vol;
-        tempSource.Play();
-        Destroy(temp, tempSource.clip.length * Time.timeScale);
+        GameObject oneShotObject = new GameObject("One shot audio_" + "Generic");
+        AudioSource oneShotSource = (AudioSource)oneShotObject.AddComponent(typeof(AudioSource));
+        oneShotSource.clip = _clip;
+        oneShotSource.volume = _vol;
+        oneShotSource.Play();
+        Destroy(oneShotObject, oneShotSource.clip.length * Time.timeScale);
 
-        return tempSource;
+        return oneShotSource;
     }
 
 	public void PlayChain(int _level)

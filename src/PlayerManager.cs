@@ -97,168 +97,168 @@ public class PlayerManager : MonoBehaviour
 		}
 		// The loop walks the active player's items as they stand on entry; packs and consumables
 		// are turned into base items through AddItem and DecreaseItem while iterating.
-		PlayerItem[] array = players[activePlayer].items;
-		for (int i = 0; i < array.Length; i++)
+		PlayerItem[] items = players[activePlayer].items;
+		for (int i = 0; i < items.Length; i++)
 		{
-			EItemCategory category = array[i].category;
+			EItemCategory category = items[i].category;
 			if (category == EItemCategory.Item)
 			{
-				EItem type = array[i].type;
+				EItem type = items[i].type;
 				if (type == EItem.IncreaseTongueLength)
 				{
-					((TongueControl)GameObject.Find("Tongue").GetComponent(typeof(TongueControl))).maxTongueLength = 60f + 15f * array[i].amount;
+					((TongueControl)GameObject.Find("Tongue").GetComponent(typeof(TongueControl))).maxTongueLength = 60f + 15f * items[i].amount;
 				}
 				else if (type == EItem.Encore)
 				{
 					// A single consumable is re-added and then decreased, so its count ends
 					// unchanged; each AddItem call also saves to preferences.
 					AddItem(EItem.Encore, EItemCategory.Item);
-					DecreaseItem(array[i].type);
+					DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.Exploder)
 				{
 					AddItem(EItem.Exploder, EItemCategory.Item);
-					DecreaseItem(array[i].type);
+					DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.Shield)
 				{
 					AddItem(EItem.Shield, EItemCategory.Item);
-					DecreaseItem(array[i].type);
+					DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.IncreaseMultiplier)
 				{
 					AddItem(EItem.IncreaseMultiplier, EItemCategory.Item);
-					DecreaseItem(array[i].type);
+					DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.EncoreThreePack)
 				{
 					// Each pack owned adds its size in base items, so two Encore three-packs add 6
 					// Encore; then every pack owned is used up.
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.Encore, EItemCategory.Item, 3);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.ExploderThreePack)
 				{
-					for (int k = 0; k < array[i].amount; k++)
+					for (int k = 0; k < items[i].amount; k++)
 					{
 						MultiAddItem(EItem.Exploder, EItemCategory.Item, 3);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.MultiplierThreePack)
 				{
-					for (int l = 0; l < array[i].amount; l++)
+					for (int l = 0; l < items[i].amount; l++)
 					{
 						MultiAddItem(EItem.IncreaseMultiplier, EItemCategory.Item, 3);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.ShieldThreePack)
 				{
-					for (int m = 0; m < array[i].amount; m++)
+					for (int m = 0; m < items[i].amount; m++)
 					{
 						MultiAddItem(EItem.Shield, EItemCategory.Item, 3);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.EncoreSixPack)
 				{
-					for (int n = 0; n < array[i].amount; n++)
+					for (int n = 0; n < items[i].amount; n++)
 					{
 						MultiAddItem(EItem.Encore, EItemCategory.Item, 6);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.ExploderSixPack)
 				{
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.Exploder, EItemCategory.Item, 6);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.MultiplierSixPack)
 				{
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.IncreaseMultiplier, EItemCategory.Item, 6);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.ShieldSixPack)
 				{
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.Shield, EItemCategory.Item, 6);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.EncoreNinePack)
 				{
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.Encore, EItemCategory.Item, 9);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.ExploderNinePack)
 				{
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.Exploder, EItemCategory.Item, 9);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.MultiplierNinePack)
 				{
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.IncreaseMultiplier, EItemCategory.Item, 9);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.ShieldNinePack)
 				{
-					for (int j = 0; j < array[i].amount; j++)
+					for (int j = 0; j < items[i].amount; j++)
 					{
 						MultiAddItem(EItem.Shield, EItemCategory.Item, 9);
 					}
-					while (ItemCount(array[i].type) > 0)
-						DecreaseItem(array[i].type);
+					while (ItemCount(items[i].type) > 0)
+						DecreaseItem(items[i].type);
 				}
 				else if (type == EItem.SkipTalentOne)
 				{
 					// Skip talents are applied only while owned and are not consumed here;
 					// ResetSkipTalents clears them.
-					if (array[i].amount > 0)
+					if (items[i].amount > 0)
 					{
 						om.SkipTalent(1);
 					}
 				}
 				else if (type == EItem.SkipTalentTwo)
 				{
-					if (array[i].amount > 0)
+					if (items[i].amount > 0)
 					{
 						om.SkipTalent(2);
 					}
 				}
 				else if (type == EItem.SkipTalentThree)
 				{
-					if (array[i].amount > 0)
+					if (items[i].amount > 0)
 					{
 						om.SkipTalent(3);
 					}
@@ -267,15 +267,15 @@ public class PlayerManager : MonoBehaviour
 				{
 					// Upgrades scale linearly from 2, so amount 3 gives a freeze of 5 seconds;
 					// likewise for time award and the bonus bug multiplier.
-					gc.freezeDuration = 2f + array[i].amount * 1f;
+					gc.freezeDuration = 2f + items[i].amount * 1f;
 				}
 				else if (type == EItem.UpgradeTimeBug)
 				{
-					gc.timeAwardAmount = 2f + array[i].amount * 1f;
+					gc.timeAwardAmount = 2f + items[i].amount * 1f;
 				}
 				else if (type == EItem.UpgradeDoubleScore)
 				{
-					tc.bonusBugMultiplier = 2f + array[i].amount;
+					tc.bonusBugMultiplier = 2f + items[i].amount;
 				}
 				else if (type == EItem.VIP)
 				{
@@ -287,23 +287,23 @@ public class PlayerManager : MonoBehaviour
 			{
 				// Cosmetics apply only when equipped is exactly 1; Body is the last category
 				// checked, so other categories are ignored.
-				if (array[i].equipped == 1)
+				if (items[i].equipped == 1)
 				{
-					itemMan.ApplyHat(array[i].type);
+					itemMan.ApplyHat(items[i].type);
 				}
 				continue;
 			}
 			if (category == EItemCategory.Face)
 			{
-				if (array[i].equipped == 1)
+				if (items[i].equipped == 1)
 				{
-					itemMan.ApplyFace(array[i].type);
+					itemMan.ApplyFace(items[i].type);
 				}
 				continue;
 			}
-			if (category == EItemCategory.Body && array[i].equipped == 1)
+			if (category == EItemCategory.Body && items[i].equipped == 1)
 			{
-				itemMan.ApplyBody(array[i].type);
+				itemMan.ApplyBody(items[i].type);
 			}
 		}
 	}

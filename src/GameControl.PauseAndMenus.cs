@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
 using UnityScript.Lang;
 
 public partial class GameControl : MonoBehaviour

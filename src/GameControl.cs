@@ -819,7 +819,7 @@ public partial class GameControl : MonoBehaviour
          if(DebugMode.DEBUG) Debug.Log("OpenClickDisplayChance : "+playtomicOCInterstitialChance);
         // A fresh random roll is made on every call, so repeated calls for the same location can
         // give different answers.
-        return (Random.value<playtomicOCInterstitialChance)?true:false;
+        return Random.value<playtomicOCInterstitialChance;
     }
     /// <summary>
     /// Processes the current message.

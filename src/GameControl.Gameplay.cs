@@ -139,7 +139,7 @@ public partial class GameControl : MonoBehaviour
 	/// </summary>
 	public virtual void CancelFreezeEffect()
 	{
-		if(doFreezeEffect == true)
+		if(doFreezeEffect)
 			freezeTimer =freezeDuration;
 	}
 
@@ -357,7 +357,7 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void ProcessInput()
 	{
-		if(playTutorial == false && Input.GetKeyDown(KeyCode.Escape) == true )
+		if(playTutorial == false && Input.GetKeyDown(KeyCode.Escape) )
 			PauseGame();
 		
 		if(!tongueDisabled && canProcessTouch){
@@ -369,13 +369,13 @@ public partial class GameControl : MonoBehaviour
 	{
 		// While frozen, mouse input only advances the frozen timer; the frog is frozen until
 		// frozenTimer passes frozenDuration.
-		if(bIsFrozen == true)
+		if(bIsFrozen)
 		{
 			ProcessFrozen();
 			return;
 		}
 		
-		if(Input.GetButtonDown("Fire1") == true)
+		if(Input.GetButtonDown("Fire1"))
 		{
 			bCanDragWithMouse = true;
 			FrogOneMoveTimer = 0;
@@ -387,7 +387,7 @@ public partial class GameControl : MonoBehaviour
 				fingerTrail.emit = true;
 			}
 		}
-		if(Input.GetButtonUp("Fire1") == true)
+		if(Input.GetButtonUp("Fire1"))
 		{
 			bCanDragWithMouse = false;
 			RetractTongue();
@@ -395,7 +395,7 @@ public partial class GameControl : MonoBehaviour
 			if(enableFingerTrail)
 				fingerTrail.emit = false;
 		}
-		if(bCanDragWithMouse == true )
+		if(bCanDragWithMouse )
 		{
 			Vector3 mouseWorldPos;
 			mouseWorldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition); 
@@ -441,7 +441,7 @@ public partial class GameControl : MonoBehaviour
 	}
 	public virtual void ProcessTouch()
 	{
-		if(bIsFrozen == true)
+		if(bIsFrozen)
 		{
 			ProcessFrozen();
 			return;
@@ -602,7 +602,7 @@ public partial class GameControl : MonoBehaviour
 			if(enableFingerTrail) fingerTrail.emit = false;
 			
 			// In endless mode a freeze also counts as catching a bad time bug.
-			if(endlessMode == true)	
+			if(endlessMode)	
 			battleList.CaughtBadTimeBug();
 		}
 	}
@@ -612,7 +612,7 @@ public partial class GameControl : MonoBehaviour
 			Debug.LogWarning("ATE GOOD TIME BUG NO DELAY");
 		}
 		
-		if(endlessMode == true)
+		if(endlessMode)
 		{
 			StartCoroutine(battleList.RestoreOneLife(0));
 		
@@ -630,7 +630,7 @@ public partial class GameControl : MonoBehaviour
 			Debug.Log("ENDLESS MODE: " + endlessMode);
 		}
 		
-		if(endlessMode == true)
+		if(endlessMode)
 		{
 			if(DebugMode.DEBUG){
 				Debug.Log("About to yield for  : " +_delay);
@@ -678,7 +678,7 @@ public partial class GameControl : MonoBehaviour
 		
 		// The tutorial runs on a fixed 10-second timer and does not reset or start the level
 		// timer, nor schedule a coin drop.
-		if(playTutorial == true)
+		if(playTutorial)
 		{
 			levelTimer.levelTimer = 10f;
 			levelTimer.levelDuration = 10f;

@@ -233,7 +233,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if ((state==EGameState.PlayGame)||(state==EGameState.Encore))
 	    {
-	    	if ((_paused == true) && (playTutorial == false))
+	    	if (_paused && (playTutorial == false))
 			{
 				if (DebugMode.DEBUG) Debug.Log("Pausing game in progress");
 	  			PauseGame();		

@@ -196,7 +196,7 @@ public partial class GameControl : MonoBehaviour
         // The stored flag makes this reward one-time: once it is 1, later calls only log.
         if (PlayerPrefs.GetInt("DoesUserLikeFacebookPage", 0) == 0)
         {
-            if (_likes == true)
+            if (_likes)
             {
                 // The flag is set before the reward is shown so a repeated callback cannot grant
                 // the 1000 coins twice.
@@ -225,7 +225,7 @@ public partial class GameControl : MonoBehaviour
         // Same one-time rule as the like reward, keyed on its own PlayerPrefs flag.
         if (PlayerPrefs.GetInt("DoesUserFollowTwitterPage", 0) == 0)
         {
-            if (_follows == true)
+            if (_follows)
             {
                 // Set before granting so that a second positive callback finds the flag and skips
                 // the reward.

@@ -304,7 +304,7 @@ public partial class GameControl : MonoBehaviour
 			return;
 
 		// Taps are ignored while the new-best text is showing, so its animation is not cut off.
-		if(newBestText.IsActive() == true)
+		if(newBestText.IsActive())
 			return;
 		
 		if(getState() != EGameState.MainMenu)
@@ -488,7 +488,7 @@ public partial class GameControl : MonoBehaviour
 		
 		
 		// Closes the options if they were open, using the toggle.
-		if(showOptions == true)
+		if(showOptions)
 		    ShowOptions();
 	}
 	public virtual IEnumerator MoveMainMenuIntoPlace(float _timeDelay)
@@ -559,7 +559,7 @@ public partial class GameControl : MonoBehaviour
 	{
 		// The guard stops the close animation from replaying. It also keeps the lives and shields
 		// hiding only once per close.
-		if(curtainsOpen == true)
+		if(curtainsOpen)
 		{
 			
 			curtains.Play("closecurtain");
@@ -597,13 +597,13 @@ public partial class GameControl : MonoBehaviour
 	public virtual void ConfirmQuit()
 	{
 		// Quit only works while the quit prompt is up.
-		if(quitButtonActive == true)
+		if(quitButtonActive)
 			Application.Quit();
 	}
 	
 	public virtual void CancelQuit()
 	{			
-		if(quitButtonActive == true)
+		if(quitButtonActive)
 		{
 			HideQuitButton();
 			gameState = EGameState.MainMenu;
@@ -625,7 +625,7 @@ public partial class GameControl : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		if(disableUI == true)
+		if(disableUI)
 		{
 			// While timeScale is 0, deltaTime is 0, so a fixed 0.033 s step is used. This lets the
 			// UI block still run out while paused.
@@ -652,7 +652,7 @@ public partial class GameControl : MonoBehaviour
 		{
 			// Back on the main menu closes the no-ads panel if it is open. Otherwise it quits the
 			// app straight away.
-			if(Input.GetKeyDown(KeyCode.Escape) == true)
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{           
 				if(noAdsPanelDisplayed)
 				{
@@ -699,10 +699,10 @@ public partial class GameControl : MonoBehaviour
 			if(didPlayGameUpsideDown == true)
 				CheckOrientation();
 
-			if (doFreezeEffect == true)
+			if (doFreezeEffect)
 				ProcessFreezeEffect ();
 			
-			if(playTutorial == true)
+			if(playTutorial)
 			{
 				if(! battleList.IsTutorialFinished() )
 				{
@@ -804,7 +804,7 @@ public partial class GameControl : MonoBehaviour
 			/////////////////////////////////////////////////////
 			//BACK BUTTON
 			/////////////////////////////////////////////////////
-			if(Input.GetKeyDown(KeyCode.Escape) == true && backButtonEnabled == true)
+			if(Input.GetKeyDown(KeyCode.Escape) && backButtonEnabled)
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -821,7 +821,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.ShopMainMenu)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == true)
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -837,7 +837,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.Paused)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == true)
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -855,7 +855,7 @@ public partial class GameControl : MonoBehaviour
 		if (eGameState == EGameState.Credits)
 		{
 			//BACK BUTTON
-			if(Input.GetKeyDown(KeyCode.Escape) == true)
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -872,7 +872,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.ShowObjectives)
 		{
-			if (Input.GetKeyDown(KeyCode.Escape) == true)
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -899,7 +899,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.QuitPrompt)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == true && quitButtonActive == true)
+			if(Input.GetKeyDown(KeyCode.Escape) && quitButtonActive)
 			{
 				HideQuitButton();
 				gameState = EGameState.MainMenu;
@@ -962,12 +962,12 @@ public partial class GameControl : MonoBehaviour
 			if(didPlayGameUpsideDown == true)
 				CheckOrientation();
 				
-			if (doFreezeEffect == true)
+			if (doFreezeEffect)
 				ProcessFreezeEffect ();
 			
 			// During an encore in endless mode, no time bugs are spawned. When the wave and screen
 			// are clear, the level ends with no further continue.
-			if(endlessMode == true)
+			if(endlessMode)
 			{
 				battleList.encoreModeNoTimeBugs = true;
 				if(!battleList.EndlessModeComplete() )
@@ -1053,7 +1053,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.ClothingMenu)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == true)
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -1073,7 +1073,7 @@ public partial class GameControl : MonoBehaviour
 		
 		if (eGameState == EGameState.UtilitiesMenu)
 		{
-			if(Input.GetKeyDown(KeyCode.Escape) == true)
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -1099,7 +1099,7 @@ public partial class GameControl : MonoBehaviour
 				coinsList.SelectedItem = null;
 			}
 			
-			if(Input.GetKeyDown(KeyCode.Escape) == true)
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(noAdsPanelDisplayed)
 				{
@@ -1212,7 +1212,7 @@ public partial class GameControl : MonoBehaviour
 		}
 		else
 		{
-			if(endlessMode == true)
+			if(endlessMode)
 			battleList.CleanUpEndlessMode();
 			
 			StartCoroutine_Auto(EndLevel ());

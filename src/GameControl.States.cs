@@ -85,14 +85,14 @@ public partial class GameControl : MonoBehaviour {
 			// per game, and both flags are cleared first so an earlier game's bonus never carries
 			// over.
 			if (!playTutorial) {
-				if (playMan.HasItem(EItem.IncreaseMultiplier) == true) {
+				if (playMan.HasItem(EItem.IncreaseMultiplier)) {
 					if (playMan.ItemCount(EItem.IncreaseMultiplier) > 0) {
 						playMan.DecreaseItem(EItem.IncreaseMultiplier);
 						battleList.useMultiplierBonus = true;
 					}
 				}
 				
-				if (playMan.HasItem(EItem.Shield) == true) {
+				if (playMan.HasItem(EItem.Shield)) {
 					int numShields = playMan.ItemCount(EItem.Shield);
 					// At most three shields are shown, however many are owned.
 					if (numShields >= 3) 
@@ -117,7 +117,7 @@ public partial class GameControl : MonoBehaviour {
 			
 			// The tutorial keeps a hidden 10 second timer; arcade gets a visible 60 second one;
 			// survival gets neither.
-			if (playTutorial == true) {
+			if (playTutorial) {
 				levelTimer.levelTimer = 10.0f;
 				levelTimer.setActive(false);
 				battleList.tutorialFinished = false;
@@ -208,7 +208,7 @@ public partial class GameControl : MonoBehaviour {
 			
 			// The objective needs at least one drag, so a game with no drags does not count as
 			// having no missed drags.
-			if (tongueControl.NoMissedDrags() == true && tongueControl.totalDragCount > 0)
+			if (tongueControl.NoMissedDrags() && tongueControl.totalDragCount > 0)
 				om.Add(EObj.NoMissedDrags, 1);
 			
 			tongueControl.ResetTongue();
@@ -219,7 +219,7 @@ public partial class GameControl : MonoBehaviour {
 			thisGameScore.DoScore((int) sm.GetGameStat(EStat.Points));
 			bestGameScore.UpdateHighScore();
 
-			if (endlessMode == true) {
+			if (endlessMode) {
 				LogFlurryEvent("Score", "Survival", string.Empty + sm.GetGameStat(EStat.Points));
 				LogFlurryEvent("Coins", "Survival", string.Empty + sm.GetGameStat(EStat.CoinsEarned));
 			}
@@ -277,7 +277,7 @@ public partial class GameControl : MonoBehaviour {
 			// menu shows directly.
 			yield return new WaitForSeconds(0.5f);
 			
-			if (om.IsAnyObjectiveComplete() == true) {
+			if (om.IsAnyObjectiveComplete()) {
 				objectivesMenuControl.EnableNextButton();
 				CloseCurtains();
 				yield return new WaitForSeconds(0.5f);
@@ -444,7 +444,7 @@ public partial class GameControl : MonoBehaviour {
 		
 		// Survival resumes with one life and no time bugs; arcade gets a fresh 10 second timer
 		// that starts only after the hat tip finishes.
-		if (endlessMode == true) {
+		if (endlessMode) {
 			battleList.encoreModeNoTimeBugs = true;
 			battleList.endlessModeComplete = false;
 			battleList.currentLives = 1;
@@ -470,7 +470,7 @@ public partial class GameControl : MonoBehaviour {
 		foreach (GameObject b in bonusBugs)
 			Destroy(b);
 		
-		if (endlessMode == true) {
+		if (endlessMode) {
 			
 		}
 		else {
@@ -550,7 +550,7 @@ public partial class GameControl : MonoBehaviour {
 		
 		// Retry is ignored while the new best banner is showing or still in GameOver, so it cannot
 		// restart mid-sequence.
-		if (newBestText.IsActive() == true)
+		if (newBestText.IsActive())
 			return;
 		
 		if (getState() == EGameState.GameOver)
@@ -652,8 +652,8 @@ public partial class GameControl : MonoBehaviour {
 		}
 
 		if (getState() != EGameState.StartGame) {
-			if (endlessMode == true) {
-				if (makeEndlessModeCrazy == true)
+			if (endlessMode) {
+				if (makeEndlessModeCrazy)
 					battleList.doCrazyMode = true;
 			} else
 				battleList.doCrazyMode = false;
@@ -669,7 +669,7 @@ public partial class GameControl : MonoBehaviour {
 			StartCoroutine(audioMan.PlayFXDelayed(AudioFX.StartGameClapping, 1.0f, 1.0f));
 			OpenCurtains();
 			
-			if (objectivesVisibleOnMainMenu == true)
+			if (objectivesVisibleOnMainMenu)
 				HideObjectivesOnMainMenu();
 		}
 	}
@@ -783,7 +783,7 @@ public partial class GameControl : MonoBehaviour {
 			DisableUI(1f);
 			HideMenuMasks();
 			
-			if (objectivesVisibleOnMainMenu == true)
+			if (objectivesVisibleOnMainMenu)
 				HideObjectivesOnMainMenu();
 			
 			HideMainMenuButtons();
@@ -941,7 +941,7 @@ public partial class GameControl : MonoBehaviour {
 			}
 		}
 
-		if (hasCoin == true) {
+		if (hasCoin) {
 			audioMan.PlayFX(AudioFX.CoinJump, 1.0f);
 			hasCoin = false;
 		}
